@@ -1,0 +1,89 @@
+namespace ASP {
+    #line 1 "..\..\Views\Admin\LogTable.cshtml"
+    using System;
+    
+    #line default
+    #line hidden
+    using System.Web;
+    using System.Web.Helpers;
+    using System.Web.Mvc;
+    using System.Web.Mvc.Ajax;
+    using System.Web.Mvc.Html;
+    using System.Web.Optimization;
+    using System.Web.Routing;
+    using System.Web.Security;
+    using System.Web.UI;
+    using System.Web.WebPages;
+    
+    #line 2 "..\..\Views\Admin\LogTable.cshtml"
+    using System.Web.WebPages.Html;
+    
+    #line default
+    #line hidden
+    using Evmeto.Web.AutomationPortal;
+    using Evmeto.Web.AutomationPortal.Schedule;
+    using Evmeto.Web.AutomationPortal.Schedule.Models;
+    using Evmeto.Web.AutomationPortal.WgtSearch;
+    using Evmeto.Web.AutomationPortal.Migration;
+    using Evmeto.Web.AutomationPortal.Models;
+    using Microsoft.AspNet.SignalR;
+    
+    
+    #line 5 "..\..\Views\Admin\LogTable.cshtml"
+    using PagedList;
+    
+    #line default
+    #line hidden
+    
+    #line 6 "..\..\Views\Admin\LogTable.cshtml"
+    using PagedList.Mvc;
+    
+    #line default
+    #line hidden
+    
+    #line 1 "..\..\Views\Admin\LogTable.cshtml"
+    using Evmeto.Web.AutomationCatalogue.Extensions;
+    
+    #line default
+    #line hidden
+    
+    #line 3 "..\..\Views\Admin\LogTable.cshtml"
+    using Evmeto.Web.AutomationCatalogue.Models;
+    
+    #line default
+    #line hidden
+    
+    #line 4 "..\..\Views\Admin\LogTable.cshtml"
+    using Evmeto.Web.AutomationCatalogue.Models.Common;
+    
+    #line default
+    #line hidden
+    [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Admin/LogTable.cshtml")]
+    public partial class _Page_Views_Admin_LogTable_cshtml : System.Web.Mvc.WebViewPage<IPagedList<Log>> {
+        public _Page_Views_Admin_LogTable_cshtml() {
+        }
+        protected global_asax ApplicationInstance {
+            get {
+                return ((global_asax)(this.Context.ApplicationInstance));
+            }
+        }
+        
+        #line 2 "..\..\Views\Admin\LogTable.cshtml"
+  
+    /// <summary>
+    /// Builds the link for a given page of the log list, carrying page size, current sort and
+    /// filters from ViewBag so that moving between pages keeps the same ordering and filtering.
+    /// </summary>
+    string ph(int page) {
+        // Entries named page, size, sort and filter must match the LogTable action's parameters. A
+        // null ViewBag value leaves that entry out of the generated URL, so the action then falls
+        // back to its own default.
+        return Url.Action("LogTable", new { page, size = ViewBag.PageSize ,sort = ViewBag.CurrentSort, filter = ViewBag.Filters});
+    }
+
+        
+        #line default
+        #line hidden
+    }
+}
+#pragma warning restore 1591

@@ -1,0 +1,45 @@
+namespace ASP
+{
+    using System;
+    using System.Web;
+    using System.Web.Security;
+    using System.Web.UI;
+    using System.Web.UI.WebControls;
+    using System.Web.UI.WebControls.WebParts;
+    using System.Web.UI.HtmlControls;
+    using System.Web.Mvc;
+    using System.Web.Mvc.Ajax;
+    using System.Web.WebPages;
+    using System.Web.Mvc.Html;
+    using PagedList;
+    using PagedList.Mvc;
+    using Evmeto.Web.AutomationCatalogue.Models;
+    using Evmeto.Utilities;
+    
+    public class _Page_Views_Service_OfferingFolderTable_cshtml : System.Web.Mvc.WebViewPage<PagedList.IPagedList<Evmeto.Web.AutomationCatalogue.Models.Offering>>
+    {
+#line hidden
+        public _Page_Views_Service_OfferingFolderTable_cshtml()
+        {
+        }
+        protected global_asax ApplicationInstance
+        {
+            get
+            {
+                // Casts the running application to the site's global_asax type; this fails if the
+                // application is of another type.
+                return ((global_asax)(this.Context.ApplicationInstance));
+            }
+        }
+        
+        /// <summary>
+        /// Builds the link for another page of this table. It carries the current page size, sort
+        /// order, offering and compact flag, so paging keeps the same view, and it only swaps the
+        /// page number.
+        /// </summary>
+        private string GetPageUrl(int page)
+        {
+            return Url.Action("OfferingFolderTable", new {page=page, pageSize=ViewBag.PageSize, sort=ViewBag.CurrentSort, offeringId=ViewBag.OfferingID, compact=ViewBag.IsRequestForCompact });
+        }
+    }
+}

@@ -1,0 +1,141 @@
+namespace ASP
+{
+    using Microsoft.CSharp.RuntimeBinder;
+#line 1 "..\..\Search\WikiTable.cshtml"
+    using System;
+    
+#line default
+#line hidden
+    
+#line 2 "..\..\Search\WikiTable.cshtml"
+    
+#line default
+#line hidden
+    
+#line 3 "..\..\Search\WikiTable.cshtml"
+    
+#line default
+#line hidden
+    
+#line 4 "..\..\Search\WikiTable.cshtml"
+    
+#line default
+#line hidden
+    
+#line 5 "..\..\Search\WikiTable.cshtml"
+    
+#line default
+#line hidden
+    
+#line 6 "..\..\Search\WikiTable.cshtml"
+    using System.Web;
+    
+#line default
+#line hidden
+    
+#line 7 "..\..\Search\WikiTable.cshtml"
+    using System.Web.Mvc;
+    
+#line default
+#line hidden
+    
+#line 8 "..\..\Search\WikiTable.cshtml"
+    using System.Web.Mvc.Ajax;
+    
+#line default
+#line hidden
+    
+#line 9 "..\..\Search\WikiTable.cshtml"
+    using System.Web.Mvc.Html;
+    
+#line default
+#line hidden
+    
+#line 10 "..\..\Search\WikiTable.cshtml"
+    using System.Web.Optimization;
+    
+#line default
+#line hidden
+    
+#line 11 "..\..\Search\WikiTable.cshtml"
+    using System.Web.Routing;
+    
+#line default
+#line hidden
+    
+#line 12 "..\..\Search\WikiTable.cshtml"
+    using Evmeto.Web.AutomationCatalogue;
+    
+#line default
+#line hidden
+    
+#line 13 "..\..\Search\WikiTable.cshtml"
+    using Evmeto.Web.AutomationCatalogue.Helpers;
+    
+#line default
+#line hidden
+    
+#line 14 "..\..\Search\WikiTable.cshtml"
+    using Evmeto.Web.AutomationCatalogue.Models;
+    
+#line default
+#line hidden
+    using Microsoft.AspNet.Identity;
+    using Microsoft.AspNet.Identity.EntityFramework;
+    using Microsoft.AspNet.Identity.Owin;
+    using Microsoft.CSharp;
+    using Microsoft.Owin;
+    using Microsoft.Owin.Security;
+    using PagedList;
+    using PagedList.Mvc;
+    
+#line 15 "..\..\Search\WikiTable.cshtml"
+    using WebApplication4;
+    
+#line default
+#line hidden
+    using System;
+    using System.ComponentModel.DataAnnotations;
+    using System.Runtime.CompilerServices;
+    using System.Security;
+    using System.Security.Claims;
+    using System.Security.Permissions;
+    using System.Web;
+    using System.Web.Script.Serialization;
+    using System.Web.Configuration;
+    using System.Web.Razor;
+    using System.Web.Caching;
+    using System.Web.Hosting;
+    using System.Web.Http;
+    using System.Web.Http.Results;
+    using System.Web.Http.Routing;
+    using System.Web.Mvc;
+    using System.Web.Mvc.Ajax;
+    using System.Web.Mvc.Html;
+    using System.Web.Optimization;
+    using System.Web.Routing;
+    using System.Web.Security;
+    using System.Web.SessionState;
+    using System.Web.WebPages;
+    using System.Web.WebPages.Html;
+    using WebGrease;
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
+    [System.Web.WebPages.PageVirtualPathAttribute("~/Search/WikiTable.cshtml")]
+    public class _Page_Views_Search_WikiTable_cshtml : System.Web.Mvc.WebViewPage<PagedList.IPagedList<Evmeto.Web.AutomationCatalogue.Models.WikiItem>>
+    {
+        public _Page_Views_Search_WikiTable_cshtml()
+        {
+        }
+        protected global_asax ApplicationInstance
+        {
+            get
+            {
+                return ((global_asax)(Context.ApplicationInstance));
+            }
+        }
+        private string PageUrl(int page) {
+            return Url.Action("WikiTable", new { page = page, pageSize = ViewBag.PageSize, sort = ViewBag.CurrentSort, query = ViewBag.Query, tab = "docs" });
+        }
+    }
+}

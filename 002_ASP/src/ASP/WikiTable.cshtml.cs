@@ -1,0 +1,117 @@
+#pragma warning disable 1591
+
+namespace ASP
+{
+    using System;
+    using System.Web;
+    using System.Web.Helpers;
+    using System.Web.Mvc;
+    using System.Web.Mvc.Ajax;
+    using System.Web.Mvc.Html;
+    using System.Web.Optimization;
+    using System.Web.Routing;
+    using System.Web.Security;
+    using System.Web.UI;
+    using System.Web.WebPages;
+    using Evmeto.Common.Utilities;
+    using Evmeto.Management.Business;
+    using Evmeto.Management.Framework;
+    using Evmeto.Utility.Activation;
+    using Evmeto.Web.AutomationCatalogue.Controllers;
+    using Evmeto.Web.AutomationCatalogue.Models;
+    using Evmeto.Web.AutomationCatalogue.Utils;
+    using Evmeto.Web.AutomationPortal;
+    using Evmeto.Web.AutomationPortal.Controllers;
+    using Evmeto.Web.AutomationPortal.Helpers;
+    using Evmeto.Web.AutomationPortal.Models;
+    using Evmeto.Web.AutomationPortal.Utils;
+    using Evmeto.Web.AutomationPortal.Utils.Extensions;
+    using Evmeto.Web.AutomationPortal.Views.Shared.Helper_Partials;
+    using Newtonsoft.Json;
+    using PagedList;
+    using PagedList.Mvc;
+    
+    #line 3 "..\..\Views\Wiki\WikiTable.cshtml"
+    using Newtonsoft.Json.Linq;
+    
+    #line default
+    #line hidden
+    
+    #line 4 "..\..\Views\Wiki\WikiTable.cshtml"
+    using PortalViewModel = Evmeto.Web.AutomationCatalogue.Models.WikiProcessHierarchyItem;
+    
+    #line default
+    #line hidden
+    
+    #line 8 "..\..\Views\Wiki\WikiTable.cshtml"
+    using Process = Evmeto.Web.AutomationCatalogue.Models.Process;
+    
+    #line default
+    #line hidden
+    
+    #line 7 "..\..\Views\Wiki\WikiTable.cshtml"
+    using Publication = Evmeto.Web.AutomationCatalogue.Models.Publication;
+    
+    #line default
+    #line hidden
+    
+    #line 9 "..\..\Views\Wiki\WikiTable.cshtml"
+    using Subprocess = Evmeto.Web.AutomationCatalogue.Models.Subprocess;
+    
+    #line default
+    #line hidden
+    
+    #line 1 "..\..\Views\Wiki\WikiTable.cshtml"
+    using WikiItem = Evmeto.Web.AutomationCatalogue.Models.WikiItem;
+    
+    #line default
+    #line hidden
+    
+    #line 5 "..\..\Views\Wiki\WikiTable.cshtml"
+    using WikiPageHierarchy = Evmeto.Web.AutomationCatalogue.Models.WikiPageHierarchyViewModel;
+    
+    #line default
+    #line hidden
+    
+    #line 2 "..\..\Views\Wiki\WikiTable.cshtml"
+    using WikiPageViewModel = Evmeto.Web.AutomationCatalogue.Models.WikiPageViewModel;
+    
+    #line default
+    #line hidden
+    
+    
+    ///  <summary>
+    ///  _Page_Views_Wiki_WikiTable_cshtml
+    ///  </summary>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "3.0.0.0")]
+    [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Wiki/WikiTable.cshtml")]
+    public class _Page_Views_Wiki_WikiTable_cshtml : System.Web.Mvc.WebViewPage<PagedList.IPagedList<WikiItem>>
+    {
+        public _Page_Views_Wiki_WikiTable_cshtml()
+        {
+        }
+        protected global_asax ApplicationInstance
+        {
+            get
+            {
+                return ((global_asax)(Context.ApplicationInstance));
+            }
+        }
+private string GetPageUrl(int page)
+{
+
+
+
+
+
+#line 67 "..\..\Views\Wiki\WikiTable.cshtml"
+return Url.Action("WikiTable", new {page=page, PageSize=ViewBag.PageSize, CurrentSort=ViewBag.CurrentSort});
+
+#line default
+#line hidden
+}
+
+
+    }
+}
+#pragma warning restore 1591

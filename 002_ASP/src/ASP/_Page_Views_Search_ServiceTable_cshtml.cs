@@ -1,0 +1,82 @@
+namespace ASP
+{
+    #line 2 "XXX.cshtml"
+    using System;
+    
+    #line default
+    #line 1 "XXX.cshtml"
+
+    #line default
+    using System.Web;
+    using System.Web.Helpers;
+    using System.Web.Mvc;
+    using System.Web.Mvc.Ajax;
+    using System.Web.Mvc.Html;
+    #line 3 "XXX.cshtml"
+    using System.Web.Optimization;
+
+    #line default
+    using System.Web.Routing;
+    using WebGrease;
+    using PagedList;
+    using PagedList.Mvc;
+    using Evmeto.Web.AutomationCatalogue.Controllers;
+    using Evmeto.Web.AutomationCatalogue.ExpressionEngine;
+    using Evmeto.Web.AutomationCatalogue.Infrastructure;
+    using Evmeto.Web.AutomationCatalogue.Models;
+
+    #line 1 "YYY.cshtml"
+    using Resources;
+
+    #line default
+
+    #line 1 "ZZZ.cshtml"
+    using System.Web.UI.WebControls;
+
+    #line default
+
+    /// <summary>
+    /// Razor view page whose model is one page of services from PagedList.
+    /// </summary>
+    public class _Page_Views_Search_ServiceTable_cshtml : System.Web.Mvc.WebViewPage<PagedList.IPagedList<Evmeto.Web.AutomationCatalogue.Models.Service>>
+    {
+        public _Page_Views_Search_ServiceTable_cshtml()
+        {
+        }
+
+        /// <summary>
+        /// Casts the running application to global_asax; fails at runtime if the application is
+        /// another type.
+        /// </summary>
+        protected global_asax ApplicationInstance
+        {
+            get
+            {
+                return ((global_asax)(Context.ApplicationInstance));
+            }
+        }
+
+#line hidden
+
+        /// <summary>
+        /// Builds the URL for the given page number of the service table.
+        /// </summary>
+        private string GetPageUrl(int page)
+        {
+            // Each paging link carries the current page size, sort, query and tab, so moving to
+            // another page keeps them; a value missing from ViewBag adds nothing to the link.
+            return Url.Action("ServiceTable", new
+            {
+                // Return page number
+                page,
+                // Current page size
+                pageSize = ViewBag.PageSize,
+                // sort arguments
+                sortBy = ViewBag.CurrentSort,
+                // And any current query
+                query = ViewBag.Query,
+                tab = "services" // Conserve current tab
+            });
+        }
+    }
+}

@@ -1,0 +1,93 @@
+#pragma warning disable 1591
+
+namespace ASP
+{
+    #line hidden
+    using System.Web;
+    using System.Web.Helpers;
+    using System.Web.Mvc;
+    using System.Web.Mvc.Ajax;
+    using System.Web.Mvc.Html;
+    using System.Web.Optimization;
+    using System.Web.Routing;
+    using System.Web.Security;
+    using System.Web.UI;
+    using System.Web.WebPages;
+    using Evmeto.Common;
+    using Evmeto.Common.ServiceManager;
+    using Evmeto.AppCommon;
+    using Evmeto.OrchCommon;
+    using Evmeto.Web.AutomationCatalogue;
+    using Evmeto.Web.AutomationCatalogue.Examples;
+    using Evmeto.Web.AutomationCatalogue.Models;
+    using Evmeto.Web.AutomationCatalogue.Resources;
+    using Evmeto.Web.AutomationCatalogue.ViewModels;
+    using System.Web.UI.WebControls;
+    
+    #line 1 "..\..\_ViewStart.cshtml"
+    using Evmeto.Web.AutomationCatalogue;
+    
+    #line default
+    #line hidden
+    using Evmeto.Web.AutomationCatalogue.Extensions;
+    
+    #line 2 "..\..\_ViewStart.cshtml"
+    using Evmeto.Web.AutomationCatalogue.ViewModels;
+    
+    #line default
+    #line hidden
+    
+    #line 3 "..\..\_ViewStart.cshtml"
+    using Evmeto.Web.AutomationCatalogue.Models;
+    
+    #line default
+    #line hidden
+    
+    #line 4 "..\..\_ViewStart.cshtml"
+    using Evmeto.Web.AutomationCatalogue.Resources;
+    
+    #line default
+    #line hidden
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
+    [System.Web.WebPages.PageVirtualPathAttribute("~/Views/_ViewStart.cshtml")]
+    public class _Page_Views__ViewStart_cshtml : System.Web.Mvc.ViewStartPage
+    {
+        public _Page_Views__ViewStart_cshtml()
+        {
+        }
+
+        protected global_asax ApplicationInstance
+        {
+            get
+            {
+                return ((global_asax)(Context.ApplicationInstance));
+            }
+        }
+        public override void Execute()
+        {
+            
+            #line 5 "..\..\_ViewStart.cshtml"
+  
+    bool isCompact = Request.QueryString.Get("compact") != null && 
+                     Request.QueryString.Get("compact").AsBool();
+
+
+            
+            #line default
+            #line hidden
+            
+            #line 10 "..\..\_ViewStart.cshtml"
+
+Layout = (isCompact ? "~/Views/Shared/_CompactLayout.cshtml" : "~/Views/Shared/_Layout.cshtml");
+
+
+            
+            #line default
+            #line hidden
+WriteLiteral("  \r\n");
+
+        }
+    }
+}
+#pragma warning restore 1591

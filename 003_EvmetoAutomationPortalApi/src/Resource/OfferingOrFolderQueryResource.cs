@@ -1,0 +1,17 @@
+using Microsoft.AspNetCore.Mvc;
+
+namespace Evmeto.AutomationPortal.Api.Resource
+{
+    public class OfferingOrFolderQueryResource : QueryResource
+    {
+        /// <summary>
+        /// Defaults to sorting by creation time.
+        /// </summary>
+        public OfferingOrFolderQueryResource()
+        {
+            Sort = "Created";
+        }
+        [FromQuery(Name = "filter")]
+        public OfferingOrFolderFilterResource Filter { get; set; }
+    }
+}

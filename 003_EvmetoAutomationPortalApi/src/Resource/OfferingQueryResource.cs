@@ -1,0 +1,17 @@
+using Microsoft.AspNetCore.Mvc;
+
+namespace Evmeto.AutomationPortal.Api.Resource
+{
+    public class OfferingQueryResource : QueryResource
+    {
+        /// <summary>
+        /// Defaults to sorting by creation time.
+        /// </summary>
+        public OfferingQueryResource()
+        {
+            Sort = "Created";
+        }   
+        [FromQuery(Name = "filter")]
+        public OfferingFilterResource Filter { get; set; }
+    }
+}

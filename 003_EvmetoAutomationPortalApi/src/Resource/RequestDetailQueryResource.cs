@@ -1,0 +1,13 @@
+using Microsoft.AspNetCore.Mvc;
+
+namespace Evmeto.AutomationPortal.Api.Resource
+{
+    public class RequestDetailQueryResource
+    {
+        /// <summary>
+        /// Secure field data is left out unless the caller asks for it.
+        /// </summary>
+        [FromQuery(Name = "secureData")]
+        public bool? SecureData { get; set; } = false;
+    }
+}

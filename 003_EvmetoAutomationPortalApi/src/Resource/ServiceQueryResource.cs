@@ -1,0 +1,23 @@
+using Microsoft.AspNetCore.Mvc;
+
+namespace Evmeto.AutomationPortal.Api.Resource
+{
+    public class ServiceQueryResource:QueryResource
+    {
+        /// <summary>
+        /// Defaults to sorting by creation time.
+        /// </summary>
+        public ServiceQueryResource()
+        {
+            Sort = "Created";
+        }
+        [FromQuery(Name = "filter")]
+        public ServiceFilterResource Filter { get; set; }
+
+        /// <summary>
+        /// Bound from its own query key, outside the "filter" prefix.
+        /// </summary>
+        [FromQuery(Name = "filter.mobile.active")]
+        public bool MobileActive { get; set; }
+    }
+}

@@ -1,0 +1,192 @@
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Linq;
+using Evmeto.Web.AutomationCatalogue.Exceptions;
+using System.Web.Mvc;
+using Evmeto.Web.AutomationCatalogue.Models;
+using Evmeto.Web.AutomationCatalogue.Settings;
+using Evmeto.Web.AutomationCatalogue.Utils;
+using System.Security.Principal;
+using System.Data;
+using Evmeto.Web.AutomationCatalogue.ViewModels;
+using Evmeto.Web.AutomationCatalogue.Validation;
+using Evmeto.Web.AutomationCatalogue.Services.AdBrowse;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace Evmeto.Web.AutomationCatalogue.Controllers
+{
+    public partial class AdminController : BaseController
+    {
+        /// <summary>
+        /// Loads a query with its source-query parameters, text-field parameters and output
+        /// columns, each serialised as a JSON array string for the edit view.
+        /// </summary>
+        [HttpGet]
+        public ActionResult EditQuery(int? id) 
+        {
+            // Only allowed for Admins and DevAdmins
+            var claims = AuthorizationHelper.CreateClaims(User);
+
+            // Either role is enough; any other user is redirected instead of receiving an error
+            // response.
+            if (!claims.IsAdmin() && !claims.IsDevAuthorized())
+            {
+                return Redirect("~/Error/UnauthorizedRequest");
+            }
+
+            // Licence and portal settings are applied before the id is checked, so even a request
+            // without an id goes through licence validation first.
+            ValidateLicense(claims, false);
+            SetPortalSettings(claims);
+
+            // A missing id is a malformed request and is reported as bad request, unlike an
+            // unknown id, which is reported as not found.
+            if (id == null)
+            {
+                throw ExceptionFactory.BadRequest();
+            }
+
+            using (var db = new ApplicationDbContext())
+            {
+                Query query = db.Queries.Find(id);
+                if (query == null)
+                {
+                    throw ExceptionFactory.ResourceNotFound();
+                }
+
+                // Soft-deleted rows are filtered out here; each list may be empty, which produces
+                // an empty JSON array rather than an error.
+                List<QueryParameter> qps = db.QueryParameters.Where(x => x.QueryID == query.ID && x.Deleted == false).ToList();
+                List<FieldParameter> fps = db.FieldParameters.Where(x => x.QueryID == query.ID && x.Deleted == false).ToList();
+                List<QueryOutput> qos = db.QueryOutputs.Where(x => x.QueryID == query.ID && x.Deleted == false).ToList();
+ 
+                using (var writer = new JTokenWriter())
+                {
+                    writer.WriteStartArray();
+                    foreach (var queryParameter in qps)
+                    {
+                        // The output is matched by ID alone, without a Deleted filter, so a
+                        // parameter keeps pointing at a source column that has since been marked
+                        // deleted.
+                        var sourceOutput = db.QueryOutputs
+                            .Where(x => x.ID == queryParameter.QueryOutputID)
+                            .Select(x => x).FirstOrDefault();
+                        // The source query is looked up only when the output row exists; a missing
+                        // output therefore yields 0 and an empty name for all four Source fields.
+                        var query_ = sourceOutput == null ? null : db.Queries.Where(x => x.ID == sourceOutput.QueryID).Select(x => x).FirstOrDefault();
+                        writer.WriteStartObject();
+ 
+                        writer.WritePropertyName("ParameterId");
+                        writer.WriteValue(queryParameter.ID);
+ 
+                        writer.WritePropertyName("ParameterName");
+                        writer.WriteValue(queryParameter.ParameterName);
+ 
+                        writer.WritePropertyName("SourceQueryId");
+                        // A parameter whose source output or source query no longer exists is
+                        // still written, with 0 as the id so the view always receives a number.
+                        if (query_ != null)
+                        {
+                            writer.WriteValue(query_.ID);
+                        }
+                        else
+                        {
+                            writer.WriteValue(0);
+                        }
+                        
+                        writer.WritePropertyName("SourceQuery");
+                        if (query_ != null)
+                        {
+                            writer.WriteValue(query_.Name);
+                        }
+                        else
+                        {
+                            writer.WriteValue("");
+                        }
+
+                        writer.WritePropertyName("SourceQueryOutputId");
+                        if (sourceOutput != null)
+                        {
+                            writer.WriteValue(sourceOutput.ID);
+                        }
+                        else
+                        {
+                            writer.WriteValue(0);
+                        }
+
+                        writer.WritePropertyName("SourceQueryOutput");
+                        if (sourceOutput != null)
+                        {
+                            writer.WriteValue(sourceOutput.ColumnName);
+                        }
+                        else
+                        {
+                            writer.WriteValue("");
+                        }
+
+                        writer.WriteEndObject();
+                    }
+
+                    writer.WriteEndArray();
+                    // The writer built a single top-level array, so its root token is always a
+                    // JArray.
+                    JArray jq = (JArray)writer.Token;
+
+                    using (var textWriter = new JTokenWriter())
+                    {
+                        textWriter.WriteStartArray();
+                        foreach (var fp in fps)
+                        {
+                            textWriter.WriteStartObject();
+
+                            textWriter.WritePropertyName("ParameterId");
+                            textWriter.WriteValue(fp.ID);
+
+                            textWriter.WritePropertyName("ParameterName");
+                            textWriter.WriteValue(fp.ParameterName);
+
+                            textWriter.WritePropertyName("TextFieldName");
+                            textWriter.WriteValue(fp.FieldName);
+
+                            textWriter.WriteEndObject();
+                        }
+
+                        textWriter.WriteEndArray();
+                        JArray ja = (JArray)textWriter.Token;
+
+                        using (var outputWriter = new JTokenWriter())
+                        {
+                            outputWriter.WriteStartArray();
+                            foreach (var qo in qos)
+                            {
+                                outputWriter.WriteStartObject();
+
+                                outputWriter.WritePropertyName("OutputId");
+                                outputWriter.WriteValue(qo.ID);
+
+                                outputWriter.WritePropertyName("OutputName");
+                                outputWriter.WriteValue(qo.ColumnName);
+
+                                outputWriter.WriteEndObject();
+                            }
+                            outputWriter.WriteEndArray();
+                            JArray jqo = (JArray)outputWriter.Token;
+
+                            // The view is rendered inside the context's using block because the
+                            // Query entity is passed on directly and may still need the context
+                            // while the page is built.
+                            return View(new QueryRequest
+                            {
+                                Query = query,
+                                QueryParameters = jq.ToString(),
+                                TextParameters = ja.ToString(),
+                                QueryOutputs = jqo.ToString()
+                            });
+                        }
+                    }
+                }
+            }
+        }
+    }
+}
