@@ -4,12 +4,17 @@ using System.Text.Json.Serialization;
 using AspNetCoreRateLimit;
 using AutoMapper;
 using Evmeto.AutomationPortal.Api.Converter;
-using Evmeto.AutomationPortal.Api.Domain.Interceptor;
+using Evmeto.AutomationPortal.Api.Database;
+using Evmeto.AutomationPortal.Api.Domain.Database;
+using Evmeto.AutomationPortal.Api.Domain.Permission;
 using Evmeto.AutomationPortal.Api.Domain.Repository;
 using Evmeto.AutomationPortal.Api.Domain.Service;
-using Evmeto.AutomationPortal.Api.Domain.Settings;
-using Evmeto.AutomationPortal.Api.Domain.Utils;
 using Evmeto.AutomationPortal.Api.Extension;
+using Evmeto.AutomationPortal.Api.Licensing;
+using Evmeto.AutomationPortal.Api.Middleware;
+using Evmeto.AutomationPortal.Api.Permission;
+using Evmeto.AutomationPortal.Api.Persistence.Context;
+using Evmeto.AutomationPortal.Api.Persistence.Repository;
 using Evmeto.AutomationPortal.Api.Resource;
 using Evmeto.AutomationPortal.Api.Service;
 using Microsoft.AspNetCore.Builder;
@@ -28,8 +33,10 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.AzureAppServices;
+using Microsoft.Extensions.Options;
 using MR.AspNetCore.Pagination;
 using MR.EntityFrameworkCore.KeysetPagination;
+using Swashbuckle.AspNetCore.SwaggerGen;
 using Resources = Evmeto.AutomationPortal.Api.Resources;
 
 namespace Evmeto.AutomationPortal.Api
@@ -47,7 +54,7 @@ namespace Evmeto.AutomationPortal.Api
 		public void ConfigureServices(IServiceCollection services)
 		{
 			//configure EF
-			services.AddDbContext<PortalDBContext>(ConfigureDbContextOptions);
+			services.AddDbContext<AppDbContext>(ConfigureDbContextOptions);
 
 			//configure MVC
 			services.AddControllers().AddJsonOptions(opt => { opt.JsonSerializerOptions.Converters.Add(new JsonDateTimeConverter()); });
@@ -73,18 +80,11 @@ namespace Evmeto.AutomationPortal.Api
 				};
 			});
 
-			//Validation
-			services.AddSingleton<IValidationEngine, ValidationEngine>();
-			services.AddScoped<IRequestInputValidator, RequestInputValidator>();
+			services.AddHttpContextAccessor();
 			services.AddScoped<IGraphClient, GraphClient>();
-			services.AddScoped<IMarkDownRenderer, MarkDownRenderer>();
 
 			//AutoMapper
-			services.AddAutoMapper(typeof(IRequestInterceptor<>));
-
-			//Request Interceptors
-			services.AddScoped<IValidationInterceptor, ValidationInterceptor>();
-			services.AddScoped<IAutoApprovalInterceptor, AutoApprovalInterceptor>();
+			services.AddAutoMapper(typeof(Startup));
 
 			//API versioning
 			services.AddApiVersioning(setup =>
@@ -115,11 +115,11 @@ namespace Evmeto.AutomationPortal.Api
 				c.CanChangeSizeFromQuery = true;
 			});
 
-			services.AddScoped<IConfigRepository, ConfigRepository>();
+			services.AddSwaggerGen();
+			services.AddTransient<IConfigureOptions<SwaggerGenOptions>, ConfigureSwaggerOptions>();
 
-			services.AddScoped<IAdConfigSvc, AdConfigSvc>();
-			services.AddScoped<IADApplicationSvc, ADApplicationSvc>();
-			services.AddScoped<ILicenseConfigSvc, LicenseConfigSvc>();
+			services.AddScoped<IConfigRepository, ConfigRepository>();
+			services.AddScoped<IUnitOfWork, UnitOfWork>();
 
 			// needed to load configuration from appsettings.json
 			services.AddOptions();
@@ -129,14 +129,14 @@ namespace Evmeto.AutomationPortal.Api
 
 			//load general configuration from appsettings.json
 			services.Configure<IpRateLimitOptions>(Configuration.GetSection("IpRateLimiting"));
+			if (Convert.ToBoolean(Configuration["Throttling:EnableThrottling"]))
+			{
+				services.AddInMemoryRateLimiting();
+				services.AddSingleton<IRateLimitConfiguration, RateLimitConfiguration>();
+			}
 
 			//licensing
-			services.AddScoped<ILicensingSvc, LicensingSvc>();
-			services.AddScoped<ILicenseHash, LicenseHash>();
-			services.AddScoped<ILicenseKeyValidator, LicenseKeyValidator>();
-
-			//email template
-			services.AddScoped<IEmailTemplateRepository, EmailTemplateRepository>();
+			services.AddScoped<ILicenseSvc, LicenseSvc>();
 
 			//request
 			services.AddScoped<IRequestRepository, RequestRepository>();
@@ -145,10 +145,12 @@ namespace Evmeto.AutomationPortal.Api
 			//services
 			services.AddScoped<IFieldSvc, FieldSvc>();
 			services.AddScoped<IServiceRepository, ServiceRepository>();
-			services.AddScoped<IRequestHistorySvc, RequestHistorySvc>();
+			services.AddScoped<IFieldRepository, FieldRepository>();
+			services.AddScoped<ICustomQueryService, CustomQueryService>();
 
 			//offering
-			services.AddScoped<ICategoryOfferingSvc, CategoryOfferingSvc>();
+			services.AddScoped<IOfferingSvc, OfferingSvc>();
+			services.AddScoped<IOfferingFolderSvc, OfferingFolderSvc>();
 			services.AddScoped<IOfferingRepository, OfferingRepository>();
 
 			//service
@@ -156,21 +158,11 @@ namespace Evmeto.AutomationPortal.Api
 
 			//favorite
 			services.AddScoped<IFavoriteSvc, FavoriteSvc>();
-
-			//integrations
-			services.AddScoped<IEmailIntegrationSvc, EmailIntegrationSvc>();
-			services.AddScoped<IEmailSender, EmailSender>();
-
-			//img
-			services.AddScoped<IImageSvc, ImageSvc>();
+			services.AddScoped<IFavoriteRepository, FavoriteRepository>();
 
 			//user
-			services.AddScoped<IUserClaimsSvc, UserClaimsSvc>();
-			services.AddScoped<IUserSvc, UserSvc>();
-			services.AddScoped<IUserCache, UserCache>();
-			// Singleton while the user cache around it is scoped, so whatever it holds outlives a
-			// single request.
-			services.AddSingleton<ICachedUserStoreRequest, CachedUserStoreRequest>();
+			services.AddScoped<IPermissionSvc, PermissionSvc>();
+			services.AddGroupUserCache(Configuration);
 
 			//auth
 			services.AddScoped<IAuthSvc, AuthSvc>();
@@ -213,7 +205,7 @@ namespace Evmeto.AutomationPortal.Api
 			app.UseAuthorization();
 
 			//licensing
-			app.UseLicensing();
+			app.UseMiddleware<LicensingMiddleware>();
 
 			app.UseEndpoints(endpoints => { endpoints.MapControllers(); });
 		}

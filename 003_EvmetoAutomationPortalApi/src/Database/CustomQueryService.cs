@@ -21,7 +21,7 @@ namespace Evmeto.AutomationPortal.Api.Database
         /// </summary>
         private const int PageSize = 50;
 
-        public SqlConnection BuildSqlConnection(Query query)
+        public SqlConnection BuildSqlConnection(Domain.Model.Query query)
         {
             EnsureArg.IsNotNull(query, nameof(query));
 
@@ -33,7 +33,7 @@ namespace Evmeto.AutomationPortal.Api.Database
 
             // Any other authentication type leaves integrated security at the builder default and
             // sets no credentials.
-            if (query.AuthenticationType == SqlAuthenticationType.UsernameAndPassword)
+            if (query.AuthenticationType == SqlAuthenticationType.SqlAuthentication)
             {
                 builder.IntegratedSecurity = false;
                 builder.UserID = query.Login;
@@ -47,7 +47,7 @@ namespace Evmeto.AutomationPortal.Api.Database
             return new SqlConnection(builder.ConnectionString);
         }
 
-        public SqlCommand BuildSqlCommand(SqlConnection connection, Query query, IList<CustomQueryParameter> parameters, int queryTimeOut)
+        public SqlCommand BuildSqlCommand(SqlConnection connection, Domain.Model.Query query, IList<CustomQueryParameter> parameters, int queryTimeOut)
         {
             EnsureArg.IsNotNull(connection, nameof(connection));
             EnsureArg.IsNotNull(query, nameof(query));
@@ -57,7 +57,7 @@ namespace Evmeto.AutomationPortal.Api.Database
             var command = new SqlCommand(query.SqlQuery, connection)
             {
                 CommandTimeout = queryTimeOut,
-                CommandType = query.CommandType == SqlCommandType.Text ? CommandType.Text : CommandType.StoredProcedure
+                CommandType = query.CommandType == SqlCommandType.SqlQuery ? CommandType.Text : CommandType.StoredProcedure
             };
 
             // Fails when parameters is null, since the loop reads it without a check.
@@ -98,7 +98,7 @@ namespace Evmeto.AutomationPortal.Api.Database
             if (dataTable == null)
                 return new DataTable();
 
-            var resultRows = dataTable.AsEnumerable();
+            IEnumerable<DataRow> resultRows = dataTable.AsEnumerable();
             totalCount = dataTable.Rows.Count;
 
             if (!string.IsNullOrEmpty(query.Search))

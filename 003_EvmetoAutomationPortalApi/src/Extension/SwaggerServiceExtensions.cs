@@ -28,7 +28,7 @@ namespace Evmeto.AutomationPortal.Api.Extension
 					options.DocExpansion(Swashbuckle.AspNetCore.SwaggerUI.DocExpansion.None);
 					var swaggerConfiguration = configuration.GetSection("Swagger");
 
-					options.SwaggerEndpoint("/swagger/internal/swagger.json",
+					options.SwaggerEndpoint("/swagger/internal/v1/swagger.json",
 						swaggerConfiguration.GetValue<string>("DocumentationTitle"));
 					// An empty prefix serves the UI at the site root.
 					options.RoutePrefix = string.Empty;

@@ -9,6 +9,8 @@ using Microsoft.Extensions.Options;
 
 namespace Evmeto.AutomationPortal.Api.Mapping
 {
+    using Service = Evmeto.AutomationPortal.Api.Domain.Model.Service;
+
     /// <summary>
     /// Model/Resource mapping profile
     /// </summary>

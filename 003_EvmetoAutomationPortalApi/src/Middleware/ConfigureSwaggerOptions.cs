@@ -31,6 +31,11 @@ public class ConfigureSwaggerOptions : IConfigureNamedOptions<SwaggerGenOptions>
             // Swagger JSON.
             options.SwaggerDoc(description.GroupName, CreateVersionInfo(description));
         }
+
+        // Controllers name their Swagger tag in ApiExplorerSettings.GroupName, so documents are
+        // chosen by API version rather than by group name.
+        options.DocInclusionPredicate((documentName, api) => $"v{api.GetApiVersion()?.MajorVersion}" == documentName);
+        options.TagActionsBy(api => new[] { api.GroupName ?? api.ActionDescriptor.RouteValues["controller"] });
     }
 
     /// <summary>

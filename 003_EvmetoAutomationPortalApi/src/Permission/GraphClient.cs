@@ -37,7 +37,7 @@ public class GraphClient : IGraphClient
                 var names = await TryTransitiveMemberOf();
                 return names;
             }
-            catch (Microsoft.Graph.ServiceException e)
+            catch (Microsoft.Kiota.Abstractions.ApiException e)
             {
                 var message = string.Format(CultureInfo.InvariantCulture, Resources.GraphClientGroupError, e.Message);
                 _logger.LogError(e, message);
@@ -74,19 +74,18 @@ public class GraphClient : IGraphClient
         var userMemberOfPage = await _graphServiceClient
             .Me
             .TransitiveMemberOf
-            .Request()
             .GetAsync();
 
-        names.AddRange(userMemberOfPage
-            .OfType<Microsoft.Graph.Group>()
+        names.AddRange(userMemberOfPage.Value
+            .OfType<Microsoft.Graph.Models.Group>()
             .Select(x => x.DisplayName)
             .Where(name => !string.IsNullOrEmpty(name)));
 
-        while (userMemberOfPage.NextPageRequest != null)
+        while (userMemberOfPage.OdataNextLink != null)
         {
-            userMemberOfPage = await userMemberOfPage.NextPageRequest.GetAsync();
-            names.AddRange(userMemberOfPage
-                .OfType<Microsoft.Graph.Group>()
+            userMemberOfPage = await _graphServiceClient.Me.TransitiveMemberOf.WithUrl(userMemberOfPage.OdataNextLink).GetAsync();
+            names.AddRange(userMemberOfPage.Value
+                .OfType<Microsoft.Graph.Models.Group>()
                 .Select(x => x.DisplayName)
                 .Where(name => !string.IsNullOrEmpty(name)));
         }

@@ -3,7 +3,6 @@ using EnsureThat;
 using Evmeto.AutomationPortal.Api.Domain.Exception;
 using Evmeto.AutomationPortal.Api.Domain.Model;
 using Evmeto.AutomationPortal.Api.Domain.Permission;
-using Evmeto.AutomationPortal.Api.Swagger.Test;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.Logging;
@@ -155,11 +154,11 @@ namespace Evmeto.AutomationPortal.Api.Permission
 
             foreach (var offering in offerings)
             {
-                // Any offering type other than Asset or Folder aborts the whole listing with a
+                // Any offering type other than Offering or Folder aborts the whole listing with a
                 // PermissionException rather than being skipped.
                 var result = offering.OfferingType switch
                 {
-                    OfferingType.Asset => await IsOfferingAuthorizedAsync(offering, groupType, includeDeveloperRole),
+                    OfferingType.Offering => await IsOfferingAuthorizedAsync(offering, groupType, includeDeveloperRole),
                     OfferingType.Folder => await IsFolderAuthorizedAsync(offering, groupType, includeDeveloperRole),
                     _ => throw new PermissionException($"Invalid offering type {offering.OfferingType}.")
                 };

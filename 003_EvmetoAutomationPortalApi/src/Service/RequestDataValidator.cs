@@ -63,17 +63,17 @@ namespace Evmeto.AutomationPortal.Api.Service
                 }
 
                 // Field types not listed here are accepted without any value check.
-                switch (field.Type)
+                switch ((FieldType)field.Type)
                 {
                     case FieldType.TextBox:
-                    case FieldType.SecureString:
+                    case FieldType.SecureTextBox:
                         ValidateTextBox(field, requestField);
                         break;
-                    case FieldType.ComboBox:
-                    case FieldType.DropDown:
+                    case FieldType.ListSingleSelection:
+                    case FieldType.RadioButton:
                         ValidateSingleSelection(field, requestField);
                         break;
-                    case FieldType.MultipleValueComboBox:
+                    case FieldType.ListMultipleSelection:
                         ValidateMultipleSelection(field, requestField);
                         break;
                 }

@@ -1,5 +1,3 @@
-using Evmeto.AutomationPortal.Api.Domain.React;
-using Evmeto.AutomationPortal.Api.Extensions;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq;

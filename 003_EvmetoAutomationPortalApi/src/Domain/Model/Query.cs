@@ -21,7 +21,7 @@ namespace Evmeto.AutomationPortal.Api.Domain.Model
         public string InitialCatalog { get; set; } = null!;
 
         /// <summary>
-        /// Username and password apply only when this selects UsernameAndPassword.
+        /// Username and password apply only when this selects SqlAuthentication.
         /// </summary>
         public SqlAuthenticationType AuthenticationType { get; set; }
 

@@ -1,4 +1,3 @@
-using Evmeto.AutomationPortal.Api.Domain.React;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
 

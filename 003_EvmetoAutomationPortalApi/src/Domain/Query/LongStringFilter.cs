@@ -30,7 +30,7 @@ namespace Evmeto.AutomationPortal.Api.Domain.Query
         public virtual System.Linq.Expressions.Expression BuildExpression(System.Linq.Expressions.Expression expressionBody, System.Reflection.PropertyInfo targetProperty, System.Reflection.PropertyInfo filterProperty, object value)
         {
             // Compare is null, so StringFilter applies its default string comparison.
-            var filter = new StringFilter
+            var filter = new AutoFilterer.Types.StringFilter
             {
                 Contains = Contains,
                 NotContains = NotContains,

@@ -4,6 +4,8 @@ using System.Reflection;
 
 namespace Evmeto.AutomationPortal.Api.Persistence.Context;
 
+using Service = Evmeto.AutomationPortal.Api.Domain.Model.Service;
+
 /// <summary>
 /// Entity Framework context for the portal; every DateTime read back is marked UTC.
 /// </summary>

@@ -49,9 +49,10 @@ namespace Evmeto.AutomationPortal.Api.Persistence.Repository
             {
                 throw new ResourceForbiddenException(string.Format(Resources.ResourceForbidden, "Offering", field.Offering!.Id));
             }
-            // Only list, table and text search fields carry a lookup query; any other type is
+            // Only list and table fields carry a lookup query; any other type is
             // rejected.
-            if (field.Type != FieldType.ListSingleSelection && field.Type != FieldType.ListMultipleSelection && field.Type != FieldType.TableMultipleSelection && field.Type != FieldType.TableSingleSelection && field.Type != FieldType.TextSearch)
+            var fieldType = (FieldType)field.Type;
+            if (fieldType != FieldType.ListSingleSelection && fieldType != FieldType.ListMultipleSelection && fieldType != FieldType.TableMultipleSelection && fieldType != FieldType.TableSingleSelection)
             {
                 throw new FieldTypeException("Invalid field type. Valid field types: List (Single Selection), List (Multiple Selection), Table (Single Selection), Table (Multiple Selection)");  
             }

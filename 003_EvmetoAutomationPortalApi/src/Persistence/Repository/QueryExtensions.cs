@@ -15,7 +15,7 @@ namespace Evmeto.AutomationPortal.Api.Persistence.Repository
         /// Turns a sort like "name desc, id" into {Name: Descending, Id: Ascending}, using the
         /// property's declared casing. An empty or null sort gives an empty dictionary.
         /// </summary>
-        public static IDictionary<string, SortOrder> GetSortDictionary<T>(this Query query)
+        public static IDictionary<string, SortOrder> GetSortDictionary<T>(this Domain.Query.Query query)
         {
             var sortDictionary = new Dictionary<string, SortOrder>();
             if (string.IsNullOrWhiteSpace(query?.Sort))

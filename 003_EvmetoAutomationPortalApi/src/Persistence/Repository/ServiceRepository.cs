@@ -10,6 +10,8 @@ using MR.EntityFrameworkCore.KeysetPagination;
 
 namespace Evmeto.AutomationPortal.Api.Persistence.Repository;
 
+using Service = Evmeto.AutomationPortal.Api.Domain.Model.Service;
+
 /// <summary>
 /// Reads services for the current user: administrators and developers see every active service,
 /// everyone else only services reached through an offering they are authorized for.
@@ -33,7 +35,7 @@ public class ServiceRepository : RepositoryBase, IServiceRepository
     /// </summary>
     public async Task<QueryResult<Service>> GetServicesAsync(ServiceQuery query)
     {
-        IDictionary<string, SortOrder> sort = query.GetSortDictionary();
+        IDictionary<string, SortOrder> sort = query.GetSortDictionary<Service>();
 
         IQueryable<Service> queryable;
 
