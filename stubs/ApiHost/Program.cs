@@ -1,8 +1,13 @@
-// Stand-in host for the Portal API: starts its Startup on SQLite (SqliteStartup), bound to 127.0.0.1.
+// Stand-in host for the Portal API: starts its Startup on SQLite (SqliteStartup), bound to 127.0.0.1,
+// together with the sign-in stand-in (Azure AD and Graph) that its settings point at.
 using Evmeto.Stubs.ApiHost;
+using Evmeto.Stubs.SignIn;
 
-Host.CreateDefaultBuilder(args)
+var host = Host.CreateDefaultBuilder(args)
     .ConfigureAppConfiguration(config => config.AddJsonFile(Path.Combine(AppContext.BaseDirectory, "stubs.settings.json"), optional: false))
     .ConfigureWebHostDefaults(webBuilder => webBuilder.UseStartup<SqliteStartup>())
-    .Build()
-    .Run();
+    .Build();
+
+var configuration = host.Services.GetRequiredService<IConfiguration>();
+await using var signIn = await SignInServer.StartAsync(configuration.GetValue<int>("Stubs:SignInPort"));
+await host.RunAsync();

@@ -1,9 +1,9 @@
-using System.IdentityModel.Tokens.Jwt;
 using System.Security.Claims;
+using System.Text.Json;
 using Evmeto.AutomationPortal.Api.Domain.Model;
 using Evmeto.AutomationPortal.Api.Persistence.Context;
 using Evmeto.Stubs.ApiHost;
-using Microsoft.AspNetCore.Authentication.JwtBearer;
+using Evmeto.Stubs.SignIn;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
@@ -11,8 +11,6 @@ using Microsoft.AspNetCore.TestHost;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
-using Microsoft.IdentityModel.Protocols.OpenIdConnect;
-using Microsoft.IdentityModel.Tokens;
 using Xunit;
 
 namespace Evmeto.AutomationPortal.Tests.Api;
@@ -23,36 +21,29 @@ namespace Evmeto.AutomationPortal.Tests.Api;
 /// </summary>
 public sealed class ApiFixture : IDisposable
 {
-    public const string Issuer = "https://login.test/tenant/v2.0";
-    public static readonly SymmetricSecurityKey SigningKey = new(new byte[32].Select((_, i) => (byte)(i * 7 + 1)).ToArray());
-
     private readonly string _databaseFile = Path.Combine(Path.GetTempPath(), $"portal-api-{Guid.NewGuid():N}.db");
 
     public ApiFixture()
     {
+        SignIn = SignInServer.StartAsync(0).GetAwaiter().GetResult();
         Host = new HostBuilder()
             .ConfigureAppConfiguration(config => config
                 .AddJsonFile(Path.Combine(AppContext.BaseDirectory, "appsettings.json"))
                 .AddInMemoryCollection(new Dictionary<string, string>
                 {
                     ["ConnectionStrings:PortalSqlite"] = $"Data Source={_databaseFile}",
+                    ["AzureAd:Instance"] = SignIn.Address + "/",
+                    ["AzureAd:TenantId"] = SignIn.Tenant,
                     ["AzureAd:RequireHttpsMetadata"] = "false",
+                    ["Graph:BaseUrl"] = SignIn.Address + "/v1.0",
                 }))
-            .ConfigureWebHost(web => web
-                .UseTestServer()
-                .UseStartup<SqliteStartup>()
-                // Tokens are signed with a test key here; the sign-in stand-in is tested elsewhere.
-                .ConfigureTestServices(services => services.PostConfigure<JwtBearerOptions>(JwtBearerDefaults.AuthenticationScheme, options =>
-                {
-                    options.Configuration = new OpenIdConnectConfiguration { Issuer = Issuer };
-                    options.Configuration.SigningKeys.Add(SigningKey);
-                    options.TokenValidationParameters.ValidIssuer = Issuer;
-                    options.TokenValidationParameters.IssuerSigningKey = SigningKey;
-                    options.TokenValidationParameters.ValidateAudience = false;
-                })))
+            .ConfigureWebHost(web => web.UseTestServer().UseStartup<SqliteStartup>())
             .Start();
         Seed();
     }
+
+    /// <summary>The sign-in stand-in (Azure AD and Graph) the API's settings point at.</summary>
+    public SignInServer SignIn { get; }
 
     public IHost Host { get; }
 
@@ -60,19 +51,21 @@ public sealed class ApiFixture : IDisposable
 
     public Catalogue Data { get; } = new();
 
-    public static string Token(string name, params string[] roles)
+    /// <summary>An access token for the API, issued by the sign-in stand-in to a user of its users file.</summary>
+    public async Task<string> TokenAsync(string user)
     {
-        var claims = new List<Claim> { new("name", name), new(ClaimTypes.NameIdentifier, name) };
-        claims.AddRange(roles.Select(role => new Claim("roles", role)));
-        var token = new JwtSecurityToken(Issuer, "api", claims, DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow.AddHours(1),
-            new SigningCredentials(SigningKey, SecurityAlgorithms.HmacSha256));
-        return new JwtSecurityTokenHandler().WriteToken(token);
+        using var http = new HttpClient();
+        var response = await http.PostAsync($"{SignIn.Address}/{SignIn.Tenant}/oauth2/v2.0/token", new FormUrlEncodedContent(new Dictionary<string, string>
+        {
+            ["grant_type"] = "password", ["username"] = user, ["client_id"] = "api://evmeto-automation-portal",
+        }));
+        return JsonDocument.Parse(await response.Content.ReadAsStringAsync()).RootElement.GetProperty("access_token").GetString();
     }
 
     /// <summary>
     /// A DI scope whose current request is signed in as the given user; query holds the request's query string.
     /// </summary>
-    public UserScope As(string name, string[] roles, string query = "")
+    public UserScope As(string name, string[] roles, string query = "", string token = null)
     {
         var scope = Host.Services.CreateScope();
         var identity = new ClaimsIdentity(
@@ -80,6 +73,7 @@ public sealed class ApiFixture : IDisposable
             "Test");
         var context = new DefaultHttpContext { RequestServices = scope.ServiceProvider, User = new ClaimsPrincipal(identity) };
         context.Request.QueryString = new QueryString(query);
+        context.Request.Headers.Authorization = token == null ? default : "Bearer " + token;
         scope.ServiceProvider.GetRequiredService<IHttpContextAccessor>().HttpContext = context;
         return new UserScope(scope, context);
     }
@@ -87,6 +81,7 @@ public sealed class ApiFixture : IDisposable
     public void Dispose()
     {
         Host.Dispose();
+        SignIn.DisposeAsync().AsTask().Wait();
         Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
         File.Delete(_databaseFile);
     }

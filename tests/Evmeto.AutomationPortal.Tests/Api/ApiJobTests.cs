@@ -53,7 +53,7 @@ public class ApiJobTests
         var client = _api.Client;
         Assert.Equal(HttpStatusCode.Unauthorized, (await client.GetAsync("/v1/services")).StatusCode);
 
-        client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", ApiFixture.Token("olive", "operator"));
+        client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", await _api.TokenAsync("olive"));
         var response = await client.GetAsync("/v1/services");
 
         Assert.Equal(HttpStatusCode.Forbidden, response.StatusCode);

@@ -227,6 +227,18 @@ public class ApiRuleTests
         }
     }
 
+    [Fact]
+    public async Task GroupsComeFromGraphForThePlainUserAcrossPages()
+    {
+        const string olive = "11111111-0000-4000-8000-000000000002";
+        using var scope = _api.As(olive, Operator, token: await _api.TokenAsync("olive"));
+
+        Assert.Equal(new[] { "vm-users", "storage-users", "staff" }, await scope.Services.GetRequiredService<IGraphClient>().TransitiveMemberOf());
+        var permissions = scope.Services.GetRequiredService<IPermissionSvc>();
+        Assert.True(await permissions.IsOfferingAuthorizedAsync(new Offering { AdSecurityGroup = "staff" }));
+        Assert.False(await permissions.IsOfferingAuthorizedAsync(new Offering { AdSecurityGroup = "vm-admins" }));
+    }
+
     private class ErrorMapping : PortalApiControllerBase
     {
         public ObjectResult Map(BaseResponse response) => CheckError(response);
