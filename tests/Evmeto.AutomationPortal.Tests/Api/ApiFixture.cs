@@ -4,6 +4,7 @@ using Evmeto.AutomationPortal.Api.Domain.Model;
 using Evmeto.AutomationPortal.Api.Persistence.Context;
 using Evmeto.Stubs.ApiHost;
 using Evmeto.Stubs.SignIn;
+using Evmeto.Stubs.SqlServer;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
@@ -26,6 +27,8 @@ public sealed class ApiFixture : IDisposable
     public ApiFixture()
     {
         SignIn = SignInServer.StartAsync(0).GetAwaiter().GetResult();
+        System.IO.Directory.CreateDirectory(SqlServerData);
+        SqlServer = new TdsListener(0, SqlServerData, "portal", "portal-pw");
         Host = new HostBuilder()
             .ConfigureAppConfiguration(config => config
                 .AddJsonFile(Path.Combine(AppContext.BaseDirectory, "appsettings.json"))
@@ -44,6 +47,11 @@ public sealed class ApiFixture : IDisposable
 
     /// <summary>The sign-in stand-in (Azure AD and Graph) the API's settings point at.</summary>
     public SignInServer SignIn { get; }
+
+    /// <summary>The SQL Server stand-in that field queries run on, with its SQLite catalogs in SqlServerData.</summary>
+    public TdsListener SqlServer { get; }
+
+    public string SqlServerData { get; } = Path.Combine(Path.GetTempPath(), $"portal-sql-{Guid.NewGuid():N}");
 
     public IHost Host { get; }
 
@@ -82,8 +90,10 @@ public sealed class ApiFixture : IDisposable
     {
         Host.Dispose();
         SignIn.DisposeAsync().AsTask().Wait();
+        SqlServer.Dispose();
         Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
         File.Delete(_databaseFile);
+        System.IO.Directory.Delete(SqlServerData, true);
     }
 
     private void Seed()
