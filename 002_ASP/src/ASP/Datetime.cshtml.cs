@@ -20,13 +20,6 @@ namespace ASP {
     
     #line default
     #line hidden
-    using Evmeto.Web.AutomationPortal;
-    using Evmeto.Web.AutomationPortal.Schedule;
-    using Evmeto.Web.AutomationPortal.Schedule.Models;
-    using Evmeto.Web.AutomationPortal.WgtSearch;
-    using Evmeto.Web.AutomationPortal.Migration;
-    using Evmeto.Web.AutomationPortal.Models;
-    using Microsoft.AspNet.SignalR;
     
     
     #line 8 "..\..\Views\Shared\DisplayTemplates\Datetime.cshtml"
@@ -42,7 +35,6 @@ namespace ASP {
     #line hidden
     
     #line 3 "..\..\Views\Shared\DisplayTemplates\Datetime.cshtml"
-    using Evmeto.Onboarding;
     
     #line default
     #line hidden
@@ -65,7 +57,6 @@ namespace ASP {
     #line hidden
     
     #line 7 "..\..\Views\Shared\DisplayTemplates\Datetime.cshtml"
-    using Evmeto.Web.AutomationCatalogue.Models.Common;
     
     #line default
     #line hidden
@@ -75,7 +66,6 @@ namespace ASP {
     
     #line default
     #line hidden
-    using WebGrease;
     
     #line 1 "..\..\Views\Shared\DisplayTemplates\Datetime.cshtml"
     

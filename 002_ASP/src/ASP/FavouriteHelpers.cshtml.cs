@@ -10,7 +10,6 @@ namespace ASP {
     using System.Web.Mvc.Html;
     using System.Web.Optimization;
     using System.Web.Routing;
-    using WebMatrix.WebData;
     
     
     /// <summary>

@@ -12,12 +12,9 @@ using Evmeto.Web;
     using Evmeto.Web.AutomationCatalogue.Extensions;
     using Evmeto.Web.AutomationCatalogue.Models;
     using Evmeto.Web.AutomationCatalogue.Utils;
-    using Evmeto.Web.AutomationCatalogue.Utils.Extensions;
     using Evmeto.Web.AutomationCatalogue.ViewModels;
-    using Evmeto.Web.AutomationPortal.Utils;
     
     #line 2 "..\..\Admin\Fields\Fields.cshtml"
-    using Evmeto.Web.Orchestrator;
     
     #line default
     #line hidden

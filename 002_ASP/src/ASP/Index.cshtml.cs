@@ -14,7 +14,6 @@ namespace ASP
     using System.Web.WebPages;
     using Evmeto.Web.AutomationCatalogue;
     using Evmeto.Web.AutomationCatalogue.Models;
-    using Evmeto.Web.AutomationPortal;
     
     #line 1 "..\..\Views\_ViewStart.cshtml"
     using Evmeto.Web.AutomationCatalogue;
@@ -24,7 +23,6 @@ namespace ASP
     using Evmeto.Web.AutomationCatalogue.Models;
     
     #line 2 "..\..\Views\_ViewStart.cshtml"
-    using Evmeto.Web.AutomationPortal;
     
     #line default
     #line hidden

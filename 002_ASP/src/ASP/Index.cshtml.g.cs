@@ -17,11 +17,9 @@ namespace ASP
     using System.Web.WebPages;
     
     #line 2 "..\..\Views\Search\Index.cshtml"
-    using AutomationPortal;
     
     #line default
     #line hidden
-    using WebGrease;
     
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Search/Index.cshtml")]
     public partial class _Page_Views_Search_Index_cshtml : System.Web.Mvc.WebViewPage<dynamic>

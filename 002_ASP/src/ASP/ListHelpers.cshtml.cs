@@ -13,7 +13,6 @@ namespace ASP {
     using System.Web.Mvc.Html;
     using System.Web.Optimization;
     using System.Web.Routing;
-    using WebMatrix.WebData;
     
     
     /// <summary>

@@ -11,7 +11,6 @@ namespace ASP {
     using System.Web.Mvc.Html;
     using System.Web.Optimization;
     using System.Web.Routing;
-    using WebMatrix.WebData;
     
     
     /// <summary>

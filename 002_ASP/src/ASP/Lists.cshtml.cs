@@ -2,7 +2,6 @@
 
 namespace ASP
 {
-    using Evmeto.Web.AutomationPortal;
     using System;
     using System.Collections.Generic;
     using System.Web;

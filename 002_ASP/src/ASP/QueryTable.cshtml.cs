@@ -20,13 +20,6 @@ namespace ASP {
     
     #line default
     #line hidden
-    using Evmeto.Web.AutomationPortal;
-    using Evmeto.Web.AutomationPortal.Schedule;
-    using Evmeto.Web.AutomationPortal.Schedule.Models;
-    using Evmeto.Web.AutomationPortal.WgtSearch;
-    using Evmeto.Web.AutomationPortal.Migration;
-    using Evmeto.Web.AutomationPortal.Models;
-    using Microsoft.AspNet.SignalR;
     
     
     #line 3 "..\..\Views\Admin\QueryTable.cshtml"

@@ -14,7 +14,6 @@ namespace ASP
     using PagedList;
     using PagedList.Mvc;
     using Evmeto.Web.AutomationCatalogue.Models;
-    using Evmeto.Utilities;
     
     public class _Page_Views_Service_ServiceTable_cshtml : System.Web.Mvc.WebViewPage<PagedList.IPagedList<Evmeto.Web.AutomationCatalogue.Models.Service>>
     {

@@ -13,16 +13,13 @@ namespace ASP
     using System.Web.Routing;
     using System.Web.Security;
     using System.Web.UI;
-    using Evmeto.Web.AutomationPortal;
     
     #line 1 "..\..\Views\Admin\Services.cshtml"
-    using Evmeto.Web.AutomationPortal.Filtering;
     
     #line default
     #line hidden
     
     #line 3 "..\..\Views\Admin\Services.cshtml"
-    using MvcFilterButton = Evmeto.Web.AutomationPortal.Filtering.FilterButton;
     
     #line default
     #line hidden

@@ -36,7 +36,6 @@ namespace ASP {
     #line hidden
     
     #line 6 "..\..\Views\Admin\Settings.cshtml"
-    using MPQServerList = Evmeto.Management.Data.ServerList;
     
     #line default
     #line hidden

@@ -30,7 +30,6 @@ using System.IO;
     #line hidden
     
     #line 7 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-using Evmeto.DataAccess.Database;
     
     #line default
     #line hidden
@@ -42,13 +41,11 @@ using Evmeto.Web.AutomationCatalogue;
     #line hidden
     
     #line 9 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-using Evmeto.Web.AutomationPortal.Db.Operator;
     
     #line default
     #line hidden
     
     #line 10 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-using Evmeto.Web.AutomationPortal.Models.OperatorView;
 
     
     #line default
@@ -61,7 +58,6 @@ using Evmeto.Web.AutomationCatalogue.Models;
     #line hidden
     
     #line 12 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-using Evmeto.Web.AutomationCatalogue.Settings;
     
     #line default
     #line hidden
@@ -73,51 +69,43 @@ using Evmeto.Web;
     #line hidden
     
     #line 14 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-using Evmeto.Web.AutomationCatalogue.Db;
     
     #line default
     #line hidden
     
     #line 15 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-using Evmeto.Web.AutomationCatalogue.Utility;
 
     
     #line default
     #line hidden
     
     #line 16 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-using Evmeto.Web.AutomationCatalogue.Models.Permissions;
 
     
     #line default
     #line hidden
     
     #line 17 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-using Evmeto.Web.AutomationCatalogue.Models.ViewModels;
     
     #line default
     #line hidden
     
     #line 18 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-using Evmeto.Web.AutomationPortal.Email.Tags.AzureStorage;
     
     #line default
     #line hidden
     
     #line 19 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-using Evmeto.Web.AutomationPortal.Email.Tags.ManagementServer;
     
     #line default
     #line hidden
     
     #line 20 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-using Evmeto.Web.AutomationCatalogue.Email.Tags.ManagementServer;
     
     #line default
     #line hidden
     
     #line 21 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-using Evmeto.Web.AutomationCatalogue.Email.Tags.AzureStorage;
     
     #line default
     #line hidden

@@ -80,17 +80,11 @@ namespace ASP
     
 #line default
 #line hidden
-    using Microsoft.AspNet.Identity;
-    using Microsoft.AspNet.Identity.EntityFramework;
-    using Microsoft.AspNet.Identity.Owin;
     using Microsoft.CSharp;
-    using Microsoft.Owin;
-    using Microsoft.Owin.Security;
     using PagedList;
     using PagedList.Mvc;
     
 #line 15 "..\..\Search\WikiTable.cshtml"
-    using WebApplication4;
     
 #line default
 #line hidden
@@ -106,9 +100,6 @@ namespace ASP
     using System.Web.Razor;
     using System.Web.Caching;
     using System.Web.Hosting;
-    using System.Web.Http;
-    using System.Web.Http.Results;
-    using System.Web.Http.Routing;
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Html;
@@ -118,7 +109,6 @@ namespace ASP
     using System.Web.SessionState;
     using System.Web.WebPages;
     using System.Web.WebPages.Html;
-    using WebGrease;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Search/WikiTable.cshtml")]

@@ -13,20 +13,11 @@ namespace ASP
     using System.Web.Security;
     using System.Web.UI;
     using System.Web.WebPages;
-    using Evmeto.Common.Utilities;
     using Evmeto.Management.Business;
     using Evmeto.Management.Framework;
-    using Evmeto.Utility.Activation;
     using Evmeto.Web.AutomationCatalogue.Controllers;
     using Evmeto.Web.AutomationCatalogue.Models;
     using Evmeto.Web.AutomationCatalogue.Utils;
-    using Evmeto.Web.AutomationPortal;
-    using Evmeto.Web.AutomationPortal.Controllers;
-    using Evmeto.Web.AutomationPortal.Helpers;
-    using Evmeto.Web.AutomationPortal.Models;
-    using Evmeto.Web.AutomationPortal.Utils;
-    using Evmeto.Web.AutomationPortal.Utils.Extensions;
-    using Evmeto.Web.AutomationPortal.Views.Shared.Helper_Partials;
     using Newtonsoft.Json;
     using PagedList;
     using PagedList.Mvc;
@@ -38,25 +29,21 @@ namespace ASP
     #line hidden
     
     #line 4 "..\..\Views\Wiki\WikiTable.cshtml"
-    using PortalViewModel = Evmeto.Web.AutomationCatalogue.Models.WikiProcessHierarchyItem;
     
     #line default
     #line hidden
     
     #line 8 "..\..\Views\Wiki\WikiTable.cshtml"
-    using Process = Evmeto.Web.AutomationCatalogue.Models.Process;
     
     #line default
     #line hidden
     
     #line 7 "..\..\Views\Wiki\WikiTable.cshtml"
-    using Publication = Evmeto.Web.AutomationCatalogue.Models.Publication;
     
     #line default
     #line hidden
     
     #line 9 "..\..\Views\Wiki\WikiTable.cshtml"
-    using Subprocess = Evmeto.Web.AutomationCatalogue.Models.Subprocess;
     
     #line default
     #line hidden
@@ -68,13 +55,11 @@ namespace ASP
     #line hidden
     
     #line 5 "..\..\Views\Wiki\WikiTable.cshtml"
-    using WikiPageHierarchy = Evmeto.Web.AutomationCatalogue.Models.WikiPageHierarchyViewModel;
     
     #line default
     #line hidden
     
     #line 2 "..\..\Views\Wiki\WikiTable.cshtml"
-    using WikiPageViewModel = Evmeto.Web.AutomationCatalogue.Models.WikiPageViewModel;
     
     #line default
     #line hidden

@@ -14,14 +14,8 @@ namespace ASP
     using System.Web.Security;
     using System.Web.UI;
     using System.Web.WebPages;
-    using Evmeto.Common;
-    using Evmeto.Common.ServiceManager;
-    using Evmeto.AppCommon;
-    using Evmeto.OrchCommon;
     using Evmeto.Web.AutomationCatalogue;
-    using Evmeto.Web.AutomationCatalogue.Examples;
     using Evmeto.Web.AutomationCatalogue.Models;
-    using Evmeto.Web.AutomationCatalogue.Resources;
     using Evmeto.Web.AutomationCatalogue.ViewModels;
     using System.Web.UI.WebControls;
     
@@ -45,7 +39,6 @@ namespace ASP
     #line hidden
     
     #line 1 "..\..\Views\Offering\_DatePickerView.cshtml"
-    using Evmeto.Web.AutomationCatalogue.Resources;
     
     #line default
     #line hidden

@@ -15,23 +15,19 @@ namespace ASP {
     using System.Web.Security;
     using System.Web.UI;
     using System.Xml.XPath;
-    using Evmeto.Core;
     using Evmeto.Web.AutomationCatalogue;
     using Evmeto.Web.AutomationCatalogue.Models;
-    using Evmeto.Web.SocialTokenGenerator;
     using PagedList;
     using PagedList.Mvc;
     
     
     #line 1 "..\..\Views\admin\ServiceDetails.cshtml"
-    using Web;
     
     #line default
     #line hidden
     
     
     #line 3 "..\..\Views\admin\ServiceDetails.cshtml"
-    using Evmeto.Web.AutomationPortal;
     
     #line default
     #line hidden

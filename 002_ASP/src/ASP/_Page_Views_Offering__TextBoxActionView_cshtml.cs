@@ -24,7 +24,6 @@ namespace ASP
     using Evmeto.Web.AutomationCatalogue.ViewModels;
     
     #line 4 "..\..\Views\Offering\_TextBoxActionView.cshtml"
-    using Evmeto.Web.AutomationCatalogue.Utilities;
 
     #line default
     #line hidden

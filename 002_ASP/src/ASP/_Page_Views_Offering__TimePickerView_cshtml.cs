@@ -26,7 +26,6 @@ namespace ASP
     using Evmeto.Web.AutomationCatalogue.ViewModels;
 
     #line 1 "..\..\Views\Offering\_TimePickerView.cshtml"
-    using Evmeto.Web.AutomationCatalogue.Utilities;
 
     #line default
     #line hidden

@@ -17,16 +17,12 @@ namespace ASP
 
     #line default
     using System.Web.Routing;
-    using WebGrease;
     using PagedList;
     using PagedList.Mvc;
     using Evmeto.Web.AutomationCatalogue.Controllers;
-    using Evmeto.Web.AutomationCatalogue.ExpressionEngine;
-    using Evmeto.Web.AutomationCatalogue.Infrastructure;
     using Evmeto.Web.AutomationCatalogue.Models;
 
     #line 1 "YYY.cshtml"
-    using Resources;
 
     #line default
 

@@ -59,7 +59,6 @@ namespace ASP {
     
     #line default
     #line hidden
-    using WebGrease;
     
     #line 4 "..\..\Views\Service\OfferingTable.cshtml"
     using PagedList.Mvc;
@@ -68,7 +67,6 @@ namespace ASP {
     #line hidden
     
     #line 5 "..\..\Views\Service\OfferingTable.cshtml"
-    using Evmeto.Web.Runtime;
     
     #line default
     #line hidden

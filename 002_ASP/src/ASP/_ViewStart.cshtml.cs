@@ -13,14 +13,8 @@ namespace ASP
     using System.Web.Security;
     using System.Web.UI;
     using System.Web.WebPages;
-    using Evmeto.Common;
-    using Evmeto.Common.ServiceManager;
-    using Evmeto.AppCommon;
-    using Evmeto.OrchCommon;
     using Evmeto.Web.AutomationCatalogue;
-    using Evmeto.Web.AutomationCatalogue.Examples;
     using Evmeto.Web.AutomationCatalogue.Models;
-    using Evmeto.Web.AutomationCatalogue.Resources;
     using Evmeto.Web.AutomationCatalogue.ViewModels;
     using System.Web.UI.WebControls;
     
@@ -44,7 +38,6 @@ namespace ASP
     #line hidden
     
     #line 4 "..\..\_ViewStart.cshtml"
-    using Evmeto.Web.AutomationCatalogue.Resources;
     
     #line default
     #line hidden

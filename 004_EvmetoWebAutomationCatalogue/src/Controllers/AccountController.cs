@@ -9,7 +9,6 @@ using System.IdentityModel.Tokens;
 using System.Security.Claims;
 using System.Web.Mvc;
 using System.Web;
-using AngleSharp.Dom;
 
 namespace Evmeto.Web.AutomationCatalogue.Controllers
 {

@@ -4,13 +4,10 @@ using System.Linq;
 using Evmeto.Web.AutomationCatalogue.Exceptions;
 using System.Web.Mvc;
 using Evmeto.Web.AutomationCatalogue.Models;
-using Evmeto.Web.AutomationCatalogue.Settings;
 using Evmeto.Web.AutomationCatalogue.Utils;
 using System.Security.Principal;
 using System.Data;
 using Evmeto.Web.AutomationCatalogue.ViewModels;
-using Evmeto.Web.AutomationCatalogue.Validation;
-using Evmeto.Web.AutomationCatalogue.Services.AdBrowse;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

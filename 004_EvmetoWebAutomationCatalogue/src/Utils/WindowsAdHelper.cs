@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.DirectoryServices;
-using Microsoft.Ajax.Utilities;
 
 namespace Evmeto.Web.AutomationCatalogue.Utils
 {
@@ -22,7 +21,7 @@ namespace Evmeto.Web.AutomationCatalogue.Utils
         public static IList<string> GetAllGroups(string nameFilter)
         {
             var groups = new List<string>();
-            if (nameFilter.IsNullOrWhiteSpace() || nameFilter.Contains("\\") || nameFilter.Contains("*"))
+            if (string.IsNullOrWhiteSpace(nameFilter) || nameFilter.Contains("\\") || nameFilter.Contains("*"))
             {
                 return groups;
             }
