@@ -6,7 +6,6 @@ namespace ASP
     using System.Web.UI;
     using System.Web.WebPages;
     using System.Web.WebPages.Html;
-using Evmeto.Web.AutomationCatalogue.Extensions.WebPages;
     using PagedList;
 using Evmeto.Web;
     using Evmeto.Web.AutomationCatalogue.Extensions;

@@ -76,6 +76,34 @@ namespace ASP {
         
         #line default
         #line hidden
+    
+    public override void Execute() {
+WriteLiteral("<table class=\"table table-hover\">\r\n    <thead>\r\n        <tr><th>Created</th><th>Exception</th><th>Message</th><th>Url</th><th>User</th></tr>\r\n    </thead>\r\n    <tbody>\r\n");
+foreach (var item in Model) {
+WriteLiteral("        <tr data-id=\"");
+Write(item.Id);
+WriteLiteral("\">");
+WriteLiteral("<td>");
+Write(item.Created);
+WriteLiteral("</td>");
+WriteLiteral("<td>");
+Write(item.ExceptionType);
+WriteLiteral("</td>");
+WriteLiteral("<td>");
+Write(item.ExceptionMessage);
+WriteLiteral("</td>");
+WriteLiteral("<td>");
+Write(item.Url);
+WriteLiteral("</td>");
+WriteLiteral("<td>");
+Write(item.User);
+WriteLiteral("</td>");
+WriteLiteral("</tr>\r\n");
+}
+WriteLiteral("    </tbody>\r\n</table>\r\n");
+Write(Html.PagedListPager(Model, ph, PagedListRenderOptions.OnlyShowFivePagesAtATime));
+WriteLiteral("\r\n");
     }
+}
 }
 #pragma warning restore 1591

@@ -66,6 +66,34 @@ namespace ASP {
         
         #line default
         #line hidden
+    
+    public override void Execute() {
+WriteLiteral("<table class=\"table table-hover\">\r\n    <thead>\r\n        <tr><th>Name</th><th>Description</th><th>Database Server</th><th>Owner</th><th>Updated</th></tr>\r\n    </thead>\r\n    <tbody>\r\n");
+foreach (var item in Model) {
+WriteLiteral("        <tr data-id=\"");
+Write(item.ID);
+WriteLiteral("\">");
+WriteLiteral("<td>");
+Write(item.Name);
+WriteLiteral("</td>");
+WriteLiteral("<td>");
+Write(item.Description);
+WriteLiteral("</td>");
+WriteLiteral("<td>");
+Write(item.DataSource);
+WriteLiteral("</td>");
+WriteLiteral("<td>");
+Write(item.Owner);
+WriteLiteral("</td>");
+WriteLiteral("<td>");
+Write(item.Updated);
+WriteLiteral("</td>");
+WriteLiteral("</tr>\r\n");
+}
+WriteLiteral("    </tbody>\r\n</table>\r\n");
+Write(Html.PagedListPager(Model, pg, PagedListRenderOptions.OnlyShowFivePagesAtATime));
+WriteLiteral("\r\n");
     }
+}
 }
 #pragma warning restore 1591

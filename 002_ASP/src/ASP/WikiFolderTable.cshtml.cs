@@ -43,6 +43,28 @@ namespace ASP
             , WikiFolderID = ViewBag.WikiFolderID
             });
         }
+    
+    public override void Execute() {
+WriteLiteral("<table class=\"table table-hover\">\r\n    <thead>\r\n        <tr><th>Name</th><th>Description</th><th>Updated</th></tr>\r\n    </thead>\r\n    <tbody>\r\n");
+foreach (var item in Model) {
+WriteLiteral("        <tr data-id=\"");
+Write(item.ID);
+WriteLiteral("\">");
+WriteLiteral("<td>");
+Write(item.Name);
+WriteLiteral("</td>");
+WriteLiteral("<td>");
+Write(item.Description);
+WriteLiteral("</td>");
+WriteLiteral("<td>");
+Write(item.Updated);
+WriteLiteral("</td>");
+WriteLiteral("</tr>\r\n");
+}
+WriteLiteral("    </tbody>\r\n</table>\r\n");
+Write(Html.PagedListPager(Model, lr, PagedListRenderOptions.OnlyShowFivePagesAtATime));
+WriteLiteral("\r\n");
     }
+}
 }
 #pragma warning restore 1591

@@ -111,7 +111,7 @@ namespace ASP
     using System.Web.WebPages.Html;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
-    [System.Web.WebPages.PageVirtualPathAttribute("~/Search/WikiTable.cshtml")]
+    [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Search/WikiTable.cshtml")]
     public class _Page_Views_Search_WikiTable_cshtml : System.Web.Mvc.WebViewPage<PagedList.IPagedList<Evmeto.Web.AutomationCatalogue.Models.WikiItem>>
     {
         public _Page_Views_Search_WikiTable_cshtml()
@@ -127,5 +127,27 @@ namespace ASP
         private string PageUrl(int page) {
             return Url.Action("WikiTable", new { page = page, pageSize = ViewBag.PageSize, sort = ViewBag.CurrentSort, query = ViewBag.Query, tab = "docs" });
         }
+    
+    public override void Execute() {
+WriteLiteral("<table class=\"table table-hover\">\r\n    <thead>\r\n        <tr><th>Name</th><th>Description</th><th>Updated</th></tr>\r\n    </thead>\r\n    <tbody>\r\n");
+foreach (var item in Model) {
+WriteLiteral("        <tr data-id=\"");
+Write(item.ID);
+WriteLiteral("\">");
+WriteLiteral("<td>");
+Write(item.Name);
+WriteLiteral("</td>");
+WriteLiteral("<td>");
+Write(item.Description);
+WriteLiteral("</td>");
+WriteLiteral("<td>");
+Write(item.Updated);
+WriteLiteral("</td>");
+WriteLiteral("</tr>\r\n");
+}
+WriteLiteral("    </tbody>\r\n</table>\r\n");
+Write(Html.PagedListPager(Model, PageUrl, PagedListRenderOptions.OnlyShowFivePagesAtATime));
+WriteLiteral("\r\n");
     }
+}
 }

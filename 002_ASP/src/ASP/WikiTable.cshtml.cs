@@ -13,8 +13,6 @@ namespace ASP
     using System.Web.Security;
     using System.Web.UI;
     using System.Web.WebPages;
-    using Evmeto.Management.Business;
-    using Evmeto.Management.Framework;
     using Evmeto.Web.AutomationCatalogue.Controllers;
     using Evmeto.Web.AutomationCatalogue.Models;
     using Evmeto.Web.AutomationCatalogue.Utils;
@@ -97,6 +95,28 @@ return Url.Action("WikiTable", new {page=page, PageSize=ViewBag.PageSize, Curren
 }
 
 
+    
+    public override void Execute() {
+WriteLiteral("<table class=\"table table-hover\">\r\n    <thead>\r\n        <tr><th>Name</th><th>Description</th><th>Updated</th></tr>\r\n    </thead>\r\n    <tbody>\r\n");
+foreach (var item in Model) {
+WriteLiteral("        <tr data-id=\"");
+Write(item.ID);
+WriteLiteral("\">");
+WriteLiteral("<td>");
+Write(item.Name);
+WriteLiteral("</td>");
+WriteLiteral("<td>");
+Write(item.Description);
+WriteLiteral("</td>");
+WriteLiteral("<td>");
+Write(item.Updated);
+WriteLiteral("</td>");
+WriteLiteral("</tr>\r\n");
+}
+WriteLiteral("    </tbody>\r\n</table>\r\n");
+Write(Html.PagedListPager(Model, GetPageUrl, PagedListRenderOptions.OnlyShowFivePagesAtATime));
+WriteLiteral("\r\n");
     }
+}
 }
 #pragma warning restore 1591

@@ -1,6 +1,5 @@
 namespace ASP {
     using Evmeto.Management;
-    using Evmeto.Management.AccessControl;
     using System;
     using System.Collections.Generic;
     using System.Net.Http;

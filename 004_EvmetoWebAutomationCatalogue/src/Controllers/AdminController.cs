@@ -11,6 +11,10 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
 {
     public partial class AdminController : BaseController
     {
+        public AdminController(IAuthorizationHelper authorizationHelper) : base(authorizationHelper)
+        {
+        }
+
         /// <summary>
         /// The Bind list limits which posted values reach the entity. Because the whole entity is
         /// then marked Modified, any bound column left out of the post is written back as its
