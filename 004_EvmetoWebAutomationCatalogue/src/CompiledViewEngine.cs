@@ -20,7 +20,7 @@ namespace Evmeto.Web.AutomationCatalogue
         {
             _pages = assembly.GetTypes()
                 .Where(t => typeof(WebPageRenderingBase).IsAssignableFrom(t) && !t.IsAbstract)
-                .Select(t => new { Type = t, Path = t.GetCustomAttribute<PageVirtualPathAttribute>()?.VirtualPath })
+                .Select(t => new { Type = t, Path = t.GetCustomAttribute<PageVirtualPathAttribute>()?.VirtualPath ?? PathOf(t.Name) })
                 .Where(p => p.Path != null)
                 .GroupBy(p => p.Path, StringComparer.OrdinalIgnoreCase)
                 .ToDictionary(g => g.Key, g => g.First().Type, StringComparer.OrdinalIgnoreCase);
@@ -37,6 +37,15 @@ namespace Evmeto.Web.AutomationCatalogue
             // Layouts and partial pages that views name by path come from here too.
             VirtualPathFactoryManager.RegisterVirtualPathFactory(this);
         }
+
+        /// <summary>
+        /// The virtual path a compiled page's class name stands for, for pages compiled without the
+        /// attribute: _Page_Views_Offering__TimePickerView_cshtml is ~/Views/Offering/_TimePickerView.cshtml.
+        /// </summary>
+        private static string PathOf(string className) =>
+            className.StartsWith("_Page_", StringComparison.Ordinal) && className.EndsWith("_cshtml", StringComparison.Ordinal)
+                ? "~/" + className.Substring(6, className.Length - 13).Replace("__", "/\u0001").Replace('_', '/').Replace("\u0001", "_") + ".cshtml"
+                : null;
 
         protected override bool FileExists(ControllerContext controllerContext, string virtualPath) => Exists(virtualPath);
 
@@ -85,6 +94,27 @@ namespace Evmeto.Web.AutomationCatalogue
                     : null;
                 page.ExecutePageHierarchy(new WebPageContext(viewContext.HttpContext, null, null), writer, startPage);
             }
+        }
+    }
+}
+
+namespace Evmeto.Web.AutomationCatalogue
+{
+    /// <summary>
+    /// The Razor host of the views compiled at run time (Views/web.config): their ApplicationInstance is typed as
+    /// MvcApplication, because ASP.global_asax is both the compiled views' class and the one ASP.NET makes from
+    /// Global.asax.
+    /// </summary>
+    public class RazorHostFactory : System.Web.Mvc.MvcWebRazorHostFactory
+    {
+        public override System.Web.WebPages.Razor.WebPageRazorHost CreateHost(string virtualPath, string physicalPath)
+        {
+            var host = base.CreateHost(virtualPath, physicalPath);
+            // The property is internal to WebPages; it is what Razor types ApplicationInstance by.
+            typeof(System.Web.WebPages.Razor.WebPageRazorHost)
+                .GetProperty("GlobalAsaxTypeName", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(host, typeof(MvcApplication).FullName);
+            return host;
         }
     }
 }

@@ -87,4 +87,11 @@ INSERT INTO Config (ConfigKey, ConfigValue) VALUES
     ('StayOnRequest', 'false'),
     ('CurrencySymbol', '$'),
     ('EnableRejectReason', 'true'),
-    ('DashboardRefreshInterval', '60');
+    ('DashboardRefreshInterval', '60'),
+    ('PortalName', 'Evmeto Automation Portal'),
+    ('EnableWiki', 'true'),
+    ('WikiName', 'Wiki'),
+    ('AdUserGroup', 'portal-users'),
+    ('AdAdminGroup', 'portal-admins'),
+    ('AdDashboardUserGroup', 'portal-dashboard'),
+    ('AdDevUserGroup', 'portal-developers');

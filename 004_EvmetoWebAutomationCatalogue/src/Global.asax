@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="Evmeto.Web.AutomationCatalogue.MvcApplication" Language="C#" %>

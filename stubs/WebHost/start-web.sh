@@ -1,0 +1,42 @@
+#!/usr/bin/env bash
+# Stand-in for IIS: serves the web catalogue with Debian's fastcgi-mono-server4 behind nginx on 127.0.0.1.
+# PORT (default 5070) is nginx's port, FCGI_PORT (default 9070) the FastCGI one; logs go to RUN_DIR.
+set -euo pipefail
+ROOT=$(cd "$(dirname "$0")/../.." && pwd)
+SITE=$ROOT/004_EvmetoWebAutomationCatalogue/src
+PORT=${PORT:-5070}
+FCGI_PORT=${FCGI_PORT:-9070}
+RUN_DIR=${RUN_DIR:-/tmp/evmeto-web-$PORT}
+mkdir -p "$RUN_DIR"
+
+dotnet build "$SITE/Evmeto.Web.AutomationCatalogue.csproj" -nologo -v q
+
+cat > "$RUN_DIR/nginx.conf" <<CONF
+daemon off;
+pid $RUN_DIR/nginx.pid;
+error_log $RUN_DIR/nginx-error.log;
+events { worker_connections 64; }
+http {
+    access_log $RUN_DIR/nginx-access.log;
+    client_body_temp_path $RUN_DIR/body;
+    fastcgi_temp_path $RUN_DIR/fastcgi;
+    proxy_temp_path $RUN_DIR/proxy;
+    uwsgi_temp_path $RUN_DIR/uwsgi;
+    scgi_temp_path $RUN_DIR/scgi;
+    server {
+        listen 127.0.0.1:$PORT;
+        root $SITE;
+        location / {
+            include /etc/nginx/fastcgi_params;
+            fastcgi_param PATH_INFO "";
+            fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+            fastcgi_pass 127.0.0.1:$FCGI_PORT;
+        }
+    }
+}
+CONF
+
+trap 'kill $(jobs -p) 2>/dev/null' EXIT
+MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:"$FCGI_PORT" /logfile="$RUN_DIR/fastcgi.log" /loglevels=Standard > "$RUN_DIR/fastcgi.out" 2>&1 &
+nginx -c "$RUN_DIR/nginx.conf" &
+wait -n
