@@ -32,6 +32,12 @@ namespace Evmeto.Stubs.WebHost
         /// <summary>Runs before the application starts: the database it reads at start must exist by then.</summary>
         public static void Start()
         {
+            // EVMETO_DATA_DIR, where set, holds the database in place of App_Data (the tests use it).
+            var dataDirectory = Environment.GetEnvironmentVariable("EVMETO_DATA_DIR");
+            if (!string.IsNullOrEmpty(dataDirectory))
+            {
+                AppDomain.CurrentDomain.SetData("DataDirectory", dataDirectory);
+            }
             SqlFunctions.Register();
             CreateDatabase();
         }
