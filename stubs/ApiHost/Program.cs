@@ -6,6 +6,7 @@ using Evmeto.Stubs.SignIn;
 using Evmeto.Stubs.SqlServer;
 
 var host = Host.CreateDefaultBuilder(args)
+    .UseContentRoot(AppContext.BaseDirectory)
     .ConfigureAppConfiguration(config => config.AddJsonFile(Path.Combine(AppContext.BaseDirectory, "stubs.settings.json"), optional: false))
     .ConfigureWebHostDefaults(webBuilder => webBuilder.UseStartup<SqliteStartup>())
     .Build();
