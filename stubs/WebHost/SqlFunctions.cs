@@ -1,5 +1,7 @@
-// Stand-in for SQL Server's own functions that the portal's EF6 queries are translated to, registered with SQLite:
-// TruncateTime (DbFunctions.TruncateTime: the date part of a date-time, as SQLite stores it, yyyy-MM-dd 00:00:00).
+// Stand-in for SQL Server's own functions and catalog that the portal's EF6 queries use, on SQLite:
+// TruncateTime (DbFunctions.TruncateTime: the date part of a date-time, as SQLite stores it, yyyy-MM-dd 00:00:00),
+// and the sys catalog views that AdminController.EditField reads (sys.columns, sys.column_encryption_keys,
+// sys.tables), attached to every connection. SQLite has no Always Encrypted columns, so they are empty.
 using System;
 using System.Data.SQLite;
 using System.Globalization;
@@ -17,6 +19,27 @@ namespace Evmeto.Stubs.WebHost
                 return;
             }
             SQLiteFunction.RegisterFunction(typeof(TruncateTime));
+            SQLiteConnection.Changed += (sender, e) =>
+            {
+                if (e.EventType == SQLiteConnectionEventType.Opened && sender is SQLiteConnection connection)
+                {
+                    using (var attached = new SQLiteCommand("SELECT count(*) FROM pragma_database_list WHERE name = 'sys'", connection))
+                    {
+                        if (System.Convert.ToInt64(attached.ExecuteScalar()) > 0)
+                        {
+                            return;
+                        }
+                    }
+                    using (var command = new SQLiteCommand(
+                        "ATTACH DATABASE ':memory:' AS sys; " +
+                        "CREATE TABLE sys.columns (name TEXT, object_id INTEGER, column_encryption_key_id INTEGER, encryption_type INTEGER); " +
+                        "CREATE TABLE sys.column_encryption_keys (column_encryption_key_id INTEGER, name TEXT); " +
+                        "CREATE TABLE sys.tables (object_id INTEGER, name TEXT);", connection))
+                    {
+                        command.ExecuteNonQuery();
+                    }
+                }
+            };
             _registered = true;
         }
 

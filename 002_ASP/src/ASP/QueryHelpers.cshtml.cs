@@ -55,7 +55,7 @@ namespace ASP
         public static HelperResult AddQueriesButton(IEnumerable<Query> queries, dynamic disabled)
         {
             return new HelperResult(__razor_helper_writer => {
-                WriteLiteralTo(__razor_helper_writer, "<select class=\"selectpicker form-control\" id=\"QueryID\" name=\"QueryID\" data-live-search=\"true\" aria-label=\"Query\"");
+                WriteLiteralTo(__razor_helper_writer, "<select class=\"selectpicker form-control\" id=\"input-table-select\" name=\"QueryID\" data-live-search=\"true\" aria-label=\"Query\"");
                 if (disabled == true)
                 {
                     WriteLiteralTo(__razor_helper_writer, " disabled");

@@ -185,5 +185,89 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
                 }
             }
         }
+            /// <summary>
+        /// Saves the query of the form with its query parameters, text parameters and outputs (new ones
+        /// have id 0), marks the ones removed on the form deleted, and returns to the query list.
+        /// </summary>
+        [HttpPost]
+        [ValidateAntiForgeryToken]
+        public ActionResult EditQuery(QueryRequest queryRequest, bool userVariable = false, bool computerVariable = false)
+        {
+            var claims = AuthorizationHelper.CreateClaims(User);
+            if (!claims.IsAdmin() && !claims.IsDevAuthorized())
+            {
+                return Redirect("~/Error/UnauthorizedRequest");
+            }
+            ValidateLicense(claims, false);
+            if (queryRequest?.Query == null)
+            {
+                throw ExceptionFactory.BadRequest();
+            }
+            if (!ModelState.IsValid)
+            {
+                SetPortalSettings(claims);
+                return View(queryRequest);
+            }
+            using (var db = new ApplicationDbContext())
+            {
+                Query query = db.Queries.Find(queryRequest.Query.ID);
+                if (query == null)
+                {
+                    throw ExceptionFactory.ResourceNotFound();
+                }
+                var posted = queryRequest.Query;
+                query.Name = posted.Name;
+                query.Description = posted.Description;
+                query.DataSource = posted.DataSource;
+                query.InitialCatalog = posted.InitialCatalog;
+                query.AuthenticationType = posted.AuthenticationType;
+                query.Login = posted.Login;
+                // An empty password box keeps the stored password.
+                if (!string.IsNullOrEmpty(posted.Password))
+                {
+                    query.Password = posted.Password;
+                }
+                query.SqlQuery = posted.SqlQuery;
+                query.CommandType = posted.CommandType;
+                query.ClientVariables = (userVariable ? ClientVariables.User : 0) | (computerVariable ? ClientVariables.ClientHostName : 0);
+                query.Updated = System.DateTime.UtcNow;
+
+                foreach (JObject row in JArray.Parse(queryRequest.QueryParameters ?? "[]"))
+                {
+                    var parameter = (int)row["ParameterId"] == 0 ? db.QueryParameters.Add(new QueryParameter { QueryID = query.ID }) : db.QueryParameters.Find((int)row["ParameterId"]);
+                    parameter.ParameterName = (string)row["ParameterName"];
+                    parameter.QueryOutputID = (int)row["SourceQueryOutputId"];
+                }
+                foreach (JObject row in JArray.Parse(queryRequest.TextParameters ?? "[]"))
+                {
+                    var parameter = (int)row["ParameterId"] == 0 ? db.FieldParameters.Add(new FieldParameter { QueryID = query.ID }) : db.FieldParameters.Find((int)row["ParameterId"]);
+                    parameter.ParameterName = (string)row["ParameterName"];
+                    parameter.FieldName = (string)row["TextFieldName"];
+                }
+                foreach (JObject row in JArray.Parse(queryRequest.QueryOutputs ?? "[]"))
+                {
+                    var output = (int)row["OutputId"] == 0 ? db.QueryOutputs.Add(new QueryOutput { QueryID = query.ID }) : db.QueryOutputs.Find((int)row["OutputId"]);
+                    output.ColumnName = (string)row["OutputName"];
+                }
+                foreach (var id in Ids(queryRequest.DeletedQueryParameters))
+                {
+                    db.QueryParameters.Where(x => x.ID == id && x.QueryID == query.ID).ToList().ForEach(x => x.Deleted = true);
+                }
+                foreach (var id in Ids(queryRequest.DeletedTextParameters))
+                {
+                    db.FieldParameters.Where(x => x.ID == id && x.QueryID == query.ID).ToList().ForEach(x => x.Deleted = true);
+                }
+                foreach (var id in Ids(queryRequest.DeletedQueryOutputs))
+                {
+                    db.QueryOutputs.Where(x => x.ID == id && x.QueryID == query.ID).ToList().ForEach(x => x.Deleted = true);
+                }
+                db.SaveChanges();
+            }
+            return RedirectToAction("Queries");
+        }
+
+        /// <summary>The ids of a JSON array or a comma-separated list.</summary>
+        private static IEnumerable<int> Ids(string ids) =>
+            (ids ?? "").Trim('[', ']', ' ').Split(',').Select(id => id.Trim(' ', '"')).Where(id => id.Length > 0).Select(int.Parse).ToList();
     }
 }

@@ -15,6 +15,96 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
         {
         }
 
+        [HttpGet]
+        public ActionResult EditField(int? offeringId, int? fieldId)
+        {
+            IUserClaim localUser = AuthorizationHelper.CreateClaims(User);
+
+            if (!localUser.IsAdmin() && !localUser.IsDevAuthorized())
+            {
+                return new RedirectResult("~/Error/UnauthorizedRequest");
+            }
+
+            ValidateLicense(localUser, false);
+
+            if (offeringId == null || fieldId == null)
+            {
+                throw ExceptionFactory.BadRequest();
+            }
+
+            using (var db = new ApplicationDbContext())
+            {
+                Field field = db.Fields.Find(fieldId);
+                Offering offering = db.Offerings.Find(offeringId);
+                if (field == null || offering == null || field.OfferingID != offering.ID)
+                {
+                    throw ExceptionFactory.ResourceNotFound();
+                }
+
+                List<string> columnsWithEncryption = db.Database.SqlQuery<string>("SELECT c.name AS ColumnName FROM sys.columns c INNER JOIN sys.column_encryption_keys k ON c.column_encryption_key_id = k.column_encryption_key_id INNER JOIN sys.tables t ON c.object_id = t.object_id " +
+                                                                                  "WHERE encryption_type IS NOT NULL and t.name = 'SecureRequestData'").ToList();
+                ViewBag.ActivateSecureTextBox = columnsWithEncryption.Contains("Value");
+
+                // The list or query of a field that requests already use can no longer be changed.
+                SetPortalSettings(localUser);
+                ViewBag.RequestExistForOffering = db.Requests.Any(r => r.OfferingID == offering.ID);
+                ViewBag.OutputExistsForQuery = false;
+                ViewBag.OfferingId = offering.ID;
+                ViewBag.OfferingIcon = offering.Icon;
+                ViewBag.OfferingName = offering.Name;
+                ViewBag.ServiceId = offering.ServiceID;
+                ViewBag.ServiceIcon = offering.Service.Icon;
+                ViewBag.ServiceName = offering.Service.Name;
+                if (offering.ItemParentID.HasValue)
+                {
+                    ViewBag.OfferingFolderName = offering.ItemParent.Name;
+                    ViewBag.OfferingFolderId = offering.ItemParent.ID;
+                }
+                return View(field);
+            }
+        }
+
+        /// <summary>
+        /// The list picker of a list field: the live lists of the type asked for. The field partials name
+        /// the type and the disabling flag in two ways (Type/DisableLists and fieldType/requestExistForOffering).
+        /// </summary>
+        public ActionResult GetLists(ListType? type, ListType? fieldType, bool? disableLists, bool? requestExistForOffering)
+        {
+            var claims = AuthorizationHelper.GetClaims(User);
+            if (!claims.IsAdmin() && !claims.IsDevAuthorized())
+            {
+                return new RedirectResult("~/Error/UnauthorizedRequest");
+            }
+            var listType = type ?? fieldType;
+            using (var db = new ApplicationDbContext())
+            {
+                ViewBag.DisableLists = disableLists ?? requestExistForOffering ?? false;
+                return PartialView("GetLists", db.Lists.Where(l => !l.Deleted && (listType == null || l.Type == listType)).OrderBy(l => l.Name).ToList());
+            }
+        }
+
+        /// <summary>The query picker of a single-selection field.</summary>
+        public ActionResult GetQueriesForSingleSelection(bool? requestExistForOffering, bool? disableSelect, string requestSourceType) =>
+            QueryPicker(requestExistForOffering ?? disableSelect ?? false);
+
+        /// <summary>The query picker of a multiple-selection field.</summary>
+        public ActionResult GetQueriesForMultiSelection(bool? disableSelect, bool? requestExistForOffering) =>
+            QueryPicker(disableSelect ?? requestExistForOffering ?? false);
+
+        private ActionResult QueryPicker(bool disableSelect)
+        {
+            var claims = AuthorizationHelper.GetClaims(User);
+            if (!claims.IsAdmin() && !claims.IsDevAuthorized())
+            {
+                return new RedirectResult("~/Error/UnauthorizedRequest");
+            }
+            using (var db = new ApplicationDbContext())
+            {
+                ViewBag.RequestExistForOffering = disableSelect;
+                return PartialView("_QueryPicker", db.Queries.Where(q => !q.Deleted).OrderBy(q => q.Name).ToList());
+            }
+        }
+
         /// <summary>
         /// The Bind list limits which posted values reach the entity. Because the whole entity is
         /// then marked Modified, any bound column left out of the post is written back as its

@@ -7,6 +7,7 @@ namespace Evmeto.Web.AutomationCatalogue.ViewModels
     /// A field as an offering page shows it: the field's definition, the id of its input on the page
     /// and the value it holds.
     /// </summary>
+    [System.ComponentModel.DataAnnotations.Schema.NotMapped]
     public class FieldViewModel : Field
     {
         public FieldViewModel()
@@ -28,7 +29,7 @@ namespace Evmeto.Web.AutomationCatalogue.ViewModels
         public string InputId => "field-" + ID;
 
         /// <summary>The field's current value (its default until the user sets one).</summary>
-        public string Value
+        public new string Value
         {
             get => base.Value;
             set => base.Value = value;
@@ -80,7 +81,7 @@ namespace Evmeto.Web.AutomationCatalogue.ViewModels
 
     /// <summary>
     /// The query form: the query and, as JSON arrays, its query parameters, text (field) parameters and
-    /// outputs, with the ids of the ones removed on the form.
+    /// outputs, with the ids of the ones removed on the form (JSON arrays or comma-separated).
     /// </summary>
     public class QueryRequest
     {
@@ -92,10 +93,10 @@ namespace Evmeto.Web.AutomationCatalogue.ViewModels
 
         public string QueryOutputs { get; set; }
 
-        public List<int> DeletedQueryParameters { get; set; } = new List<int>();
+        public string DeletedQueryParameters { get; set; }
 
-        public List<int> DeletedTextParameters { get; set; } = new List<int>();
+        public string DeletedTextParameters { get; set; }
 
-        public List<int> DeletedQueryOutputs { get; set; } = new List<int>();
+        public string DeletedQueryOutputs { get; set; }
     }
 }
