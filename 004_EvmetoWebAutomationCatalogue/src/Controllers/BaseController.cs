@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Net;
 using System.Web.Mvc;
 using Evmeto.AutomationPortal.Api.Licensing;
 using Evmeto.Web.AutomationCatalogue.Models;
 using Evmeto.Web.AutomationCatalogue.Utils;
+using PagedList;
 
 namespace Evmeto.Web.AutomationCatalogue.Controllers
 {
@@ -111,6 +114,52 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
             ViewBag.IsDashboardAuthorized = claims?.IsDashboardAuthorized() ?? false;
             ViewBag.UserName = claims?.GetUserId();
         }
+
+        /// <summary>
+        /// Whether the user may see an offering: administrators and developers see all; others through its
+        /// user, team or approval groups. A folder is seen when one of its live offerings is.
+        /// </summary>
+        protected static bool CanSee(IUserClaim claims, Offering offering)
+        {
+            if (claims.IsAdmin() || claims.IsDevAuthorized())
+            {
+                return true;
+            }
+            if (offering.OfferingType == OfferingType.Folder)
+            {
+                return offering.Items != null && offering.Items.Any(item => !item.Deleted && item.Active && CanSee(claims, item));
+            }
+            return (offering.AdSecurityGroup != null && claims.IsOfferingUserAuthorized(offering))
+                || claims.IsOfferingTeamAuthorized(offering)
+                || (offering.AdApprovalGroup != null && claims.IsOfferingApprover(offering));
+        }
+
+        /// <summary>Whether the user may see a wiki item: administrators see all, others through its groups.</summary>
+        protected static bool CanSee(IUserClaim claims, WikiItem wikiItem) =>
+            claims.IsAdmin() || (wikiItem.AdSecurityGroup != null && claims.IsWikiItemAuthorized(wikiItem));
+
+        /// <summary>
+        /// Orders by the property a sort such as "Name", "name desc" or "Name_desc" names, when T has it;
+        /// otherwise by the fallback property.
+        /// </summary>
+        protected static IOrderedEnumerable<T> Sort<T>(IEnumerable<T> source, string sort, string fallback)
+        {
+            var parts = (sort ?? "").Replace("_", " ").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            var property = typeof(T).GetProperty(parts.FirstOrDefault() ?? fallback, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase)
+                ?? typeof(T).GetProperty(fallback);
+            var descending = parts.Skip(1).Any(p => p.Equals("desc", StringComparison.OrdinalIgnoreCase));
+            return descending ? source.OrderByDescending(item => property.GetValue(item)) : source.OrderBy(item => property.GetValue(item));
+        }
+
+        /// <summary>Puts the paging and sort a table's links carry into the ViewBag and returns the page of items.</summary>
+        protected IPagedList<T> Page<T>(IEnumerable<T> items, int? page, int? pageSize, string sort, string fallbackSort)
+        {
+            ViewBag.PageSize = pageSize ?? DefaultPageSize;
+            ViewBag.CurrentSort = sort;
+            return Sort(items, sort, fallbackSort).ToPagedList(Math.Max(page ?? 1, 1), Math.Max(pageSize ?? DefaultPageSize, 1));
+        }
+
+        protected const int DefaultPageSize = 10;
 
         /// <summary>A JSON error answer with the given status, naming the action that refused.</summary>
         protected JsonResult GetError(HttpStatusCode statusCode, string action)
