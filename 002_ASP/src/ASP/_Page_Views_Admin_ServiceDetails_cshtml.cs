@@ -339,14 +339,13 @@ WriteLiteral(" class=\"fas fa-plus\"");
 
 WriteLiteral("></span></a>\r\n            <a");
 
-// The query string joins with "&?folderId=", so the parameter name the server receives is
-// "?folderId", not "folderId". A null ViewBag.ItemId leaves the value empty.
+// A null ViewBag.ItemId leaves the folderId value empty.
 WriteAttribute("href", Tuple.Create(" href=\"", 3644), Tuple.Create("\"", 3723)
 , Tuple.Create(Tuple.Create("", 3651), Tuple.Create<System.Object, System.Int32>(Href("~/Admin/NewOfferingFolder/?serviceId=")
 , 3651), false)
 , Tuple.Create(Tuple.Create("", 3688), Tuple.Create<System.Object, System.Int32>(Model.ID
 , 3688), false)
-, Tuple.Create(Tuple.Create("", 3697), Tuple.Create("&?folderId=", 3697), true)
+, Tuple.Create(Tuple.Create("", 3697), Tuple.Create("&folderId=", 3697), true)
 , Tuple.Create(Tuple.Create("", 3708), Tuple.Create<System.Object, System.Int32>(ViewBag.ItemId
 , 3708), false)
 );

@@ -18,5 +18,15 @@ namespace Evmeto.Web.AutomationCatalogue.Models
         public string User { get; set; }
 
         public string Text { get; set; }
+
+        /// <summary>The feedback's text, as the feedback table names it.</summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string Comment => Text;
+
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string SubmittedBy => User;
+
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public DateTime SubmitDate => Created;
     }
 }
