@@ -3,7 +3,8 @@
 // as that user, with the user's Windows groups as its roles, so IsInRole checks run as they would on a domain.
 // A request refused with 401 is told to authenticate. It also registers the SQL functions the portal's queries
 // need on SQLite (SqlFunctions.cs), and creates the portal database from the schema script named by
-// Stubs:SchemaFile when its file does not exist yet; both before the application starts.
+// Stubs:SchemaFile when its file does not exist yet; both before the application starts, as is the reading of
+// appSettings from the environment (AppSettings__Section__Key).
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -32,6 +33,21 @@ namespace Evmeto.Stubs.WebHost
         /// <summary>Runs before the application starts: the database it reads at start must exist by then.</summary>
         public static void Start()
         {
+            // Stand-in for per-environment IIS configuration: AppSettings__Evmeto__Portal__AzureInstall=true in
+            // the environment sets the appSetting Evmeto:Portal:AzureInstall (the tests start the site this way).
+            var appSettings = ConfigurationManager.AppSettings;
+            typeof(System.Collections.Specialized.NameObjectCollectionBase)
+                .GetProperty("IsReadOnly", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .SetValue(appSettings, false);
+            foreach (System.Collections.DictionaryEntry variable in Environment.GetEnvironmentVariables())
+            {
+                var name = (string)variable.Key;
+                if (name.StartsWith("AppSettings__", StringComparison.Ordinal))
+                {
+                    appSettings[name.Substring("AppSettings__".Length).Replace("__", ":")] = (string)variable.Value;
+                }
+            }
+
             // EVMETO_DATA_DIR, where set, holds the database in place of App_Data (the tests use it).
             var dataDirectory = Environment.GetEnvironmentVariable("EVMETO_DATA_DIR");
             if (!string.IsNullOrEmpty(dataDirectory))
@@ -80,6 +96,11 @@ namespace Evmeto.Stubs.WebHost
 
         private static void Authenticate(HttpContext context)
         {
+            // Azure installs sign in through OpenID Connect instead.
+            if (string.Equals(ConfigurationManager.AppSettings["Evmeto:Portal:AzureInstall"], "true", StringComparison.OrdinalIgnoreCase))
+            {
+                return;
+            }
             var header = context.Request.Headers["Authorization"];
             if (header == null || !header.StartsWith("Basic ", StringComparison.OrdinalIgnoreCase))
             {

@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Stand-in for IIS: serves the web catalogue with Debian's fastcgi-mono-server4 behind nginx on 127.0.0.1.
 # PORT (default 5070) is nginx's port, FCGI_PORT (default 9070) the FastCGI one; logs go to RUN_DIR.
+# SKIP_BUILD=1 serves the site as last built. The site reads appSettings from AppSettings__Section__Key variables.
 set -euo pipefail
 ROOT=$(cd "$(dirname "$0")/../.." && pwd)
 SITE=$ROOT/004_EvmetoWebAutomationCatalogue/src
@@ -9,7 +10,9 @@ FCGI_PORT=${FCGI_PORT:-9070}
 RUN_DIR=${RUN_DIR:-/tmp/evmeto-web-$PORT}
 mkdir -p "$RUN_DIR"
 
-dotnet build "$SITE/Evmeto.Web.AutomationCatalogue.csproj" -nologo -v q
+if [ "${SKIP_BUILD:-}" != 1 ]; then
+    dotnet build "$SITE/Evmeto.Web.AutomationCatalogue.csproj" -nologo -v q
+fi
 
 cat > "$RUN_DIR/nginx.conf" <<CONF
 daemon off;

@@ -142,7 +142,7 @@ namespace Evmeto.Web.AutomationCatalogue.Utils
                 return new List<Group>();
             }
 
-            var client = new RestClient("https://graph.microsoft.com/v1.0");
+            var client = new RestClient(ConfigHelper.GraphBaseUrl);
             var request = new RestRequest($"users/{userId}/transitiveMemberOf");
             request.AddParameter("Authorization", $"Bearer {_tokenResponse.AccessToken}", ParameterType.HttpHeader);
 
@@ -185,7 +185,7 @@ namespace Evmeto.Web.AutomationCatalogue.Utils
             // O''Brien.
             var escapedFilter = nameFilter?.Replace("'", "''");
 
-            var client = new RestClient("https://graph.microsoft.com/v1.0");
+            var client = new RestClient(ConfigHelper.GraphBaseUrl);
             var request = new RestRequest($"groups?$filter=startsWith(displayName,'{escapedFilter}')");
             request.AddParameter("Authorization", $"Bearer {_tokenResponse.AccessToken}", ParameterType.HttpHeader);
 
@@ -238,7 +238,7 @@ namespace Evmeto.Web.AutomationCatalogue.Utils
                 return new List<AppRole>();
             }
 
-            var client = new RestClient("https://graph.microsoft.com/v1.0");
+            var client = new RestClient(ConfigHelper.GraphBaseUrl);
             var request = new RestRequest($"users/{userId}/appRoleAssignments?$filter=resourceId eq {appPrincipalObjectId}");
             request.AddParameter("Authorization", $"Bearer {_tokenResponse.AccessToken}", ParameterType.HttpHeader);
 
@@ -274,7 +274,7 @@ namespace Evmeto.Web.AutomationCatalogue.Utils
                 }
             }
 
-            var client = new RestClient("https://graph.microsoft.com/v1.0");
+            var client = new RestClient(ConfigHelper.GraphBaseUrl);
             var request = new RestRequest($"serviceprincipals?$filter=appId eq '{_application.AppId}'");
             request.AddParameter("Authorization", $"Bearer {_tokenResponse.AccessToken}", ParameterType.HttpHeader);
 
@@ -334,7 +334,7 @@ namespace Evmeto.Web.AutomationCatalogue.Utils
                 }
             }
 
-            var client = new RestClient("https://graph.microsoft.com/v1.0");
+            var client = new RestClient(ConfigHelper.GraphBaseUrl);
             var request = new RestRequest($"applications?$filter=appId eq '{applicationId}'");
             request.AddParameter("Authorization", $"Bearer {_tokenResponse.AccessToken}", ParameterType.HttpHeader);
 

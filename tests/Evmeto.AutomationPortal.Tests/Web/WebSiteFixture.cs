@@ -11,12 +11,17 @@ namespace Evmeto.AutomationPortal.Tests.Web;
 /// The web catalogue started as the README starts it (stubs/WebHost/start-web.sh: fastcgi-mono-server4 behind
 /// nginx on 127.0.0.1), on a database of its own in a temporary folder.
 /// </summary>
-public sealed class WebSiteFixture : IDisposable
+public class WebSiteFixture : IDisposable
 {
     private readonly Process _site;
     private readonly string _runDirectory = Path.Combine(Path.GetTempPath(), $"evmeto-web-test-{Guid.NewGuid():N}");
 
-    public WebSiteFixture()
+    public WebSiteFixture() : this(FreePort(), new Dictionary<string, string>())
+    {
+    }
+
+    /// <summary>The site on the given port, with appSettings given as AppSettings__Section__Key variables.</summary>
+    protected WebSiteFixture(int port, IDictionary<string, string> environment)
     {
         Directory.CreateDirectory(_runDirectory);
         var root = AppContext.BaseDirectory;
@@ -24,7 +29,7 @@ public sealed class WebSiteFixture : IDisposable
         {
             root = Path.GetDirectoryName(root)!;
         }
-        Port = FreePort();
+        Port = port;
         var start = new ProcessStartInfo("setsid", $"bash {Path.Combine(root, "stubs/WebHost/start-web.sh")}")
         {
             RedirectStandardOutput = true,
@@ -34,6 +39,11 @@ public sealed class WebSiteFixture : IDisposable
         start.Environment["FCGI_PORT"] = FreePort().ToString();
         start.Environment["RUN_DIR"] = _runDirectory;
         start.Environment["EVMETO_DATA_DIR"] = _runDirectory;
+        start.Environment["SKIP_BUILD"] = "1";
+        foreach (var (name, value) in environment)
+        {
+            start.Environment[name] = value;
+        }
         _site = Process.Start(start)!;
         _site.OutputDataReceived += (_, _) => { };
         _site.ErrorDataReceived += (_, _) => { };
@@ -46,7 +56,7 @@ public sealed class WebSiteFixture : IDisposable
         {
             try
             {
-                if (Client("ada").GetAsync("/Error/NotFound").Result.StatusCode == HttpStatusCode.NotFound && File.Exists(DatabaseFile))
+                if (Client("ada").GetAsync("/Error/UnauthorizedRequest").Result.StatusCode == HttpStatusCode.OK && File.Exists(DatabaseFile))
                 {
                     break;
                 }
@@ -91,14 +101,14 @@ public sealed class WebSiteFixture : IDisposable
         return (long)command.ExecuteScalar()!;
     }
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         Process.Start("kill", $"-TERM -- -{_site.Id}")!.WaitForExit();
         _site.WaitForExit(10000);
         Directory.Delete(_runDirectory, true);
     }
 
-    private static int FreePort()
+    protected static int FreePort()
     {
         var listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
         listener.Start();
