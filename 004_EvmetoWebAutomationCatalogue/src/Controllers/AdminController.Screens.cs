@@ -14,11 +14,11 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
     /// <summary>The admin screens: pages check the role and the licence, child actions the role.</summary>
     public partial class AdminController
     {
-        /// <summary>Runs a page for administrators and developers (administrators only when adminOnly).</summary>
-        private ActionResult AdminPage(Func<ApplicationDbContext, IUserClaim, ActionResult> page, bool adminOnly = false)
+        /// <summary>Runs a page for administrators and developers.</summary>
+        private ActionResult AdminPage(Func<ApplicationDbContext, IUserClaim, ActionResult> page)
         {
             var claims = AuthorizationHelper.CreateClaims(User);
-            if (!claims.IsAdmin() && (adminOnly || !claims.IsDevAuthorized()))
+            if (!claims.IsAdmin() && !claims.IsDevAuthorized())
             {
                 return new RedirectResult("~/Error/UnauthorizedRequest");
             }
@@ -123,7 +123,7 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
         [HttpGet]
         public ActionResult Feedback() => AdminPage((db, claims) => View());
 
-        /// <summary>The portal settings and the licence, for administrators.</summary>
+        /// <summary>The portal settings and the licence.</summary>
         [HttpGet]
         public ActionResult Settings(string tab) => AdminPage((db, claims) =>
         {
@@ -146,7 +146,7 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
             ViewBag.ApiLicenseIsValid = false;
             ViewBag.LicenseReminder = false;
             return View(new Evmeto.Management.Data.License { LicenseIsValid = false, Description = "No valid licence" });
-        }, adminOnly: true);
+        });
 
         [HttpGet]
         public ActionResult About() => AdminPage((db, claims) =>

@@ -66,7 +66,9 @@ public class WebSiteFixture : IDisposable
             }
             if (DateTime.UtcNow > deadline || _site.HasExited)
             {
-                throw new InvalidOperationException("The web catalogue did not start; see " + _runDirectory);
+                var log = string.Join("\n", Directory.GetFiles(_runDirectory, "*.out").Concat(Directory.GetFiles(_runDirectory, "*.log"))
+                    .Select(file => file + ":\n" + string.Join("\n", File.ReadLines(file).TakeLast(15))));
+                throw new InvalidOperationException("The web catalogue did not start:\n" + log);
             }
             Thread.Sleep(1000);
         }
