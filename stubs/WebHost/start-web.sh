@@ -39,6 +39,10 @@ http {
 }
 CONF
 
+# Each site compiles its views in its own temporary folder, so two sites of one checkout don't collide.
+export TMPDIR="$RUN_DIR/tmp"
+mkdir -p "$TMPDIR"
+
 trap 'kill $(jobs -p) 2>/dev/null' EXIT
 MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:"$FCGI_PORT" /logfile="$RUN_DIR/fastcgi.log" /loglevels=Standard > "$RUN_DIR/fastcgi.out" 2>&1 &
 nginx -c "$RUN_DIR/nginx.conf" &
