@@ -7,7 +7,8 @@ using Evmeto.Stubs.SqlServer;
 
 var host = Host.CreateDefaultBuilder(args)
     .UseContentRoot(AppContext.BaseDirectory)
-    .ConfigureAppConfiguration(config => config.AddJsonFile(Path.Combine(AppContext.BaseDirectory, "stubs.settings.json"), optional: false))
+    .ConfigureAppConfiguration(config => config.AddJsonFile(Path.Combine(AppContext.BaseDirectory, "stubs.settings.json"), optional: false)
+        .AddEnvironmentVariables().AddCommandLine(args))
     .ConfigureWebHostDefaults(webBuilder => webBuilder.UseStartup<SqliteStartup>())
     .Build();
 

@@ -1,8 +1,10 @@
 // Stand-in for Azure AD and Microsoft Graph (a sign-in service, not rebuilt here). One small server on
 // 127.0.0.1 that reads its users from users.json (name, object id, app roles, group names) and serves:
 //   - OpenID Connect metadata, its signing keys, and a token endpoint for the password, client-credentials,
-//     on-behalf-of (jwt-bearer) and authorization-code grants, plus authorize and logout pages;
-//   - the Graph calls the programs make: me/transitiveMemberOf, users/{oid}/transitiveMemberOf,
+//     on-behalf-of (jwt-bearer) and authorization-code grants, plus authorize and logout pages, both in the
+//     v2.0 form ({tenant}/v2.0, {tenant}/oauth2/v2.0/...) and in the v1 form ({tenant}, {tenant}/oauth2/...),
+//     whose tokens name the user in unique_name and upn;
+//   - the Graph calls the programs make, for tokens issued to Graph (https://graph.microsoft.com): me/transitiveMemberOf, users/{oid}/transitiveMemberOf,
 //     users/{oid}/appRoleAssignments, groups?$filter=startsWith(...), applications and servicePrincipals
 //     ?$filter=appId eq '...', each paged with @odata.nextLink.
 // Every answer is computed from the users file and the request.
@@ -53,33 +55,35 @@ public sealed class SignInServer : IAsyncDisposable
 
     public ValueTask DisposeAsync() => _app.DisposeAsync();
 
-    private string Issuer => $"{Address}/{Tenant}/v2.0";
+    private const string GraphResource = "https://graph.microsoft.com";
+
+    private string Issuer(bool v1) => v1 ? $"{Address}/{Tenant}/" : $"{Address}/{Tenant}/v2.0";
 
     private void Map()
     {
-        foreach (var prefix in new[] { "/{tenant}/v2.0", "/{tenant}" })
+        foreach (var (prefix, endpoints, v1) in new[] { ("/{tenant}/v2.0", "oauth2/v2.0", false), ("/{tenant}", "oauth2", true) })
         {
             _app.MapGet(prefix + "/.well-known/openid-configuration", () => Results.Json(new Dictionary<string, object>
             {
-                ["issuer"] = Issuer,
-                ["authorization_endpoint"] = $"{Address}/{Tenant}/oauth2/v2.0/authorize",
-                ["token_endpoint"] = $"{Address}/{Tenant}/oauth2/v2.0/token",
-                ["end_session_endpoint"] = $"{Address}/{Tenant}/oauth2/v2.0/logout",
+                ["issuer"] = Issuer(v1),
+                ["authorization_endpoint"] = $"{Address}/{Tenant}/{endpoints}/authorize",
+                ["token_endpoint"] = $"{Address}/{Tenant}/{endpoints}/token",
+                ["end_session_endpoint"] = $"{Address}/{Tenant}/{endpoints}/logout",
                 ["jwks_uri"] = $"{Address}/{Tenant}/discovery/v2.0/keys",
                 ["response_types_supported"] = new[] { "code", "id_token", "code id_token" },
                 ["subject_types_supported"] = new[] { "pairwise" },
                 ["id_token_signing_alg_values_supported"] = new[] { "RS256" },
             }));
+            _app.MapPost($"/{{tenant}}/{endpoints}/token", (Delegate)((HttpContext c) => Token(c, v1)));
+            _app.MapGet($"/{{tenant}}/{endpoints}/authorize", (HttpContext c) => Authorize(c, v1));
+            _app.MapGet($"/{{tenant}}/{endpoints}/logout", (string post_logout_redirect_uri) =>
+                post_logout_redirect_uri == null ? Results.Text("Signed out.") : Results.Redirect(post_logout_redirect_uri));
         }
         _app.MapGet("/{tenant}/discovery/v2.0/keys", () =>
         {
             var jwk = JsonWebKeyConverter.ConvertFromRSASecurityKey(_key);
             return Results.Json(new { keys = new[] { new { kty = "RSA", use = "sig", kid = jwk.Kid, n = jwk.N, e = jwk.E } } });
         });
-        _app.MapPost("/{tenant}/oauth2/v2.0/token", (Delegate)Token);
-        _app.MapGet("/{tenant}/oauth2/v2.0/authorize", Authorize);
-        _app.MapGet("/{tenant}/oauth2/v2.0/logout", (string post_logout_redirect_uri) =>
-            post_logout_redirect_uri == null ? Results.Text("Signed out.") : Results.Redirect(post_logout_redirect_uri));
 
         var graph = _app.MapGroup("/v1.0");
         graph.MapGet("/me/transitiveMemberOf", (HttpContext c) => WithCaller(c, user => Page(c, user.Groups.Select(Group))));
@@ -151,13 +155,13 @@ public sealed class SignInServer : IAsyncDisposable
         return Results.Json(body);
     }
 
-    /// <summary>Runs the Graph call for the caller of a valid bearer token, else answers 401 as Graph does.</summary>
+    /// <summary>Runs the Graph call for the caller of a valid bearer token issued to Graph, else answers 401 as Graph does.</summary>
     private IResult WithCaller(HttpContext c, Func<User, IResult> answer)
     {
         var header = c.Request.Headers.Authorization.ToString();
         var token = header.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase) ? header[7..] : null;
-        var claims = token == null ? null : Validate(token);
-        if (claims == null)
+        var claims = token == null ? null : Validate(token).Claims;
+        if (claims == null || !Equals(claims["aud"], GraphResource))
         {
             return Results.Json(new { error = new { code = "InvalidAuthenticationToken", message = "Access token is empty or invalid." } }, statusCode: 401);
         }
@@ -165,38 +169,47 @@ public sealed class SignInServer : IAsyncDisposable
         return answer(user ?? new User { Name = "application" });
     }
 
-    private IDictionary<string, object> Validate(string token)
+    /// <summary>The claims of a token this server issued and that is still valid (no clock skew), else null with the failure.</summary>
+    private (IDictionary<string, object> Claims, Exception Failure) Validate(string token)
     {
         var result = new JsonWebTokenHandler().ValidateTokenAsync(token, new TokenValidationParameters
         {
-            ValidIssuer = Issuer, ValidateAudience = false, IssuerSigningKey = _key,
+            ValidIssuers = new[] { Issuer(false), Issuer(true) }, ValidateAudience = false, IssuerSigningKey = _key, ClockSkew = TimeSpan.Zero,
         }).Result;
-        return result.IsValid ? result.Claims : null;
+        return result.IsValid ? (result.Claims, null) : (null, result.Exception);
     }
 
-    private string Issue(User user, string audience, string nonce = null)
+    /// <summary>An access token for a user of the users file, for the audience, that expires at the given time.</summary>
+    public string AccessToken(string userName, string audience, DateTime expires) => Issue(FindUser(userName), audience, expires: expires);
+
+    private string Issue(User user, string audience, string nonce = null, bool v1 = false, DateTime? expires = null)
     {
-        var claims = new Dictionary<string, object> { ["tid"] = Tenant, ["ver"] = "2.0" };
+        var claims = new Dictionary<string, object> { ["tid"] = Tenant, ["ver"] = v1 ? "1.0" : "2.0" };
         if (user != null)
         {
             claims["oid"] = user.ObjectId;
             claims["sub"] = user.ObjectId;
             claims["name"] = user.Name;
-            claims["preferred_username"] = user.Name;
+            claims[v1 ? "unique_name" : "preferred_username"] = user.Name;
+            if (v1)
+            {
+                claims["upn"] = user.Name;
+            }
             claims["roles"] = user.Roles.ToArray();
         }
         if (nonce != null)
         {
             claims["nonce"] = nonce;
         }
+        var expiry = expires ?? DateTime.UtcNow.AddHours(1);
         return new JsonWebTokenHandler().CreateToken(new SecurityTokenDescriptor
         {
-            Issuer = Issuer, Audience = audience, Claims = claims, Expires = DateTime.UtcNow.AddHours(1),
+            Issuer = Issuer(v1), Audience = audience, Claims = claims, IssuedAt = expiry.AddHours(-1), NotBefore = expiry.AddHours(-1), Expires = expiry,
             SigningCredentials = new SigningCredentials(_key, SecurityAlgorithms.RsaSha256),
         });
     }
 
-    private async Task<IResult> Token(HttpContext c)
+    private async Task<IResult> Token(HttpContext c, bool v1)
     {
         var form = await c.Request.ReadFormAsync();
         var scope = form["scope"].ToString().Split(' ', StringSplitOptions.RemoveEmptyEntries).FirstOrDefault();
@@ -208,9 +221,13 @@ public sealed class SignInServer : IAsyncDisposable
                 user = FindUser(form["username"]);
                 break;
             case "client_credentials":
-                return TokenResult(Issue(null, audience));
+                return TokenResult(Issue(null, audience, v1: v1));
             case "urn:ietf:params:oauth:grant-type:jwt-bearer":
-                var claims = Validate(form["assertion"]);
+                var (claims, failure) = Validate(form["assertion"]);
+                if (failure is SecurityTokenExpiredException)
+                {
+                    return Results.Json(new { error = "invalid_grant", error_description = "AADSTS500133: Assertion is not within its valid time range." }, statusCode: 400);
+                }
                 user = claims != null && claims.TryGetValue("oid", out var oid) ? FindUser(oid.ToString()) : null;
                 break;
             case "authorization_code":
@@ -221,7 +238,7 @@ public sealed class SignInServer : IAsyncDisposable
         }
         return user == null
             ? Results.Json(new { error = "invalid_grant", error_description = "No such user in the stand-in's users file." }, statusCode: 400)
-            : TokenResult(Issue(user, audience), Issue(user, form["client_id"]));
+            : TokenResult(Issue(user, audience, v1: v1), Issue(user, form["client_id"], v1: v1));
     }
 
     private static IResult TokenResult(string accessToken, string idToken = null) => Results.Json(new Dictionary<string, object>
@@ -234,20 +251,20 @@ public sealed class SignInServer : IAsyncDisposable
     /// back to redirect_uri as a form, as Azure AD does with response_mode=form_post; without a
     /// login_hint it lists the users to choose from.
     /// </summary>
-    private IResult Authorize(HttpContext c)
+    private IResult Authorize(HttpContext c, bool v1)
     {
         var q = c.Request.Query;
         var user = FindUser(q["login_hint"]);
         if (user == null)
         {
-            var links = _directory.Users.Select(u => $"<li><a href=\"?{WebUtility.HtmlEncode(q.Aggregate("", (s, p) => s + $"{p.Key}={Uri.EscapeDataString(p.Value.ToString())}&"))}login_hint={u.Name}\">{u.Name}</a></li>");
+            var links = _directory.Users.Select(u => $"<li><a href=\"?{WebUtility.HtmlEncode(q.Where(p => p.Key != "login_hint").Aggregate("", (s, p) => s + $"{p.Key}={Uri.EscapeDataString(p.Value.ToString())}&"))}login_hint={u.Name}\">{u.Name}</a></li>");
             return Results.Content($"<html><body><h1>Sign in as</h1><ul>{string.Concat(links)}</ul></body></html>", "text/html");
         }
         var code = Guid.NewGuid().ToString("N");
         _codes[code] = user.Name;
         var fields = new Dictionary<string, string>
         {
-            ["code"] = code, ["id_token"] = Issue(user, q["client_id"], q["nonce"]), ["state"] = q["state"], ["session_state"] = Guid.NewGuid().ToString(),
+            ["code"] = code, ["id_token"] = Issue(user, q["client_id"], q["nonce"], v1), ["state"] = q["state"], ["session_state"] = Guid.NewGuid().ToString(),
         };
         var inputs = fields.Where(f => f.Value != null).Select(f => $"<input type=\"hidden\" name=\"{f.Key}\" value=\"{WebUtility.HtmlEncode(f.Value)}\"/>");
         return Results.Content($"<html><body onload=\"document.forms[0].submit()\"><form method=\"post\" action=\"{WebUtility.HtmlEncode(q["redirect_uri"])}\">{string.Concat(inputs)}<noscript><button>Continue</button></noscript></form></body></html>", "text/html");

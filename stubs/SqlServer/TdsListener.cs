@@ -333,7 +333,7 @@ public sealed class TdsListener : IDisposable
             while (reader.NextResult());
             WriteDone(response, done, 0x10, Math.Max(reader.RecordsAffected, 0));
         }
-        catch (SqliteException e)
+        catch (Exception e)
         {
             WriteError(response, 50000, 16, e.Message);
             WriteDone(response, done, 0x02, 0);

@@ -1,8 +1,8 @@
 // Stand-in for Owin, Microsoft.Owin, Microsoft.Owin.Host.SystemWeb and Microsoft.Owin.Security (+ .Cookies,
 // .OpenIdConnect, .Notifications), not served here. The app builder keeps the cookie and OpenID Connect options
 // the web catalogue sets; the request's authentication manager answers a challenge with a redirect to the
-// authority's authorize endpoint, and a sign-out by clearing the sign-in cookie and, for OpenID Connect,
-// redirecting to the authority's end-session endpoint.
+// authority's authorize endpoint (from its metadata), and a sign-out by clearing the sign-in cookie and, for
+// OpenID Connect, redirecting to the authority's end-session endpoint.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -127,7 +127,7 @@ namespace Microsoft.Owin.Security
                 ["state"] = properties?.RedirectUri ?? "/",
                 ["nonce"] = Guid.NewGuid().ToString("N"),
             };
-            _context.Response.Redirect(options.Authority.TrimEnd('/') + "/oauth2/v2.0/authorize?" + string.Join("&", query.Select(q => q.Key + "=" + Uri.EscapeDataString(q.Value ?? ""))), false);
+            _context.Response.Redirect(Host.SystemWeb.OwinHttpModule.Metadata(options).AuthorizationEndpoint + "?" + string.Join("&", query.Select(q => q.Key + "=" + Uri.EscapeDataString(q.Value ?? ""))), false);
         }
 
         /// <summary>Clears the sign-in cookie; for OpenID Connect also redirects to the authority's end-session endpoint.</summary>
@@ -141,7 +141,7 @@ namespace Microsoft.Owin.Security
             var options = OpenIdConnect;
             if (options != null && authenticationTypes.Contains(options.AuthenticationType, StringComparer.Ordinal))
             {
-                _context.Response.Redirect(options.Authority.TrimEnd('/') + "/oauth2/v2.0/logout?post_logout_redirect_uri=" + Uri.EscapeDataString(options.PostLogoutRedirectUri ?? ""), false);
+                _context.Response.Redirect(Host.SystemWeb.OwinHttpModule.Metadata(options).EndSessionEndpoint + "?post_logout_redirect_uri=" + Uri.EscapeDataString(options.PostLogoutRedirectUri ?? ""), false);
             }
         }
     }

@@ -95,17 +95,23 @@ namespace Microsoft.Owin.Host.SystemWeb
             }
         }
 
-        /// <summary>Validates a token the authority issued, with the application's parameters and the authority's keys.</summary>
-        private static ClaimsPrincipal Validate(OpenIdConnectAuthenticationOptions options, string token)
+        /// <summary>The authority's metadata, read from {Authority}/.well-known/openid-configuration as the middleware does.</summary>
+        internal static OpenIdConnectConfiguration Metadata(OpenIdConnectAuthenticationOptions options)
         {
             if (_metadata == null)
             {
                 Interlocked.CompareExchange(ref _metadata, new ConfigurationManager<OpenIdConnectConfiguration>(
-                    options.Authority.TrimEnd('/') + "/v2.0/.well-known/openid-configuration",
+                    options.Authority.TrimEnd('/') + "/.well-known/openid-configuration",
                     new OpenIdConnectConfigurationRetriever(),
                     new HttpDocumentRetriever { RequireHttps = options.Authority.StartsWith("https:", StringComparison.OrdinalIgnoreCase) }), null);
             }
-            var configuration = _metadata.GetConfigurationAsync(CancellationToken.None).GetAwaiter().GetResult();
+            return _metadata.GetConfigurationAsync(CancellationToken.None).GetAwaiter().GetResult();
+        }
+
+        /// <summary>Validates a token the authority issued, with the application's parameters and the authority's keys.</summary>
+        private static ClaimsPrincipal Validate(OpenIdConnectAuthenticationOptions options, string token)
+        {
+            var configuration = Metadata(options);
             var parameters = (options.TokenValidationParameters ?? new TokenValidationParameters()).Clone();
             parameters.ValidAudience = parameters.ValidAudience ?? options.ClientId;
             parameters.ValidIssuer = parameters.ValidIssuer ?? configuration.Issuer;

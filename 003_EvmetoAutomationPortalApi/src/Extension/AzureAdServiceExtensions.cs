@@ -1,8 +1,10 @@
 using System.Net.Http.Headers;
+using System.Text.Json;
 using Microsoft.AspNetCore.Authentication.JwtBearer;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Graph;
+using Microsoft.Kiota.Abstractions;
 using Microsoft.Kiota.Abstractions.Authentication;
 
 namespace Evmeto.AutomationPortal.Api.Extension;
@@ -12,7 +14,7 @@ public static class AzureAdServiceExtensions
     /// <summary>
     /// Validates Azure AD bearer tokens issued by AzureAd:Instance/AzureAd:TenantId for the audience
     /// AzureAd:Audience (or AzureAd:ClientId), and registers the Graph client that calls Graph
-    /// (Graph:BaseUrl) with the caller's own token.
+    /// (Graph:BaseUrl) with a token it gets on behalf of the caller.
     /// </summary>
     public static void AddAzureAd(this IServiceCollection services, IConfiguration configuration)
     {
@@ -33,27 +35,50 @@ public static class AzureAdServiceExtensions
         {
             var httpContext = serviceProvider.GetRequiredService<Microsoft.AspNetCore.Http.IHttpContextAccessor>().HttpContext;
             var token = AuthenticationHeaderValue.TryParse(httpContext?.Request.Headers.Authorization, out var header) ? header.Parameter : null;
-            var tokenProvider = new BaseBearerTokenAuthenticationProvider(new CallerTokenProvider(token, configuration["Graph:BaseUrl"]));
+            var tokenProvider = new BaseBearerTokenAuthenticationProvider(new OnBehalfOfTokenProvider(token, configuration));
             return new GraphServiceClient(new HttpClient(), tokenProvider, configuration["Graph:BaseUrl"]);
         });
     }
 
     /// <summary>
-    /// Hands the caller's own bearer token on to Graph.
+    /// Gets a Graph token for the caller through the on-behalf-of grant, the caller's token as assertion,
+    /// from the authority's token endpoint; a refusal (e.g. AADSTS500133, an expired assertion) is thrown
+    /// as an ApiException holding the token endpoint's answer.
     /// </summary>
-    private class CallerTokenProvider : IAccessTokenProvider
+    private class OnBehalfOfTokenProvider : IAccessTokenProvider
     {
-        private readonly string _token;
+        private readonly string _assertion;
+        private readonly IConfiguration _configuration;
 
-        public CallerTokenProvider(string token, string graphBaseUrl)
+        public OnBehalfOfTokenProvider(string assertion, IConfiguration configuration)
         {
-            _token = token;
-            AllowedHostsValidator = new AllowedHostsValidator(new[] { new Uri(graphBaseUrl).Host });
+            _assertion = assertion;
+            _configuration = configuration;
+            AllowedHostsValidator = new AllowedHostsValidator(new[] { new Uri(configuration["Graph:BaseUrl"]).Host });
         }
 
         public AllowedHostsValidator AllowedHostsValidator { get; }
 
-        public Task<string> GetAuthorizationTokenAsync(Uri uri, Dictionary<string, object> additionalAuthenticationContext = null, CancellationToken cancellationToken = default)
-            => Task.FromResult(_token);
+        public async Task<string> GetAuthorizationTokenAsync(Uri uri, Dictionary<string, object> additionalAuthenticationContext = null, CancellationToken cancellationToken = default)
+        {
+            var azureAd = _configuration.GetSection("AzureAd");
+            using var http = new HttpClient();
+            var response = await http.PostAsync($"{azureAd["Instance"]?.TrimEnd('/')}/{azureAd["TenantId"]}/oauth2/v2.0/token", new FormUrlEncodedContent(new Dictionary<string, string>
+            {
+                ["grant_type"] = "urn:ietf:params:oauth:grant-type:jwt-bearer",
+                ["assertion"] = _assertion,
+                ["requested_token_use"] = "on_behalf_of",
+                ["client_id"] = azureAd["ClientId"],
+                ["client_secret"] = azureAd["ClientSecret"],
+                ["scope"] = "https://graph.microsoft.com/.default",
+            }), cancellationToken);
+            var body = await response.Content.ReadAsStringAsync(cancellationToken);
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new ApiException(body) { ResponseStatusCode = (int)response.StatusCode };
+            }
+
+            return JsonDocument.Parse(body).RootElement.GetProperty("access_token").GetString();
+        }
     }
 }

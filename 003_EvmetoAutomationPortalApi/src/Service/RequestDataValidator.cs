@@ -94,7 +94,7 @@ namespace Evmeto.AutomationPortal.Api.Service
                 // anchored, for example "^\d+$".
                 if (!regex.IsMatch(requestDataField.Value))
                 {
-                    throw new FieldValueException(string.Format(System.Globalization.CultureInfo.InvariantCulture, Resources.InvalidRegexMatch, field.Name, requestDataField.Value, field.RegEx));
+                    throw new FieldValueException(string.Format(System.Globalization.CultureInfo.InvariantCulture, Resources.InvalidRegexMatch, field.RegEx, field.Name));
                 }
             }
         }

@@ -153,7 +153,7 @@ public class RequestInputDataBuilder
         if (field == null)
         {
            // The error reports the name when one was given, and falls back to the id otherwise.
-           throw new FieldValueException(string.Format(CultureInfo.InvariantCulture, Resources.InvalidField, string.IsNullOrEmpty(fieldValue.Name) ? (object?)fieldValue.Id : fieldValue.Name));
+           throw new FieldValueException(string.Format(CultureInfo.InvariantCulture, Resources.InvalidField, string.IsNullOrEmpty(fieldValue.Name) ? (object?)fieldValue.Id : fieldValue.Name, fieldValue.Value));
         }
 
         return field;

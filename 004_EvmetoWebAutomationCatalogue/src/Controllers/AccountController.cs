@@ -66,7 +66,7 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
             // Send an OpenID Connect sign-in request to get a new set of tokens.
             // If the user still has a valid session with AAD, they will not be prompted for their credentials.
             // The OpenID Connect middleware will return to this controller after the sign-in response has been handled.
-            System.Web.HttpContextBaseExtensions.GetOwinContext(HttpContext).Authentication.Challenge(new AuthenticationProperties { RedirectUri = "/Account/CheckSessiontimeout" }, OpenIdConnectAuthenticationDefaults.AuthenticationType);
+            System.Web.HttpContextBaseExtensions.GetOwinContext(HttpContext).Authentication.Challenge(new AuthenticationProperties { RedirectUri = "/Account/CheckSessionTimeout" }, OpenIdConnectAuthenticationDefaults.AuthenticationType);
         }
     }
 }

@@ -75,6 +75,8 @@ public class ApiRuleTests
         var builder = new RequestInputDataBuilder(fields);
 
         Assert.Throws<FieldValueException>(() => builder.BuildRequestData(new[] { new NewFieldValueResource() }));
+        Assert.Equal("The value specified in the Ghost field is not a valid value for that field (x)",
+            Assert.Throws<FieldValueException>(() => builder.BuildRequestData(new[] { new NewFieldValueResource { Name = "Ghost", Value = "x" } })).Message);
         Assert.Throws<FieldValueException>(() => builder.BuildRequestData(new[] { new NewFieldValueResource { Name = "Twin", Value = "x" } }));
         Assert.Throws<FieldValueException>(() => builder.BuildRequestData(new[] { new NewFieldValueResource { Name = "Agree", Value = "yes" } }));
         // An id match wins over a name that points to another field.
@@ -97,7 +99,7 @@ public class ApiRuleTests
         validator.Validate(Data((1, "web"), (2, "l"), (3, "s,l")));
         validator.Validate(Data((1, "web"), (2, "")));
         Assert.Throws<FieldValueException>(() => validator.Validate(Data((2, "s"))));
-        Assert.Throws<FieldValueException>(() => validator.Validate(Data((1, "Web1"))));
+        Assert.Equal("Value does not match the regex pattern \"^[a-z]+$\" on Field \"Name\"", Assert.Throws<FieldValueException>(() => validator.Validate(Data((1, "Web1")))).Message);
         Assert.Throws<FieldValueException>(() => validator.Validate(Data((1, "web"), (2, "xl"))));
         Assert.Throws<FieldValueException>(() => validator.Validate(Data((1, "web"), (3, "s,xl"))));
         Assert.Throws<FieldValueException>(() => validator.Validate(Data((1, "web"), (9, "?"))));
@@ -225,6 +227,18 @@ public class ApiRuleTests
             Assert.Equal("not now", result.Resource.StateReason);
             Assert.True(result.Resource.CanSetRejectReason);
         }
+    }
+
+    [Fact]
+    public async Task AnExpiredCallerTokenIsAnswered401InvalidToken()
+    {
+        var token = _api.SignIn.AccessToken("olive", "api://evmeto-automation-portal", DateTime.UtcNow.AddMinutes(-1));
+        using var scope = _api.As("olive-expired", Operator, token: token);
+        var controller = scope.Controller<OfferingController>();
+
+        var result = Assert.IsAssignableFrom<ObjectResult>(await controller.GetOfferingAsync(_api.Data.Backup));
+        Assert.Equal(401, result.StatusCode);
+        Assert.Equal("invalid_token", controller.Response.Headers["www-authenticate"]);
     }
 
     [Fact]

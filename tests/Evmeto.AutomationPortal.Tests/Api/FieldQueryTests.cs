@@ -84,9 +84,9 @@ public class FieldQueryTests
     }
 
     [Fact]
-    public async Task SqlErrorsAndRefusedLoginsComeBackAsErrorResults()
+    public async Task SqlErrorsMissingParametersAndRefusedLoginsComeBackAsErrorResults()
     {
-        foreach (var field in new[] { FieldWithQuery("SELECT Nme FROM Hosts", SqlCommandType.SqlQuery), FieldWithQuery("SELECT 1", SqlCommandType.SqlQuery, login: "intruder") })
+        foreach (var field in new[] { FieldWithQuery("SELECT Nme FROM Hosts", SqlCommandType.SqlQuery), FieldWithQuery("SELECT Name FROM Hosts WHERE Site = @site", SqlCommandType.SqlQuery), FieldWithQuery("SELECT 1", SqlCommandType.SqlQuery, login: "intruder") })
         {
             var error = Assert.IsType<BadRequestObjectResult>(await QueryAsync(field, new CustomQueryResource { Parameters = new List<CustomQueryParameterResource>() }));
             Assert.Equal("Error occurred executing query", Assert.IsType<ErrorResource>(error.Value).Messages.Single());

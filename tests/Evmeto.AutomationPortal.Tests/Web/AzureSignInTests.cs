@@ -70,7 +70,7 @@ public class AzureSignInTests
     public async Task SignInChallengesOnlyAnonymousUsers()
     {
         var challenge = (await _site.Client().GetAsync("/Account/SignIn")).Headers.Location!.OriginalString;
-        Assert.StartsWith($"{_site.SignIn.Address}/{_site.SignIn.Tenant}/oauth2/v2.0/authorize?", challenge);
+        Assert.StartsWith($"{_site.SignIn.Address}/{_site.SignIn.Tenant}/oauth2/authorize?", challenge);
         Assert.Contains("client_id=5f1c7a52-3a5e-4c1e-9a51-6a0b6f0d7c11", challenge);
         Assert.Contains("redirect_uri=" + Uri.EscapeDataString($"http://127.0.0.1:{_site.Port}/"), challenge);
 
@@ -86,7 +86,7 @@ public class AzureSignInTests
         Assert.Equal(HttpStatusCode.OK, (await client.GetAsync(Stats)).StatusCode);
 
         var signOut = await client.GetAsync("/Account/SignOut");
-        Assert.StartsWith($"{_site.SignIn.Address}/{_site.SignIn.Tenant}/oauth2/v2.0/logout?post_logout_redirect_uri=", signOut.Headers.Location!.OriginalString);
+        Assert.StartsWith($"{_site.SignIn.Address}/{_site.SignIn.Tenant}/oauth2/logout?post_logout_redirect_uri=", signOut.Headers.Location!.OriginalString);
         Assert.Equal(HttpStatusCode.Redirect, (await client.GetAsync(Stats)).StatusCode);
 
         client = await _site.SignedIn("dana");
@@ -97,13 +97,26 @@ public class AzureSignInTests
     }
 
     [Theory]
-    [InlineData("/Account/ForceSessionRefresh", "/Account/CheckSessiontimeout")]
+    [InlineData("/Account/ForceSessionRefresh", "/Account/CheckSessionTimeout")]
     [InlineData("/RefreshTokenAAD/ForceTokenRefresh", "/RefreshTokenAAD/TokenRefreshView")]
     public async Task RefreshesChallengeEvenWhenSignedIn(string action, string returnPage)
     {
         var challenge = (await (await _site.SignedIn("olive")).GetAsync(action)).Headers.Location!.OriginalString;
-        Assert.StartsWith($"{_site.SignIn.Address}/{_site.SignIn.Tenant}/oauth2/v2.0/authorize?", challenge);
+        Assert.StartsWith($"{_site.SignIn.Address}/{_site.SignIn.Tenant}/oauth2/authorize?", challenge);
         Assert.Contains("state=" + Uri.EscapeDataString(returnPage), challenge);
+    }
+
+    [Fact]
+    public async Task SignedInUsersListTheirOwnFavourites()
+    {
+        var service = _site.Sql("INSERT INTO Service (Name, Created, Updated, Color) VALUES ('Favourite Service', '2026-01-01', '2026-01-01', '#444444')");
+        long NewOffering(string name) => _site.Sql("INSERT INTO Offering (Name, Created, Updated, ServiceID, Active, AdSecurityGroup) VALUES (@n, '2026-01-01', '2026-01-01', @s, 1, 'staff')", ("@n", name), ("@s", service));
+        _site.Sql("INSERT INTO Favourite (User, ResourceType, ResourceId) VALUES ('dana', 'Offering', @d), ('olive', 'Offering', @o)",
+            ("@d", NewOffering("Dana Favourite")), ("@o", NewOffering("Olive Favourite")));
+
+        var table = await (await _site.SignedIn("dana")).GetStringAsync("/Favourites/FavouriteTable");
+        Assert.Contains("Dana Favourite", table);
+        Assert.DoesNotContain("Olive Favourite", table);
     }
 
     [Fact]
