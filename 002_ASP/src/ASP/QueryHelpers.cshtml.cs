@@ -22,8 +22,8 @@ namespace ASP
             });
         }
 
-        /// <summary>A picker of the values of an enum, posted as Query.{name}.</summary>
-        private static HelperResult EnumPicker<TEnum>(string name) where TEnum : struct, Enum
+        /// <summary>A picker of the values of an enum, posted as Query.{name}, the stored value selected.</summary>
+        private static HelperResult EnumPicker<TEnum>(string name, TEnum? selected) where TEnum : struct, Enum
         {
             return new HelperResult(__razor_helper_writer => {
                 WriteLiteralTo(__razor_helper_writer, "<select class=\"selectpicker form-control\" id=\"Query_" + name + "\" name=\"Query." + name + "\" data-width=\"auto\">\r\n");
@@ -31,7 +31,7 @@ namespace ASP
                 {
                     WriteLiteralTo(__razor_helper_writer, "    <option value=\"");
                     WriteTo(__razor_helper_writer, Convert.ToInt32(value));
-                    WriteLiteralTo(__razor_helper_writer, "\">");
+                    WriteLiteralTo(__razor_helper_writer, value.Equals(selected) ? "\" selected>" : "\">");
                     WriteTo(__razor_helper_writer, ((Enum)(object)value).ToDisplayName());
                     WriteLiteralTo(__razor_helper_writer, "</option>\r\n");
                 }
@@ -39,9 +39,9 @@ namespace ASP
             });
         }
 
-        public static HelperResult AuthenticationTypeButton() => EnumPicker<SqlAuthenticationType>("AuthenticationType");
+        public static HelperResult AuthenticationTypeButton(SqlAuthenticationType? selected = null) => EnumPicker("AuthenticationType", selected);
 
-        public static HelperResult CommandTypeButton() => EnumPicker<SqlCommandType>("CommandType");
+        public static HelperResult CommandTypeButton(SqlCommandType? selected = null) => EnumPicker("CommandType", selected);
 
         /// <summary>The stored procedure name box shown in place of the query text for stored procedures.</summary>
         public static HelperResult StoredProcedurePicker()
@@ -52,7 +52,7 @@ namespace ASP
         }
 
         /// <summary>The picker of the query a field takes its values from.</summary>
-        public static HelperResult AddQueriesButton(IEnumerable<Query> queries, dynamic disabled)
+        public static HelperResult AddQueriesButton(IEnumerable<Query> queries, dynamic disabled, int? selected = null)
         {
             return new HelperResult(__razor_helper_writer => {
                 WriteLiteralTo(__razor_helper_writer, "<select class=\"selectpicker form-control\" id=\"input-table-select\" name=\"QueryID\" data-live-search=\"true\" aria-label=\"Query\"");
@@ -65,7 +65,7 @@ namespace ASP
                 {
                     WriteLiteralTo(__razor_helper_writer, "    <option value=\"");
                     WriteTo(__razor_helper_writer, query.ID);
-                    WriteLiteralTo(__razor_helper_writer, "\">");
+                    WriteLiteralTo(__razor_helper_writer, query.ID == selected ? "\" selected>" : "\">");
                     WriteTo(__razor_helper_writer, query.Name);
                     WriteLiteralTo(__razor_helper_writer, "</option>\r\n");
                 }

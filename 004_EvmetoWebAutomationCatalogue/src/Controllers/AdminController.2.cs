@@ -234,19 +234,35 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
 
                 foreach (JObject row in JArray.Parse(queryRequest.QueryParameters ?? "[]"))
                 {
-                    var parameter = (int)row["ParameterId"] == 0 ? db.QueryParameters.Add(new QueryParameter { QueryID = query.ID }) : db.QueryParameters.Find((int)row["ParameterId"]);
+                    // Rows are looked up within this query, as the delete loops do; an id of another query's row is passed over.
+                    var rowId = (int)row["ParameterId"];
+                    var parameter = rowId == 0 ? db.QueryParameters.Add(new QueryParameter { QueryID = query.ID }) : db.QueryParameters.FirstOrDefault(x => x.ID == rowId && x.QueryID == query.ID);
+                    if (parameter == null)
+                    {
+                        continue;
+                    }
                     parameter.ParameterName = (string)row["ParameterName"];
                     parameter.QueryOutputID = (int)row["SourceQueryOutputId"];
                 }
                 foreach (JObject row in JArray.Parse(queryRequest.TextParameters ?? "[]"))
                 {
-                    var parameter = (int)row["ParameterId"] == 0 ? db.FieldParameters.Add(new FieldParameter { QueryID = query.ID }) : db.FieldParameters.Find((int)row["ParameterId"]);
+                    var rowId = (int)row["ParameterId"];
+                    var parameter = rowId == 0 ? db.FieldParameters.Add(new FieldParameter { QueryID = query.ID }) : db.FieldParameters.FirstOrDefault(x => x.ID == rowId && x.QueryID == query.ID);
+                    if (parameter == null)
+                    {
+                        continue;
+                    }
                     parameter.ParameterName = (string)row["ParameterName"];
                     parameter.FieldName = (string)row["TextFieldName"];
                 }
                 foreach (JObject row in JArray.Parse(queryRequest.QueryOutputs ?? "[]"))
                 {
-                    var output = (int)row["OutputId"] == 0 ? db.QueryOutputs.Add(new QueryOutput { QueryID = query.ID }) : db.QueryOutputs.Find((int)row["OutputId"]);
+                    var rowId = (int)row["OutputId"];
+                    var output = rowId == 0 ? db.QueryOutputs.Add(new QueryOutput { QueryID = query.ID }) : db.QueryOutputs.FirstOrDefault(x => x.ID == rowId && x.QueryID == query.ID);
+                    if (output == null)
+                    {
+                        continue;
+                    }
                     output.ColumnName = (string)row["OutputName"];
                 }
                 foreach (var id in Ids(queryRequest.DeletedQueryParameters))

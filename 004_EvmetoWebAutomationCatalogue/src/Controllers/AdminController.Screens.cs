@@ -141,11 +141,16 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
             ViewBag.EnableRejectReason = settings.EnableRejectReason;
             ViewBag.AttachmentUploadFolder = settings["AttachmentUploadFolder"];
             ViewBag.AzureStorageContainerName = settings["AzureStorageContainerName"];
-            // This build holds no vendor key, so neither the portal's nor the API's licence is valid.
-            ViewBag.LicenseIsValid = false;
+            // The page is reached only once the portal's licence has passed; the API checks its own.
+            var license = ValidateLicense(claims, true);
+            ViewBag.LicenseIsValid = true;
             ViewBag.ApiLicenseIsValid = false;
             ViewBag.LicenseReminder = false;
-            return View(new Evmeto.Management.Data.License { LicenseIsValid = false, Description = "No valid licence" });
+            return View(new Evmeto.Management.Data.License
+            {
+                LicenseIsValid = true, Description = license.Type.ToString(), LicensedServiceName = license.LicensedServiceName, MaxUsers = license.Quantity,
+                ExpiryDate = license.Expiration, Company = new Evmeto.Management.Data.Company { Name = license.Customer },
+            });
         });
 
         [HttpGet]
@@ -158,10 +163,11 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
         public ActionResult ServiceTable(int? page, int? pageSize, string sort) => AdminChild(db =>
             PartialView("ServiceTable", Page(db.Services.Where(s => !s.Deleted).ToList(), page, pageSize, sort, "Order")));
 
-        /// <summary>A service's top-level offerings and folders, or the offerings in a folder (id).</summary>
+        /// <summary>A service's top-level offerings and folders, or the offerings in a folder (folderId, or the ID a folder page hands on).</summary>
         public ActionResult OfferingTable(int? serviceId, int? id, int? folderId, int? page, int? pageSize, string sort) => AdminChild(db =>
         {
-            var folder = id ?? folderId;
+            // A folder page hands on its folder as ID; ServiceDetails' route id is its service.
+            var folder = folderId ?? (ControllerContext.ParentActionViewContext?.ViewData.Model is Offering ? id : null);
             var offerings = db.Offerings.Where(o => !o.Deleted && (folder != null ? o.ItemParentID == folder : o.ServiceID == serviceId && o.ItemParentID == null)).ToList();
             ViewBag.ServiceId = serviceId;
             ViewBag.FolderId = folder;

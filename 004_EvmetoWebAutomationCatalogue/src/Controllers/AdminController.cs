@@ -45,8 +45,8 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
                                                                                   "WHERE encryption_type IS NOT NULL and t.name = 'SecureRequestData'").ToList();
                 ViewBag.ActivateSecureTextBox = columnsWithEncryption.Contains("Value");
 
-                // The list or query of a field that requests already use can no longer be changed.
                 SetPortalSettings(localUser);
+                // The list or query of a field that requests already use can no longer be changed.
                 ViewBag.RequestExistForOffering = db.Requests.Any(r => r.OfferingID == offering.ID);
                 ViewBag.OutputExistsForQuery = false;
                 ViewBag.OfferingId = offering.ID;
@@ -79,12 +79,13 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
             using (var db = new ApplicationDbContext())
             {
                 ViewBag.DisableLists = disableLists ?? requestExistForOffering ?? false;
+                ViewBag.SelectedId = (ControllerContext.ParentActionViewContext?.ViewData.Model as Field)?.ListID;
                 return PartialView("GetLists", db.Lists.Where(l => !l.Deleted && (listType == null || l.Type == listType)).OrderBy(l => l.Name).ToList());
             }
         }
 
         /// <summary>The query picker of a single-selection field.</summary>
-        public ActionResult GetQueriesForSingleSelection(bool? requestExistForOffering, bool? disableSelect, string requestSourceType) =>
+        public ActionResult GetQueriesForSingleSelection(bool? requestExistForOffering, bool? disableSelect) =>
             QueryPicker(requestExistForOffering ?? disableSelect ?? false);
 
         /// <summary>The query picker of a multiple-selection field.</summary>
@@ -101,6 +102,7 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
             using (var db = new ApplicationDbContext())
             {
                 ViewBag.RequestExistForOffering = disableSelect;
+                ViewBag.SelectedId = (ControllerContext.ParentActionViewContext?.ViewData.Model as Field)?.QueryID;
                 return PartialView("_QueryPicker", db.Queries.Where(q => !q.Deleted).OrderBy(q => q.Name).ToList());
             }
         }

@@ -50,9 +50,9 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
 
         /// <summary>
         /// Checks the portal's licence: signed by the vendor, not expired and, unless ignoreQuota, not
-        /// used by more users than it allows. Throws LicenseException when it fails.
+        /// used by more users than it allows. Throws LicenseException when it fails; returns the licence when it passes.
         /// </summary>
-        protected void ValidateLicense(IUserClaim claims, bool ignoreQuota)
+        protected AutomationPortal.Api.Licensing.Model.License ValidateLicense(IUserClaim claims, bool ignoreQuota)
         {
             var licenseXml = PortalSettings.License;
             if (string.IsNullOrWhiteSpace(licenseXml))
@@ -93,6 +93,7 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
                     }
                 }
             }
+            return license;
         }
 
         /// <summary>Puts the portal settings the layout and the views read into the ViewBag.</summary>
@@ -101,7 +102,11 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
             var settings = PortalSettings;
             ViewBag.PortalName = settings.PortalName;
             ViewBag.PortalDescription = settings.PortalDescription;
-            ViewBag.PortalLogoPath = Url?.Action("Index", "File", new { id = 0 });
+            // The File id of the newest uploaded logo, or 0 for the built-in one.
+            using (var db = new ApplicationDbContext())
+            {
+                ViewBag.PortalLogoPath = db.Files.Where(f => f.Type == FileType.Logo).OrderByDescending(f => f.Created).Select(f => f.ID).FirstOrDefault();
+            }
             ViewBag.SupportLink = settings.SupportLink;
             ViewBag.CurrencySymbol = settings.CurrencySymbol;
             ViewBag.DashboardRefreshInterval = settings.DashboardRefreshInterval;

@@ -76,6 +76,11 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
                     return new KeyValuePair<string, object>("_DatePickerView", model);
                 case FieldType.Time:
                     return new KeyValuePair<string, object>("_TimePickerView", model);
+                case FieldType.ListSingleSelection:
+                case FieldType.ListMultipleSection:
+                case FieldType.CheckBoxList:
+                case FieldType.List:
+                    return new KeyValuePair<string, object>("_ListView", model);
                 case FieldType.TableSingleSelection:
                 case FieldType.TableMultipleSelection:
                 case FieldType.TableDisplayOnly:

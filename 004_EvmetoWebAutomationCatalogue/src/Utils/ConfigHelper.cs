@@ -23,12 +23,12 @@ namespace Evmeto.Web.AutomationCatalogue.Utils
         /// </summary>
         public static string Authority { get; } = AadInstance + TenantId;
 
-        /// <summary>
-        /// Throws on first use if the PortalConnection connection string is absent.
-        /// </summary>
         /// <summary>Microsoft Graph's address; Graph:BaseUrl, where set, points elsewhere.</summary>
         public static string GraphBaseUrl { get; } = ConfigurationManager.AppSettings["Graph:BaseUrl"] ?? "https://graph.microsoft.com/v1.0";
 
+        /// <summary>
+        /// Throws on first use if the PortalConnection connection string is absent.
+        /// </summary>
         public static string ConnectionString { get; } = ConfigurationManager.ConnectionStrings["PortalConnection"].ConnectionString;
     }
 }

@@ -37,8 +37,8 @@ public class AdminScreenTests
     public async Task OfferingAndFieldTablesListTheirItemsInOrder()
     {
         var admin = _site.Client("ada");
-        Assert.Equal(new[] { _topLevel, _folder }, Ids(await admin.GetStringAsync($"/Admin/OfferingTable?serviceId={_service}")));
-        Assert.Equal(new[] { _inFolder }, Ids(await admin.GetStringAsync($"/Admin/OfferingTable?serviceId={_service}&id={_folder}")));
+        Assert.Equal(new[] { _topLevel, _folder }, Ids(await admin.GetStringAsync($"/Admin/OfferingTable/{_service}?serviceId={_service}")));
+        Assert.Equal(new[] { _inFolder }, Ids(await admin.GetStringAsync($"/Admin/OfferingTable?serviceId={_service}&folderId={_folder}")));
         var fields = await _site.Client("devon").GetStringAsync($"/Admin/FieldTable?offeringId={_topLevel}&sort=Order");
         Assert.True(fields.IndexOf("Adm Note", StringComparison.Ordinal) < fields.IndexOf("Adm Host", StringComparison.Ordinal));
         Assert.Contains("Adm Top", await admin.GetStringAsync($"/Admin/GetOfferingsUsingQuery?queryId={_query}"));

@@ -83,6 +83,15 @@ public class CatalogueTests
         Assert.Equal(new[] { _wikiDoc, _wikiHidden }, Ids(await _site.Client("ada").GetStringAsync($"/Wiki/WikiFolderTable?WikiFolderID={_wikiFolder}&sortby=Name_desc")));
     }
 
+    [Fact]
+    public async Task TableHeadingsAreCellsForTheTableViewsRow()
+    {
+        var headings = (await _site.Client("olive").GetStringAsync("/Offering/TableHeadingsAction?headings=Name&headings=Site")).Trim();
+        Assert.StartsWith("<th data-field=\"Name\"", headings);
+        Assert.EndsWith("Site</th>", headings);
+        Assert.DoesNotContain("<tr", headings);
+    }
+
     [Theory]
     [InlineData("/")]
     [InlineData("/Favorites")]

@@ -109,6 +109,8 @@ public class WebActionTests
         Assert.Contains("Dashboard Offering", (await Get("GetTopOfferingsByTimeSaved")).GetRawText());
         var stats = await Get("GetDashboardStats");
         Assert.Equal(3, stats.GetProperty("numberOfrequests").GetInt32());
+        var oneDay = JsonDocument.Parse(await client.GetStringAsync("/Dashboard/GetDashboardStats?period=Range&periodStartDate=2026-03-10&periodEndDate=2026-03-10")).RootElement;
+        Assert.Equal(1, oneDay.GetProperty("numberOfrequests").GetInt32());
 
         var recent = JsonDocument.Parse(await client.GetStringAsync("/Dashboard/GetDashboardStats?period=48%20Hours&periodStartDate=2026-01-01&periodEndDate=2026-01-01")).RootElement;
         Assert.Equal(0, recent.GetProperty("numberOfrequests").GetInt32());
