@@ -4,9 +4,10 @@
 //     on-behalf-of (jwt-bearer) and authorization-code grants, plus authorize and logout pages, both in the
 //     v2.0 form ({tenant}/v2.0, {tenant}/oauth2/v2.0/...) and in the v1 form ({tenant}, {tenant}/oauth2/...),
 //     whose tokens name the user in unique_name and upn;
-//   - the Graph calls the programs make, for tokens issued to Graph (https://graph.microsoft.com): me/transitiveMemberOf, users/{oid}/transitiveMemberOf,
-//     users/{oid}/appRoleAssignments, groups?$filter=startsWith(...), applications and servicePrincipals
-//     ?$filter=appId eq '...', each paged with @odata.nextLink.
+//   - the Graph calls the programs make, for tokens issued to Graph (https://graph.microsoft.com):
+//     me/transitiveMemberOf, users/{oid}/transitiveMemberOf, users/{oid}/appRoleAssignments,
+//     groups?$filter=startsWith(...), applications and servicePrincipals ?$filter=appId eq '...', each paged
+//     with @odata.nextLink.
 // Every answer is computed from the users file and the request.
 using System.Net;
 using System.Security.Claims;
@@ -161,7 +162,7 @@ public sealed class SignInServer : IAsyncDisposable
         var header = c.Request.Headers.Authorization.ToString();
         var token = header.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase) ? header[7..] : null;
         var claims = token == null ? null : Validate(token).Claims;
-        if (claims == null || !Equals(claims["aud"], GraphResource))
+        if (claims == null || !claims.TryGetValue("aud", out var audience) || !Equals(audience, GraphResource))
         {
             return Results.Json(new { error = new { code = "InvalidAuthenticationToken", message = "Access token is empty or invalid." } }, statusCode: 401);
         }
