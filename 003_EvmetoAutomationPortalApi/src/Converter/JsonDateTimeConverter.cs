@@ -24,7 +24,7 @@ namespace Evmeto.AutomationPortal.Api.Converter
         {
             // K writes "Z" for UTC, an offset for local values and nothing for unspecified kind,
             // so the offset in the text depends on DateTime.Kind.
-            writer.WriteStringValue(value.ToString(Format));
+            writer.WriteStringValue(value.ToString(Format, CultureInfo.InvariantCulture));
         }
     }
 }

@@ -50,7 +50,8 @@ namespace Evmeto.AutomationPortal.Api.Database
             if (type == typeof(ushort)) return row.Field<ushort>(columnName);
             if (type == typeof(uint)) return row.Field<uint>(columnName);
             if (type == typeof(ulong)) return row.Field<ulong>(columnName);
-            if (type == typeof(byte[])) return row.Field<byte[]>(columnName);
+            // Byte arrays have no order of their own; their hex text sorts them byte by byte.
+            if (type == typeof(byte[])) return row.Field<byte[]>(columnName) is { } bytes ? Convert.ToHexString(bytes) : null;
             // Any column type outside this list is rejected rather than compared.
             throw new CustomQueryException($"Custom Query Column: '{columnName}', Type: {type} not supported");
         }

@@ -137,9 +137,7 @@ namespace Evmeto.AutomationPortal.Api.Permission
 
             foreach (var offering in offeringFolder.Children)
             {
-                // Children are checked with the default includeDeveloperRole of true, not the
-                // value passed to this method.
-                if (await IsOfferingAuthorizedAsync(offering, groupType))
+                if (await IsOfferingAuthorizedAsync(offering, groupType, includeDeveloperRole))
                 {
                     return true;
                 }

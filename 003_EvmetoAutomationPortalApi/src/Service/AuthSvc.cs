@@ -27,14 +27,14 @@ namespace Evmeto.AutomationPortal.Api.Service
         {
             var signInResult = await httpContext.AuthenticateAsync(scheme);
 
-            // Any missing principal, missing access token or token already past expires_at leads
-            // to a fresh challenge instead of a redirect.
+            // Any missing principal, missing access token or token already past a given expires_at
+            // leads to a fresh challenge instead of a redirect.
             if (!signInResult.Succeeded ||
                 signInResult?.Principal == null ||
                 !signInResult.Principal.Identities.Any(id => id.IsAuthenticated) ||
                 string.IsNullOrEmpty(signInResult.Properties.GetTokenValue("access_token")) ||
-                DateTimeOffset.Parse(signInResult.Properties.GetTokenValue("expires_at")) <
-                DateTimeOffset.UtcNow) // not authenticated; issue challenge
+                DateTimeOffset.TryParse(signInResult.Properties.GetTokenValue("expires_at"), out var expiresAt) &&
+                expiresAt < DateTimeOffset.UtcNow) // not authenticated; issue challenge
             {
                 await httpContext.ChallengeAsync(scheme);
             }

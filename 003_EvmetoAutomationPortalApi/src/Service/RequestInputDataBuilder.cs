@@ -108,7 +108,7 @@ public class RequestInputDataBuilder
             {
                 RequestId = requestId,
                 FieldId   = field.Id,
-                Value     = fieldValue.Value.ToString()
+                Value     = fieldValue.Value?.ToString() ?? string.Empty
             };
             requestData.Add(secureRequestData);
         }

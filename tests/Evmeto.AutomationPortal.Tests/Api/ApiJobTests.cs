@@ -66,6 +66,7 @@ public class ApiJobTests
     {
         var client = _api.Client;
         Assert.Contains("swagger-ui", await client.GetStringAsync("/index.html"));
+        Assert.Contains("\"/swagger/internal/v1/swagger.json\"", await client.GetStringAsync("/index.js"));
         var paths = JsonDocument.Parse(await client.GetStringAsync("/swagger/internal/v1/swagger.json")).RootElement.GetProperty("paths");
         Assert.Equal(21, paths.EnumerateObject().Sum(path => path.Value.EnumerateObject().Count()));
         Assert.True(paths.TryGetProperty("/v1/fields/{fieldId}/query", out _));
@@ -85,6 +86,7 @@ public class ApiJobTests
         using var scope = _api.As("admin", Admin);
         var result = Ok<ResultResource<ServiceResource>>(await scope.Controller<ServiceController>().GetServiceAsync(_api.Data.Storage));
         Assert.Equal("Storage", result.Resource.Name);
+        Assert.Equal(404, Assert.IsAssignableFrom<ObjectResult>(await scope.Controller<ServiceController>().GetServiceAsync(_api.Data.Retired)).StatusCode);
     }
 
     [Fact]
@@ -166,6 +168,10 @@ public class ApiJobTests
         Assert.Equal("New", request.State);
         Assert.Equal("web", request.Data.Single(d => d.Name == "Hostname").Value);
         Assert.DoesNotContain("Password", request.Data.Select(d => d.Name));
+
+        var blankSecret = NewVmRequest(_api.Data.CreateVm, "blank");
+        blankSecret.Data.Last().Value = null;
+        Assert.IsType<CreatedResult>(await scope.Controller<RequestController>().CreateRequestAsync(blankSecret));
     }
 
     [Fact]

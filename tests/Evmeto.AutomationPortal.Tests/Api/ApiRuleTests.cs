@@ -152,6 +152,8 @@ public class ApiRuleTests
             var permissions = scope.Services.GetRequiredService<IPermissionSvc>();
             Assert.True(await permissions.IsOfferingAuthorizedAsync(new Offering { AdSecurityGroup = "vm-admins" }));
             Assert.False(await permissions.IsOfferingAuthorizedAsync(new Offering { AdSecurityGroup = "vm-admins" }, OfferingGroupType.All, includeDeveloperRole: false));
+            var folder = new Offering { OfferingType = OfferingType.Folder, Children = new List<Offering> { new() { AdSecurityGroup = "vm-admins" } } };
+            Assert.Empty(await permissions.GetAuthorizedOfferingsAsync(new[] { folder }, OfferingGroupType.All, includeDeveloperRole: false));
         }
     }
 
@@ -195,6 +197,7 @@ public class ApiRuleTests
 
         Assert.Equal(new[] { "Create VM", "Delete VM" }, await Names(new() { Name = new() { Contains = "VM" } }));
         Assert.Equal(new[] { "Delete VM" }, await Names(new() { Name = new() { Contains = "VM", NotEqual = "Create VM" } }));
+        Assert.Empty(await Names(new() { Owner = new() { Equal = "ann", NotContains = "bob" } }));
         Assert.Equal(new[] { "Create VM" }, await Names(new() { FolderId = new() { Equal = _api.Data.Folder } }));
         Assert.DoesNotContain("Create VM", await Names(new() { FolderId = new() { IsNull = true } }));
         Assert.Equal(new[] { "Backup", "Delete VM" }, await Names(new() { TimeSaved = new() { GreaterThanOrEqual = 30 } }));

@@ -39,12 +39,11 @@ namespace Evmeto.AutomationPortal.Api.Domain.Query
         public virtual Expression BuildExpression(Expression expressionBody, PropertyInfo targetProperty, PropertyInfo filterProperty, object value)
         {
             // Reuses the library's string filter for every operator except "ne", which it has no
-            // slot for and is added below.
+            // slot for, and "notContains", which takes its own null test; both are added below.
             var baseFilter = new AutoFilterer.Types.StringFilter()
             {
                 Equals = this.Equal,
                 Contains = this.Contains,
-                NotContains = this.NotContains,
                 StartsWith = this.StartsWith,
                 EndsWith = this.EndsWith,
                 CombineWith = CombineType.And,
@@ -60,10 +59,15 @@ namespace Evmeto.AutomationPortal.Api.Domain.Query
                 }.BuildExpression(expressionBody, targetProperty, filterProperty, this.NotEqual)));
 
             // OR-ing in "property is null" keeps rows with no value in a notContains result, since
-            // a null column would otherwise drop out of the comparison.
+            // a null column would otherwise drop out of the comparison; the other operators still
+            // apply to those rows.
             if (this.NotContains != null)
-                exp = exp.Combine(OperatorComparisonAttribute.IsNull.BuildExpression(expressionBody,
-                    targetProperty, filterProperty, true), CombineType.Or);
+                exp = exp.Combine(Expression.Not(new StringFilterOptionsAttribute(StringFilterOption.Contains)
+                {
+                    Comparison = null
+                }.BuildExpression(expressionBody, targetProperty, filterProperty, this.NotContains))
+                    .Combine(OperatorComparisonAttribute.IsNull.BuildExpression(expressionBody,
+                    targetProperty, filterProperty, true), CombineType.Or));
             return exp;
         }
     }

@@ -137,7 +137,7 @@ public class OfferingRepository : RepositoryBase, IOfferingRepository
     public async Task<QueryResult<Offering>> GetServiceOfferingsAsync(int serviceId, OfferingQuery query)
     {
         var service = await Context.Services.FindAsync(serviceId);
-        if (service == null) throw new ResourceNotFoundException(string.Format(Resources.ResourceNotFound, "Service", serviceId));
+        if (service == null || service.Deleted || !service.Active) throw new ResourceNotFoundException(string.Format(Resources.ResourceNotFound, "Service", serviceId));
 
         var userName = _permissionService.GetUserName();
 
@@ -156,7 +156,7 @@ public class OfferingRepository : RepositoryBase, IOfferingRepository
     public async Task<QueryResult<Offering>> GetServiceFoldersAsync(int serviceId, OfferingQuery query)
     {
         var service = await Context.Services.FindAsync(serviceId);
-        if (service == null) throw new ResourceNotFoundException(string.Format(Resources.ResourceNotFound, "Service", serviceId));
+        if (service == null || service.Deleted || !service.Active) throw new ResourceNotFoundException(string.Format(Resources.ResourceNotFound, "Service", serviceId));
 
         // Folder listings include no favourites, because favourites are looked up with resource
         // type "Offering".

@@ -111,7 +111,7 @@ public class ServiceRepository : RepositoryBase, IServiceRepository
     {
         Service? service = await Context.Services.FindAsync(serviceId);
 
-        if (service is null)
+        if (service is null || service.Deleted || !service.Active)
         {
             throw new ResourceNotFoundException(string.Format(Resources.ResourceNotFound, "Service", serviceId));
         }
