@@ -1,6 +1,7 @@
 // Stand-in for SQL Server's own functions and catalog that the portal's EF6 queries use, on SQLite:
 // TruncateTime (DbFunctions.TruncateTime: the date part of a portal date-time, which is UTC, written as the
-// provider writes a UTC DateTime, yyyy-MM-dd 00:00:00Z, so that it compares as text with the UTC dates bound to it),
+// provider writes a DateTime of unspecified kind, yyyy-MM-dd 00:00:00, so that it compares as text with the
+// dashboard's range dates bound to it),
 // and the sys catalog views that AdminController.EditField reads (sys.columns, sys.column_encryption_keys,
 // sys.tables), attached to every connection. SQLite has no Always Encrypted columns, so they are empty.
 using System;
@@ -54,7 +55,7 @@ namespace Evmeto.Stubs.WebHost
                     return DBNull.Value;
                 }
                 var value = DateTime.Parse(Convert.ToString(args[0], CultureInfo.InvariantCulture), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal);
-                return DateTime.SpecifyKind(value.Date, DateTimeKind.Utc).ToString("yyyy-MM-dd HH:mm:ss.FFFFFFFK", CultureInfo.InvariantCulture);
+                return DateTime.SpecifyKind(value.Date, DateTimeKind.Unspecified).ToString("yyyy-MM-dd HH:mm:ss.FFFFFFFK", CultureInfo.InvariantCulture);
             }
         }
     }

@@ -1412,12 +1412,12 @@ Write(ViewHelpers.PurgeModal());
 WriteLiteral("\r\n");
 
 // The first argument is the modal id that the upload buttons target. The second is the URL to post
-// to, given as a root-relative path and not passed through Href like the other links on this page.
-Write(ViewHelpers.UploadModal("uploadLicenseModal", "/Admin/UploadLicense", "Upload License"));
+// to, passed through Href like the other links on this page.
+Write(ViewHelpers.UploadModal("uploadLicenseModal", Href("~/Admin/UploadLicense"), "Upload License"));
 
 WriteLiteral("\r\n");
 
-Write(ViewHelpers.UploadModal("uploadLogoModal", "/Admin/UploadLogo", "Upload Logo"));
+Write(ViewHelpers.UploadModal("uploadLogoModal", Href("~/Admin/UploadLogo"), "Upload Logo"));
 
         }
     }

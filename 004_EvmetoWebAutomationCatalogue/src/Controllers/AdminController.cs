@@ -182,7 +182,7 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
                         ViewBag.ServiceId = offering.ServiceID;
                         ViewBag.ServiceIcon = offering.Service.Icon;
                         ViewBag.ServiceName = offering.Service.Name;
-                        ViewBag.Lists = db.Lists;
+                        ViewBag.Lists = db.Lists.ToList();
                         return View(field);
                     }
                 }
@@ -218,7 +218,7 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
                 ViewBag.ServiceId = offering.ServiceID;
                 ViewBag.ServiceIcon = offering.Service.Icon;
                 ViewBag.ServiceName = offering.Service.Name;
-                ViewBag.Lists = db.Lists;
+                ViewBag.Lists = db.Lists.ToList();
                 if (offering.ItemParentID.HasValue)
                 {
                     // ItemParent is only read when ItemParentID has a value; otherwise the folder

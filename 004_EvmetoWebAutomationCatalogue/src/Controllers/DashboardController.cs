@@ -52,10 +52,9 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
             DateTime timePeriod = GetPeriodDateTimeOffset(period).UtcDateTime;
             // Both range bounds are always parsed, even for relative periods, so a missing or
             // malformed periodStartDate or periodEndDate throws here whatever the period is. The
-            // value is converted to UTC before taking the date, so a local-midnight value with a
-            // positive offset lands on the previous UTC day.
-            DateTime startDate = DateTimeOffset.Parse(periodStartDate, System.Globalization.CultureInfo.InvariantCulture).UtcDateTime.Date;
-            DateTime endDate = DateTimeOffset.Parse(periodEndDate, System.Globalization.CultureInfo.InvariantCulture).UtcDateTime.Date;
+            // date is taken as given, whatever its offset.
+            DateTime startDate = DateTimeOffset.Parse(periodStartDate, System.Globalization.CultureInfo.InvariantCulture).DateTime.Date;
+            DateTime endDate = DateTimeOffset.Parse(periodEndDate, System.Globalization.CultureInfo.InvariantCulture).DateTime.Date;
 
             using (var dbContext = new ApplicationDbContext())
             {
@@ -106,8 +105,8 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
             //for relative periods: service requests will be compared to "now"
             //for range period: service requests will be compared the specified date range
             DateTime timePeriod = GetPeriodDateTimeOffset(period).UtcDateTime;
-            DateTime startDate = DateTimeOffset.Parse(periodStartDate, System.Globalization.CultureInfo.InvariantCulture).UtcDateTime.Date;
-            DateTime endDate = DateTimeOffset.Parse(periodEndDate, System.Globalization.CultureInfo.InvariantCulture).UtcDateTime.Date;
+            DateTime startDate = DateTimeOffset.Parse(periodStartDate, System.Globalization.CultureInfo.InvariantCulture).DateTime.Date;
+            DateTime endDate = DateTimeOffset.Parse(periodEndDate, System.Globalization.CultureInfo.InvariantCulture).DateTime.Date;
 
             using (var dbContext = new ApplicationDbContext())
             {
@@ -171,8 +170,8 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
             //for relative periods: service requests will be compared to "now"
             //for range period: service requests will be compared the specified date range
             DateTime timePeriod = GetPeriodDateTimeOffset(period).UtcDateTime;
-            DateTime startDate = DateTimeOffset.Parse(periodStartDate, System.Globalization.CultureInfo.InvariantCulture).UtcDateTime.Date;
-            DateTime endDate = DateTimeOffset.Parse(periodEndDate, System.Globalization.CultureInfo.InvariantCulture).UtcDateTime.Date;
+            DateTime startDate = DateTimeOffset.Parse(periodStartDate, System.Globalization.CultureInfo.InvariantCulture).DateTime.Date;
+            DateTime endDate = DateTimeOffset.Parse(periodEndDate, System.Globalization.CultureInfo.InvariantCulture).DateTime.Date;
 
             using (var dbContext = new ApplicationDbContext())
             {
@@ -232,8 +231,8 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
             //for relative periods: service requests will be compared to "now"
             //for range period: service requests will be compared the specified date range
             DateTime timePeriod = GetPeriodDateTimeOffset(period).UtcDateTime;
-            DateTime startDate = DateTimeOffset.Parse(periodStartDate, System.Globalization.CultureInfo.InvariantCulture).UtcDateTime.Date;
-            DateTime endDate = DateTimeOffset.Parse(periodEndDate, System.Globalization.CultureInfo.InvariantCulture).UtcDateTime.Date;
+            DateTime startDate = DateTimeOffset.Parse(periodStartDate, System.Globalization.CultureInfo.InvariantCulture).DateTime.Date;
+            DateTime endDate = DateTimeOffset.Parse(periodEndDate, System.Globalization.CultureInfo.InvariantCulture).DateTime.Date;
 
             using (var dbContext = new ApplicationDbContext())
             {
@@ -283,8 +282,8 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
             //for relative periods: service requests will be compared to "now"
             //for range period: service requests will be compared the specified date range
             DateTime timePeriod = GetPeriodDateTimeOffset(period).UtcDateTime;
-            DateTime startDate = DateTimeOffset.Parse(periodStartDate, System.Globalization.CultureInfo.InvariantCulture).UtcDateTime.Date;
-            DateTime endDate = DateTimeOffset.Parse(periodEndDate, System.Globalization.CultureInfo.InvariantCulture).UtcDateTime.Date;
+            DateTime startDate = DateTimeOffset.Parse(periodStartDate, System.Globalization.CultureInfo.InvariantCulture).DateTime.Date;
+            DateTime endDate = DateTimeOffset.Parse(periodEndDate, System.Globalization.CultureInfo.InvariantCulture).DateTime.Date;
 
             using (var dbContext = new ApplicationDbContext())
             {
@@ -351,8 +350,8 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
             //for relative periods: service requests will be compared to "now"
             //for range period: service requests will be compared the specified date range
             DateTime timePeriod = GetPeriodDateTimeOffset(period).UtcDateTime;
-            DateTime startDate = DateTimeOffset.Parse(periodStartDate, System.Globalization.CultureInfo.InvariantCulture).UtcDateTime.Date;
-            DateTime endDate = DateTimeOffset.Parse(periodEndDate, System.Globalization.CultureInfo.InvariantCulture).UtcDateTime.Date;
+            DateTime startDate = DateTimeOffset.Parse(periodStartDate, System.Globalization.CultureInfo.InvariantCulture).DateTime.Date;
+            DateTime endDate = DateTimeOffset.Parse(periodEndDate, System.Globalization.CultureInfo.InvariantCulture).DateTime.Date;
 
             using (var dbContext = new ApplicationDbContext())
             {
@@ -415,8 +414,8 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
             //for relative periods: service requests will be compared to "now"
             //for range period: service requests will be compared the specified date range
             DateTime timePeriod = GetPeriodDateTimeOffset(period).UtcDateTime;
-            DateTime startDate = DateTimeOffset.Parse(periodStartDate, System.Globalization.CultureInfo.InvariantCulture).UtcDateTime.Date;
-            DateTime endDate = DateTimeOffset.Parse(periodEndDate, System.Globalization.CultureInfo.InvariantCulture).UtcDateTime.Date;
+            DateTime startDate = DateTimeOffset.Parse(periodStartDate, System.Globalization.CultureInfo.InvariantCulture).DateTime.Date;
+            DateTime endDate = DateTimeOffset.Parse(periodEndDate, System.Globalization.CultureInfo.InvariantCulture).DateTime.Date;
 
             using (var dbContext = new ApplicationDbContext())
             {

@@ -26,6 +26,10 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
             using (var context = new ApplicationDbContext())
             {
                 var file = context.Files.Find(id);
+                if (file == null)
+                {
+                    return HttpNotFound();
+                }
 
                 return File(file.Content, file.ContentType);
             }

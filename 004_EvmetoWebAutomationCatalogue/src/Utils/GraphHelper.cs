@@ -150,16 +150,16 @@ namespace Evmeto.Web.AutomationCatalogue.Utils
 
             // Each page whose response holds a next link is fetched with the same bearer token and
             // appended to the first page's list.
-            var groups = response.Data.Value;
+            var groups = response.Data?.Value;
 
-            while (response.Data.NextLink != null)
+            while (response.Data?.NextLink != null)
             {
                 request = new RestRequest(response.Data.NextLink);
                 request.AddParameter("Authorization", $"Bearer {_tokenResponse.AccessToken}", ParameterType.HttpHeader);
 
                 response = client.Execute<GroupResponse>(request);
 
-                groups.AddRange(response.Data.Value);
+                groups.AddRange(response.Data?.Value ?? new List<Group>());
             }
 
             return groups ?? new List<Group>();
@@ -182,25 +182,25 @@ namespace Evmeto.Web.AutomationCatalogue.Utils
             }
 
             // OData string literals escape a single quote by doubling it, so O'Brien becomes
-            // O''Brien.
+            // O''Brien; the literal is then URL-encoded for the query string.
             var escapedFilter = nameFilter?.Replace("'", "''");
 
             var client = new RestClient(ConfigHelper.GraphBaseUrl);
-            var request = new RestRequest($"groups?$filter=startsWith(displayName,'{escapedFilter}')");
+            var request = new RestRequest($"groups?$filter=startsWith(displayName,'{Uri.EscapeDataString(escapedFilter ?? string.Empty)}')");
             request.AddParameter("Authorization", $"Bearer {_tokenResponse.AccessToken}", ParameterType.HttpHeader);
 
             var response = client.Execute<GroupResponse>(request);
 
-            var groups = response.Data.Value;
+            var groups = response.Data?.Value;
 
-            while (response.Data.NextLink != null)
+            while (response.Data?.NextLink != null)
             {
                 request = new RestRequest(response.Data.NextLink);
                 request.AddParameter("Authorization", $"Bearer {_tokenResponse.AccessToken}", ParameterType.HttpHeader);
 
                 response = client.Execute<GroupResponse>(request);
 
-                groups.AddRange(response.Data.Value);
+                groups.AddRange(response.Data?.Value ?? new List<Group>());
             }
 
             return groups ?? new List<Group>();
@@ -244,23 +244,23 @@ namespace Evmeto.Web.AutomationCatalogue.Utils
 
             var response = client.Execute<AppRoleResponse>(request);
 
-            var groups = response.Data.Value;
+            var groups = response.Data?.Value;
 
-            while (response.Data.NextLink != null)
+            while (response.Data?.NextLink != null)
             {
                 request = new RestRequest(response.Data.NextLink);
                 request.AddParameter("Authorization", $"Bearer {_tokenResponse.AccessToken}", ParameterType.HttpHeader);
 
                 response = client.Execute<AppRoleResponse>(request);
 
-                groups.AddRange(response.Data.Value);
+                groups.AddRange(response.Data?.Value ?? new List<AppRole>());
             }
 
             return groups ?? new List<AppRole>();
         }
 
         /// <summary>
-        /// Returns null when no service principal matches the app id.
+        /// Returns null when the application is unknown or no service principal matches its app id.
         /// </summary>
         private string GetApplicationObjectId()
         {
@@ -272,6 +272,11 @@ namespace Evmeto.Web.AutomationCatalogue.Utils
                 {
                     return null;
                 }
+            }
+
+            if (_application == null)
+            {
+                return null;
             }
 
             var client = new RestClient(ConfigHelper.GraphBaseUrl);

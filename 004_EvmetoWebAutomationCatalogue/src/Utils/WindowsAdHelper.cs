@@ -38,7 +38,8 @@ namespace Evmeto.Web.AutomationCatalogue.Utils
                     searcher.PropertiesToLoad.Add("name");
                     // The trailing asterisk makes this a prefix match.
                     searcher.Filter = "(&(objectCategory=group)(name=" + nameFilter + "*))";
-                    foreach (SearchResult sr in searcher.FindAll())
+                    using (var results = searcher.FindAll())
+                    foreach (SearchResult sr in results)
                     {
                         if (sr.Properties["name"].Count > 0)
                         {

@@ -111,6 +111,8 @@ public class WebActionTests
         Assert.Equal(3, stats.GetProperty("numberOfrequests").GetInt32());
         var oneDay = JsonDocument.Parse(await client.GetStringAsync("/Dashboard/GetDashboardStats?period=Range&periodStartDate=2026-03-10&periodEndDate=2026-03-10")).RootElement;
         Assert.Equal(1, oneDay.GetProperty("numberOfrequests").GetInt32());
+        var withOffset = JsonDocument.Parse(await client.GetStringAsync("/Dashboard/GetDashboardStats?period=Range&periodStartDate=2026-03-10T00:00:00%2B02:00&periodEndDate=2026-03-10T00:00:00%2B02:00")).RootElement;
+        Assert.Equal(1, withOffset.GetProperty("numberOfrequests").GetInt32());
 
         var recent = JsonDocument.Parse(await client.GetStringAsync("/Dashboard/GetDashboardStats?period=48%20Hours&periodStartDate=2026-01-01&periodEndDate=2026-01-01")).RootElement;
         Assert.Equal(0, recent.GetProperty("numberOfrequests").GetInt32());
