@@ -55,7 +55,7 @@ namespace Evmeto.Stubs.WebHost
                     return DBNull.Value;
                 }
                 var value = DateTime.Parse(Convert.ToString(args[0], CultureInfo.InvariantCulture), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal);
-                return DateTime.SpecifyKind(value.Date, DateTimeKind.Unspecified).ToString("yyyy-MM-dd HH:mm:ss.FFFFFFFK", CultureInfo.InvariantCulture);
+                return value.Date.ToString("yyyy-MM-dd HH:mm:ss.FFFFFFF", CultureInfo.InvariantCulture);
             }
         }
     }
