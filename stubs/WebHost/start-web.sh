@@ -4,7 +4,7 @@
 # SKIP_BUILD=1 serves the site as last built. The site reads appSettings from AppSettings__Section__Key variables.
 set -euo pipefail
 ROOT=$(cd "$(dirname "$0")/../.." && pwd)
-SITE=$ROOT/004_EvmetoWebAutomationCatalogue/src
+SITE=$ROOT/src/Evmeto.Web.AutomationCatalogue
 PORT=${PORT:-5070}
 FCGI_PORT=${FCGI_PORT:-9070}
 RUN_DIR=${RUN_DIR:-/tmp/evmeto-web-$PORT}
