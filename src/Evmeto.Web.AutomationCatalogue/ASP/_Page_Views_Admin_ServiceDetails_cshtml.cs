@@ -20,17 +20,6 @@ namespace ASP {
     using PagedList.Mvc;
     
     
-    #line 1 "..\..\Views\admin\ServiceDetails.cshtml"
-    
-    #line default
-    #line hidden
-    
-    
-    #line 3 "..\..\Views\admin\ServiceDetails.cshtml"
-    
-    #line default
-    #line hidden
-    
     [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     public class _Page_Views_Admin_ServiceDetails_cshtml : System.Web.Mvc.WebViewPage<Service> {
         

@@ -1,9 +1,5 @@
 namespace ASP
 {
-    #line 1 "..\..\Views\Offering\_TextBoxActionView.cshtml"
-    
-    #line default
-    #line hidden
     using System.Web;
     using System.Web.Helpers;
     using System.Web.Mvc;
@@ -22,11 +18,6 @@ namespace ASP
     #line hidden
     using Evmeto.Web.AutomationCatalogue.Extensions;
     using Evmeto.Web.AutomationCatalogue.ViewModels;
-    
-    #line 4 "..\..\Views\Offering\_TextBoxActionView.cshtml"
-
-    #line default
-    #line hidden
     
     /// <summary>
     /// Renders one order form field as a text box. Fields that feed a lookup query get the editable

@@ -25,11 +25,6 @@ namespace ASP
     using Evmeto.Web.AutomationCatalogue.Extensions;
     using Evmeto.Web.AutomationCatalogue.ViewModels;
 
-    #line 1 "..\..\Views\Offering\_TimePickerView.cshtml"
-
-    #line default
-    #line hidden
-    
     /// <summary>
     /// Renders one time entry field: a label with a required marker, the time box, help text and a
     /// validation message. Every element is keyed by Model.InputId, so the label, input and message

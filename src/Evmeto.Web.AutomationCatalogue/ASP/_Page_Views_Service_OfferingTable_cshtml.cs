@@ -5,35 +5,12 @@ namespace ASP {
     using System.Web.Security;
     using System.Net.Mail;
     using System.Web;
-    using System.Web.Security;
     using System.Web.UI;
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
     using System.Web.UI.HtmlControls;
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
-    
-    #line 5 "..\..\Views\Service\OfferingTable.cshtml"
-    
-    #line default
-    #line hidden
-    
-    #line 6 "..\..\Views\Service\OfferingTable.cshtml"
-    
-    #line default
-    #line hidden
-    
-    #line 7 "..\..\Views\Service\OfferingTable.cshtml"
-    using System.Web.Mvc;
-    
-    #line default
-    #line hidden
-    
-    #line 8 "..\..\Views\Service\OfferingTable.cshtml"
-    using System.Web.Mvc.Ajax;
-    
-    #line default
-    #line hidden
     
     #line 9 "..\..\Views\Service\OfferingTable.cshtml"
     using System.Web.Mvc.Html;
@@ -62,11 +39,6 @@ namespace ASP {
     
     #line 4 "..\..\Views\Service\OfferingTable.cshtml"
     using PagedList.Mvc;
-    
-    #line default
-    #line hidden
-    
-    #line 5 "..\..\Views\Service\OfferingTable.cshtml"
     
     #line default
     #line hidden

@@ -14,21 +14,6 @@ namespace ASP
     using System.Web.Security;
     using System.Web.UI;
     
-    #line 1 "..\..\Views\Admin\Services.cshtml"
-    
-    #line default
-    #line hidden
-    
-    #line 3 "..\..\Views\Admin\Services.cshtml"
-    
-    #line default
-    #line hidden
-    
-    #line 2 "..\..\Views\Admin\Services.cshtml"
-    
-    #line default
-    #line hidden
-
     /// <summary>
     /// Renders the admin Services page; the model is dynamic and everything it needs comes from
     /// ViewBag, except the table, which a child action renders.

@@ -26,42 +26,11 @@ namespace ASP
     #line default
     #line hidden
     
-    #line 4 "..\..\Views\Wiki\WikiTable.cshtml"
-    
-    #line default
-    #line hidden
-    
-    #line 8 "..\..\Views\Wiki\WikiTable.cshtml"
-    
-    #line default
-    #line hidden
-    
-    #line 7 "..\..\Views\Wiki\WikiTable.cshtml"
-    
-    #line default
-    #line hidden
-    
-    #line 9 "..\..\Views\Wiki\WikiTable.cshtml"
-    
-    #line default
-    #line hidden
-    
     #line 1 "..\..\Views\Wiki\WikiTable.cshtml"
     using WikiItem = Evmeto.Web.AutomationCatalogue.Models.WikiItem;
     
     #line default
     #line hidden
-    
-    #line 5 "..\..\Views\Wiki\WikiTable.cshtml"
-    
-    #line default
-    #line hidden
-    
-    #line 2 "..\..\Views\Wiki\WikiTable.cshtml"
-    
-    #line default
-    #line hidden
-    
     
     ///  <summary>
     ///  _Page_Views_Wiki_WikiTable_cshtml

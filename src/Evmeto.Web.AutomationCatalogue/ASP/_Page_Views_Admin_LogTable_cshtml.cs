@@ -46,10 +46,6 @@ namespace ASP {
     #line default
     #line hidden
     
-    #line 4 "..\..\Views\Admin\LogTable.cshtml"
-    
-    #line default
-    #line hidden
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Admin/LogTable.cshtml")]
     public partial class _Page_Views_Admin_LogTable_cshtml : System.Web.Mvc.WebViewPage<IPagedList<Log>> {
         public _Page_Views_Admin_LogTable_cshtml() {
@@ -66,7 +62,7 @@ namespace ASP {
     /// Builds the link for a given page of the log list, carrying page size, current sort and
     /// filters from ViewBag so that moving between pages keeps the same ordering and filtering.
     /// </summary>
-    string ph(int page) {
+    string GetPageUrl(int page) {
         // Entries named page, size, sort and filter must match the LogTable action's parameters. A
         // null ViewBag value leaves that entry out of the generated URL, so the action then falls
         // back to its own default.
@@ -101,7 +97,7 @@ WriteLiteral("</td>");
 WriteLiteral("</tr>\r\n");
 }
 WriteLiteral("    </tbody>\r\n</table>\r\n");
-Write(Html.PagedListPager(Model, ph, PagedListRenderOptions.OnlyShowFivePagesAtATime));
+Write(Html.PagedListPager(Model, GetPageUrl, PagedListRenderOptions.OnlyShowFivePagesAtATime));
 WriteLiteral("\r\n");
     }
 }

@@ -34,11 +34,6 @@ namespace ASP {
     #line default
     #line hidden
     
-    #line 3 "..\..\Views\Shared\DisplayTemplates\Datetime.cshtml"
-    
-    #line default
-    #line hidden
-    
     #line 4 "..\..\Views\Shared\DisplayTemplates\Datetime.cshtml"
     using Evmeto.Web.AutomationCatalogue.Models;
     
@@ -51,27 +46,6 @@ namespace ASP {
     #line default
     #line hidden
     
-    #line 6 "..\..\Views\Shared\DisplayTemplates\Datetime.cshtml"
-    
-    #line default
-    #line hidden
-    
-    #line 7 "..\..\Views\Shared\DisplayTemplates\Datetime.cshtml"
-    
-    #line default
-    #line hidden
-    
-    #line 10 "..\..\Views\Shared\DisplayTemplates\Datetime.cshtml"
-    using System.Web.Optimization;
-    
-    #line default
-    #line hidden
-    
-    #line 1 "..\..\Views\Shared\DisplayTemplates\Datetime.cshtml"
-    
-    
-    #line default
-    #line hidden
     /// <summary>
     /// Display template used for DateTime values: emits an empty span whose data-date attribute
     /// carries the moment as milliseconds since 1970, leaving all visible formatting to client-side

@@ -19,29 +19,7 @@ namespace ASP
     using Evmeto.Web.AutomationCatalogue.ViewModels;
     using System.Web.UI.WebControls;
     
-    #line 3 "..\..\Views\Offering\_ExternalIDView.cshtml"
-    using Evmeto.Web.AutomationCatalogue;
-    
-    #line default
-    #line hidden
     using Evmeto.Web.AutomationCatalogue.Extensions;
-    
-    #line 4 "..\..\Views\Offering\_ExternalIDView.cshtml"
-    using Evmeto.Web.AutomationCatalogue.ViewModels;
-    
-    #line default
-    #line hidden
-    
-    #line 5 "..\..\Views\Offering\_ExternalIDView.cshtml"
-    using Evmeto.Web.AutomationCatalogue.Models;
-    
-    #line default
-    #line hidden
-    
-    #line 1 "..\..\Views\Offering\_ExternalIDView.cshtml"
-    
-    #line default
-    #line hidden
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Offering/_ExternalIDView.cshtml")]

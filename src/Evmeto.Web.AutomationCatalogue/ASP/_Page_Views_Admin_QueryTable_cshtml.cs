@@ -56,7 +56,7 @@ namespace ASP {
     /// ViewBag on every call, so they must be set before any pager calls this, or the link drops
     /// them.
     /// </summary>
-    string pg(int page) {
+    string GetPageUrl(int page) {
         // The anonymous object turns into route values or query string entries named page, size
         // and filter; the QueryTable action's parameters must keep these names for paging to keep
         // its state.
@@ -91,7 +91,7 @@ WriteLiteral("</td>");
 WriteLiteral("</tr>\r\n");
 }
 WriteLiteral("    </tbody>\r\n</table>\r\n");
-Write(Html.PagedListPager(Model, pg, PagedListRenderOptions.OnlyShowFivePagesAtATime));
+Write(Html.PagedListPager(Model, GetPageUrl, PagedListRenderOptions.OnlyShowFivePagesAtATime));
 WriteLiteral("\r\n");
     }
 }

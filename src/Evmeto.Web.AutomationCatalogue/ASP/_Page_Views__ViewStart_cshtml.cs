@@ -18,29 +18,7 @@ namespace ASP
     using Evmeto.Web.AutomationCatalogue.ViewModels;
     using System.Web.UI.WebControls;
     
-    #line 1 "..\..\_ViewStart.cshtml"
-    using Evmeto.Web.AutomationCatalogue;
-    
-    #line default
-    #line hidden
     using Evmeto.Web.AutomationCatalogue.Extensions;
-    
-    #line 2 "..\..\_ViewStart.cshtml"
-    using Evmeto.Web.AutomationCatalogue.ViewModels;
-    
-    #line default
-    #line hidden
-    
-    #line 3 "..\..\_ViewStart.cshtml"
-    using Evmeto.Web.AutomationCatalogue.Models;
-    
-    #line default
-    #line hidden
-    
-    #line 4 "..\..\_ViewStart.cshtml"
-    
-    #line default
-    #line hidden
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/_ViewStart.cshtml")]

@@ -35,7 +35,7 @@ namespace ASP
         public _Page_Views_Wiki_WikiFolderTable_cshtml()
         {
         }
-        private string lr(int page) {
+        private string GetPageUrl(int page) {
             return Url.Action("WikiFolderTable", new{ 
             page
             , pagesize = ViewBag.PageSize
@@ -62,7 +62,7 @@ WriteLiteral("</td>");
 WriteLiteral("</tr>\r\n");
 }
 WriteLiteral("    </tbody>\r\n</table>\r\n");
-Write(Html.PagedListPager(Model, lr, PagedListRenderOptions.OnlyShowFivePagesAtATime));
+Write(Html.PagedListPager(Model, GetPageUrl, PagedListRenderOptions.OnlyShowFivePagesAtATime));
 WriteLiteral("\r\n");
     }
 }

@@ -35,12 +35,6 @@ namespace ASP {
     #line default
     #line hidden
     
-    #line 6 "..\..\Views\Admin\Settings.cshtml"
-    
-    #line default
-    #line hidden
-    
-    
     public partial class _Page_Views_Admin_Settings_cshtml : System.Web.Mvc.WebViewPage<Evmeto.Management.Data.License> {
         /// <summary>
         /// Renders the admin settings page with four tabs: Settings, Permissions, License and

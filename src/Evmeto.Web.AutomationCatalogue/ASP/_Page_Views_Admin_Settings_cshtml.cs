@@ -23,17 +23,6 @@ namespace ASP
     using System.Web.WebPages.Html;
     using Evmeto.Management.Data;
     
-    #line 1 "..\..\Views\Admin\Settings.cshtml"
-    using Evmeto.Management.Data;
-    
-    #line default
-    #line hidden
-    #line 2 "..\..\Views\Admin\Settings.cshtml"
-    using Evmeto.Management.Data;
-
-    #line default
-    #line hidden
-
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.WebPages.Razor", "3.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Admin/Settings.cshtml")]
     public partial class _Page_Views_Admin_Settings_cshtml : System.Web.Mvc.WebViewPage<Evmeto.Management.Data.License>

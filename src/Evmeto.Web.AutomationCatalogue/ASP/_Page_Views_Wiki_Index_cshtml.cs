@@ -15,17 +15,6 @@ namespace ASP
     using Evmeto.Web.AutomationCatalogue;
     using Evmeto.Web.AutomationCatalogue.Models;
     
-    #line 1 "..\..\Views\_ViewStart.cshtml"
-    using Evmeto.Web.AutomationCatalogue;
-    
-    #line default
-    #line hidden
-    using Evmeto.Web.AutomationCatalogue.Models;
-    
-    #line 2 "..\..\Views\_ViewStart.cshtml"
-    
-    #line default
-    #line hidden
     using PagedList;
     using PagedList.Mvc;
     

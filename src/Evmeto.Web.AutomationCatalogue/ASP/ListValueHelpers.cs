@@ -4,8 +4,6 @@ using System.Web;
 using System.Web.WebPages;
 
 namespace ASP {
-    using System;
-    using System.Web;
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Html;

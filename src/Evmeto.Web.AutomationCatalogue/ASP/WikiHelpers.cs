@@ -13,23 +13,8 @@ using System.Collections.Generic;
     #line default
     #line hidden
     
-    #line 3 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-    
-    #line default
-    #line hidden
-    
     #line 4 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
 using System.IO;
-    
-    #line default
-    #line hidden
-    
-    #line 6 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-    
-    #line default
-    #line hidden
-    
-    #line 7 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
     
     #line default
     #line hidden
@@ -40,24 +25,8 @@ using Evmeto.Web.AutomationCatalogue;
     #line default
     #line hidden
     
-    #line 9 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-    
-    #line default
-    #line hidden
-    
-    #line 10 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-
-    
-    #line default
-    #line hidden
-    
     #line 11 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
 using Evmeto.Web.AutomationCatalogue.Models;
-    
-    #line default
-    #line hidden
-    
-    #line 12 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
     
     #line default
     #line hidden
@@ -68,48 +37,6 @@ using Evmeto.Web;
     #line default
     #line hidden
     
-    #line 14 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-    
-    #line default
-    #line hidden
-    
-    #line 15 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-
-    
-    #line default
-    #line hidden
-    
-    #line 16 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-
-    
-    #line default
-    #line hidden
-    
-    #line 17 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-    
-    #line default
-    #line hidden
-    
-    #line 18 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-    
-    #line default
-    #line hidden
-    
-    #line 19 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-    
-    #line default
-    #line hidden
-    
-    #line 20 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-    
-    #line default
-    #line hidden
-    
-    #line 21 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
-    
-    #line default
-    #line hidden
-
     public class WikiHelpers : System.Web.WebPages.HelperPage
     {
 
@@ -117,13 +44,13 @@ using Evmeto.Web;
     #line 4 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
  
     /// <summary>
-    /// Builds the actions dropdown for one wiki entry. firstWikitItemId and lastWikiItemId are the
+    /// Builds the actions dropdown for one wiki entry. firstWikiItemId and lastWikiItemId are the
     /// IDs of the first and last entries in the folder listing, and they decide which move links
     /// appear. Example: with a folder holding IDs 5, 9 and 12 (first 5, last 12), entry 9 gets all
     /// four move links, entry 5 gets only Move Down and Move To Bottom, and entry 12 gets only Move
     /// To Top and Move Up.
     /// </summary>
-    public static HelperResult ActionButton(WikiItem wikiItem, int firstWikitItemId, int lastWikiItemId, int pageNumber, int pageSize, bool showMoveOptions) {
+    public static HelperResult ActionButton(WikiItem wikiItem, int firstWikiItemId, int lastWikiItemId, int pageNumber, int pageSize, bool showMoveOptions) {
         // Nothing is written when this method is called. The markup is produced only when the
         // returned HelperResult is rendered or converted to a string, so argument values are read
         // at that point.
@@ -278,7 +205,7 @@ WriteLiteralTo(__razor_helper_writer, "></i>Export</a></li>\r\n            \r\n"
             {
                 // When first equals last, the folder has at most one entry. The separator and Move
                 // To Top are skipped because there is nothing to move past.
-                if (firstWikitItemId != lastWikiItemId)
+                if (firstWikiItemId != lastWikiItemId)
                 {
 
 #line default
@@ -294,7 +221,7 @@ WriteLiteralTo(__razor_helper_writer, "></li>\r\n");
 #line 40 "\CatalogueScreens\Helpers\WikiHelpers.cshtml"
                     // Move To Top is nested inside the multi-entry check, so it needs both more
                     // than one entry and this entry not already first.
-                    if (firstWikitItemId != wikiItem.ID)
+                    if (firstWikiItemId != wikiItem.ID)
                     {
 
 #line default
@@ -354,7 +281,7 @@ WriteLiteralTo(__razor_helper_writer, ">Move To Top</a>\r\n                     
 
                 // Move Up depends only on this entry not being first. In a single-entry folder it
                 // is still hidden, because that entry is also the first one.
-                if (firstWikitItemId != wikiItem.ID)
+                if (firstWikiItemId != wikiItem.ID)
                 {
 
 #line default
@@ -467,7 +394,7 @@ WriteLiteralTo(__razor_helper_writer, ">Move Down</a>\r\n                    </l
                 // Move To Bottom mirrors Move To Top: it needs more than one entry and this entry
                 // not already last. Here both conditions sit in one test instead of a nested
                 // block.
-                if (firstWikitItemId != lastWikiItemId && lastWikiItemId != wikiItem.ID)
+                if (firstWikiItemId != lastWikiItemId && lastWikiItemId != wikiItem.ID)
                 {
 
 #line default

@@ -16,11 +16,6 @@ namespace ASP
     using System.Web.Script.Serialization;
     using System.Web.WebPages;
     
-    #line 2 "..\..\Views\Search\Index.cshtml"
-    
-    #line default
-    #line hidden
-    
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Search/Index.cshtml")]
     public partial class _Page_Views_Search_Index_cshtml : System.Web.Mvc.WebViewPage<dynamic>
     {

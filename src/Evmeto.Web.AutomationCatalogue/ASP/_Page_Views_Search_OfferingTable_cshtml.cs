@@ -1,81 +1,61 @@
 namespace ASP
 {
     using Microsoft.CSharp.RuntimeBinder;
-#line 1 "..\..\Search\WikiTable.cshtml"
+#line 1 "..\..\Search\OfferingTable.cshtml"
     using System;
     
 #line default
 #line hidden
     
-#line 2 "..\..\Search\WikiTable.cshtml"
-    
-#line default
-#line hidden
-    
-#line 3 "..\..\Search\WikiTable.cshtml"
-    
-#line default
-#line hidden
-    
-#line 4 "..\..\Search\WikiTable.cshtml"
-    
-#line default
-#line hidden
-    
-#line 5 "..\..\Search\WikiTable.cshtml"
-    
-#line default
-#line hidden
-    
-#line 6 "..\..\Search\WikiTable.cshtml"
+#line 6 "..\..\Search\OfferingTable.cshtml"
     using System.Web;
     
 #line default
 #line hidden
     
-#line 7 "..\..\Search\WikiTable.cshtml"
+#line 7 "..\..\Search\OfferingTable.cshtml"
     using System.Web.Mvc;
     
 #line default
 #line hidden
     
-#line 8 "..\..\Search\WikiTable.cshtml"
+#line 8 "..\..\Search\OfferingTable.cshtml"
     using System.Web.Mvc.Ajax;
     
 #line default
 #line hidden
     
-#line 9 "..\..\Search\WikiTable.cshtml"
+#line 9 "..\..\Search\OfferingTable.cshtml"
     using System.Web.Mvc.Html;
     
 #line default
 #line hidden
     
-#line 10 "..\..\Search\WikiTable.cshtml"
+#line 10 "..\..\Search\OfferingTable.cshtml"
     using System.Web.Optimization;
     
 #line default
 #line hidden
     
-#line 11 "..\..\Search\WikiTable.cshtml"
+#line 11 "..\..\Search\OfferingTable.cshtml"
     using System.Web.Routing;
     
 #line default
 #line hidden
     
-#line 12 "..\..\Search\WikiTable.cshtml"
+#line 12 "..\..\Search\OfferingTable.cshtml"
     using Evmeto.Web.AutomationCatalogue;
     
 #line default
 #line hidden
     
-#line 13 "..\..\Search\WikiTable.cshtml"
+#line 13 "..\..\Search\OfferingTable.cshtml"
     using Evmeto.Web.AutomationCatalogue.Helpers;
     
 #line default
 #line hidden
     
-#line 14 "..\..\Search\WikiTable.cshtml"
+#line 14 "..\..\Search\OfferingTable.cshtml"
     using Evmeto.Web.AutomationCatalogue.Models;
     
 #line default
@@ -84,37 +64,26 @@ namespace ASP
     using PagedList;
     using PagedList.Mvc;
     
-#line 15 "..\..\Search\WikiTable.cshtml"
-    
-#line default
-#line hidden
-    using System;
     using System.ComponentModel.DataAnnotations;
     using System.Runtime.CompilerServices;
     using System.Security;
     using System.Security.Claims;
     using System.Security.Permissions;
-    using System.Web;
     using System.Web.Script.Serialization;
     using System.Web.Configuration;
     using System.Web.Razor;
     using System.Web.Caching;
     using System.Web.Hosting;
-    using System.Web.Mvc;
-    using System.Web.Mvc.Ajax;
-    using System.Web.Mvc.Html;
-    using System.Web.Optimization;
-    using System.Web.Routing;
     using System.Web.Security;
     using System.Web.SessionState;
     using System.Web.WebPages;
     using System.Web.WebPages.Html;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
-    [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Search/WikiTable.cshtml")]
-    public class _Page_Views_Search_WikiTable_cshtml : System.Web.Mvc.WebViewPage<PagedList.IPagedList<Evmeto.Web.AutomationCatalogue.Models.WikiItem>>
+    [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Search/OfferingTable.cshtml")]
+    public class _Page_Views_Search_OfferingTable_cshtml : System.Web.Mvc.WebViewPage<PagedList.IPagedList<Evmeto.Web.AutomationCatalogue.Models.Offering>>
     {
-        public _Page_Views_Search_WikiTable_cshtml()
+        public _Page_Views_Search_OfferingTable_cshtml()
         {
         }
         protected global_asax ApplicationInstance
@@ -125,11 +94,11 @@ namespace ASP
             }
         }
         private string PageUrl(int page) {
-            return Url.Action("WikiTable", new { page = page, pageSize = ViewBag.PageSize, sort = ViewBag.CurrentSort, query = ViewBag.Query, tab = "docs" });
+            return Url.Action("OfferingTable", new { page = page, pageSize = ViewBag.PageSize, sort = ViewBag.CurrentSort, query = ViewBag.Query, tab = "offerings" });
         }
     
     public override void Execute() {
-WriteLiteral("<table class=\"table table-hover\">\r\n    <thead>\r\n        <tr><th>Name</th><th>Description</th><th>Updated</th></tr>\r\n    </thead>\r\n    <tbody>\r\n");
+WriteLiteral("<table class=\"table table-hover\">\r\n    <thead>\r\n        <tr><th>Name</th><th>Description</th><th>Owner</th></tr>\r\n    </thead>\r\n    <tbody>\r\n");
 foreach (var item in Model) {
 WriteLiteral("        <tr data-id=\"");
 Write(item.ID);
@@ -141,7 +110,7 @@ WriteLiteral("<td>");
 Write(item.Description);
 WriteLiteral("</td>");
 WriteLiteral("<td>");
-Write(item.Updated);
+Write(item.Owner);
 WriteLiteral("</td>");
 WriteLiteral("</tr>\r\n");
 }

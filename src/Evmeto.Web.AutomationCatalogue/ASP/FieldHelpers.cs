@@ -13,11 +13,6 @@ using Evmeto.Web;
     using Evmeto.Web.AutomationCatalogue.Utils;
     using Evmeto.Web.AutomationCatalogue.ViewModels;
     
-    #line 2 "..\..\Admin\Fields\Fields.cshtml"
-    
-    #line default
-    #line hidden
-    
     public class FieldHelpers : System.Web.WebPages.HelperPage
     {
 /// <summary>
