@@ -1,35 +1,18 @@
 namespace ASP
 {
-    #line 2 "XXX.cshtml"
     using System;
-    
-    #line default
-    #line 1 "XXX.cshtml"
-
-    #line default
     using System.Web;
     using System.Web.Helpers;
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Html;
-    #line 3 "XXX.cshtml"
     using System.Web.Optimization;
-
-    #line default
     using System.Web.Routing;
     using PagedList;
     using PagedList.Mvc;
     using Evmeto.Web.AutomationCatalogue.Controllers;
     using Evmeto.Web.AutomationCatalogue.Models;
-
-    #line 1 "YYY.cshtml"
-
-    #line default
-
-    #line 1 "ZZZ.cshtml"
     using System.Web.UI.WebControls;
-
-    #line default
 
     /// <summary>
     /// Razor view page whose model is one page of services from PagedList.
