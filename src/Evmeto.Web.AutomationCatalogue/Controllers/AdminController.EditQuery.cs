@@ -54,24 +54,24 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
 
                 // Soft-deleted rows are filtered out here; each list may be empty, which produces
                 // an empty JSON array rather than an error.
-                List<QueryParameter> qps = db.QueryParameters.Where(x => x.QueryID == query.ID && x.Deleted == false).ToList();
-                List<FieldParameter> fps = db.FieldParameters.Where(x => x.QueryID == query.ID && x.Deleted == false).ToList();
-                List<QueryOutput> qos = db.QueryOutputs.Where(x => x.QueryID == query.ID && x.Deleted == false).ToList();
+                List<QueryParameter> queryParameters = db.QueryParameters.Where(x => x.QueryID == query.ID && x.Deleted == false).ToList();
+                List<FieldParameter> fieldParameters = db.FieldParameters.Where(x => x.QueryID == query.ID && x.Deleted == false).ToList();
+                List<QueryOutput> queryOutputs = db.QueryOutputs.Where(x => x.QueryID == query.ID && x.Deleted == false).ToList();
  
                 using (var writer = new JTokenWriter())
                 {
                     writer.WriteStartArray();
-                    foreach (var queryParameter in qps)
+                    foreach (var queryParameter in queryParameters)
                     {
                         // The output is matched by ID alone, without a Deleted filter, so a
                         // parameter keeps pointing at a source column that has since been marked
                         // deleted.
                         var sourceOutput = db.QueryOutputs
                             .Where(x => x.ID == queryParameter.QueryOutputID)
-                            .Select(x => x).FirstOrDefault();
+                            .FirstOrDefault();
                         // The source query is looked up only when the output row exists; a missing
                         // output therefore yields 0 and an empty name for all four Source fields.
-                        var query_ = sourceOutput == null ? null : db.Queries.Where(x => x.ID == sourceOutput.QueryID).Select(x => x).FirstOrDefault();
+                        var sourceQuery = sourceOutput == null ? null : db.Queries.Where(x => x.ID == sourceOutput.QueryID).FirstOrDefault();
                         writer.WriteStartObject();
  
                         writer.WritePropertyName("ParameterId");
@@ -83,9 +83,9 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
                         writer.WritePropertyName("SourceQueryId");
                         // A parameter whose source output or source query no longer exists is
                         // still written, with 0 as the id so the view always receives a number.
-                        if (query_ != null)
+                        if (sourceQuery != null)
                         {
-                            writer.WriteValue(query_.ID);
+                            writer.WriteValue(sourceQuery.ID);
                         }
                         else
                         {
@@ -93,9 +93,9 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
                         }
                         
                         writer.WritePropertyName("SourceQuery");
-                        if (query_ != null)
+                        if (sourceQuery != null)
                         {
-                            writer.WriteValue(query_.Name);
+                            writer.WriteValue(sourceQuery.Name);
                         }
                         else
                         {
@@ -128,47 +128,47 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
                     writer.WriteEndArray();
                     // The writer built a single top-level array, so its root token is always a
                     // JArray.
-                    JArray jq = (JArray)writer.Token;
+                    JArray queryParameterArray = (JArray)writer.Token;
 
                     using (var textWriter = new JTokenWriter())
                     {
                         textWriter.WriteStartArray();
-                        foreach (var fp in fps)
+                        foreach (var fieldParameter in fieldParameters)
                         {
                             textWriter.WriteStartObject();
 
                             textWriter.WritePropertyName("ParameterId");
-                            textWriter.WriteValue(fp.ID);
+                            textWriter.WriteValue(fieldParameter.ID);
 
                             textWriter.WritePropertyName("ParameterName");
-                            textWriter.WriteValue(fp.ParameterName);
+                            textWriter.WriteValue(fieldParameter.ParameterName);
 
                             textWriter.WritePropertyName("TextFieldName");
-                            textWriter.WriteValue(fp.FieldName);
+                            textWriter.WriteValue(fieldParameter.FieldName);
 
                             textWriter.WriteEndObject();
                         }
 
                         textWriter.WriteEndArray();
-                        JArray ja = (JArray)textWriter.Token;
+                        JArray textParameterArray = (JArray)textWriter.Token;
 
                         using (var outputWriter = new JTokenWriter())
                         {
                             outputWriter.WriteStartArray();
-                            foreach (var qo in qos)
+                            foreach (var queryOutput in queryOutputs)
                             {
                                 outputWriter.WriteStartObject();
 
                                 outputWriter.WritePropertyName("OutputId");
-                                outputWriter.WriteValue(qo.ID);
+                                outputWriter.WriteValue(queryOutput.ID);
 
                                 outputWriter.WritePropertyName("OutputName");
-                                outputWriter.WriteValue(qo.ColumnName);
+                                outputWriter.WriteValue(queryOutput.ColumnName);
 
                                 outputWriter.WriteEndObject();
                             }
                             outputWriter.WriteEndArray();
-                            JArray jqo = (JArray)outputWriter.Token;
+                            JArray queryOutputArray = (JArray)outputWriter.Token;
 
                             // The view is rendered inside the context's using block because the
                             // Query entity is passed on directly and may still need the context
@@ -176,16 +176,17 @@ namespace Evmeto.Web.AutomationCatalogue.Controllers
                             return View(new QueryRequest
                             {
                                 Query = query,
-                                QueryParameters = jq.ToString(),
-                                TextParameters = ja.ToString(),
-                                QueryOutputs = jqo.ToString()
+                                QueryParameters = queryParameterArray.ToString(),
+                                TextParameters = textParameterArray.ToString(),
+                                QueryOutputs = queryOutputArray.ToString()
                             });
                         }
                     }
                 }
             }
         }
-            /// <summary>
+
+        /// <summary>
         /// Saves the query of the form with its query parameters, text parameters and outputs (new ones
         /// have id 0), marks the ones removed on the form deleted, and returns to the query list.
         /// </summary>

@@ -82,7 +82,7 @@ namespace Evmeto.Web.AutomationCatalogue.Utils
             Dispose(false);
         }
         
-              private void SetTimer(double interval)
+        private void SetTimer(double interval)
         {
             // Create a timer
             _refreshTokenTimer = new Timer();
@@ -312,7 +312,7 @@ namespace Evmeto.Web.AutomationCatalogue.Utils
         private static TokenResponse GetToken(string aadInstance, string directoryId, string applicationId, string applicationKey)
         {
             var client = new RestClient($"{aadInstance}{directoryId}/oauth2/v2.0");
-            var request = new RestRequest($"token", Method.POST);
+            var request = new RestRequest("token", Method.POST);
             request.AddParameter("client_id", applicationId);
             // .default requests every application permission already granted to the app.
             request.AddParameter("scope", "https://graph.microsoft.com/.default");
@@ -345,9 +345,7 @@ namespace Evmeto.Web.AutomationCatalogue.Utils
 
             var appResponse = client.Execute<ApplicationResponse>(request);
 
-            var data = appResponse.Data;
-
-            return data?.Value?.FirstOrDefault();
+            return appResponse.Data?.Value?.FirstOrDefault();
         }
 
         public void Dispose()

@@ -9,8 +9,7 @@ namespace Evmeto.Web.AutomationCatalogue.Utils
         {
             using (DirectoryEntry de = new DirectoryEntry("LDAP://RootDSE"))
             {
-                var domainPath = "LDAP://" + de.Properties["defaultNamingContext"][0];
-                return domainPath;
+                return "LDAP://" + de.Properties["defaultNamingContext"][0];
             }
         }
 
