@@ -34,8 +34,7 @@ public class GraphClient : IGraphClient
         {
             try
             {
-                var names = await TryTransitiveMemberOf();
-                return names;
+                return await TryTransitiveMemberOf();
             }
             catch (Microsoft.Kiota.Abstractions.ApiException e)
             {

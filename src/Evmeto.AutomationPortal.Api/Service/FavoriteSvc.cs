@@ -84,8 +84,7 @@ namespace Evmeto.AutomationPortal.Api.Service
                     if (offering.Deleted) throw new ResourceNotFoundException(string.Format(Resources.OfferingIsDeleted, offering.Id));
 
                     Result<Favorite> newFavorite = await AddFavoriteAsync(favorite);
-                    var resource = _mapper.Map<Result<Favorite>, ResultResource<FavoriteResource>>(newFavorite);
-                    return resource;
+                    return _mapper.Map<Result<Favorite>, ResultResource<FavoriteResource>>(newFavorite);
                 }
                 else
                 {

@@ -42,9 +42,7 @@ namespace Evmeto.AutomationPortal.Api.Service
 
                 var customQuery = _mapper.Map<CustomQueryResource, CustomQuery>(customQueryResource);
                 var customQueryResult = await _fieldRepository.QueryAsync(fieldId, customQuery, queryTimeout);
-                var resource = _mapper.Map<CustomQueryResult<CustomQueryColumn>, CustomQueryResultResource<CustomQueryColumnResource>>(customQueryResult);
-
-                return resource;
+                return _mapper.Map<CustomQueryResult<CustomQueryColumn>, CustomQueryResultResource<CustomQueryColumnResource>>(customQueryResult);
             }
             catch (OrderByException x)
             {

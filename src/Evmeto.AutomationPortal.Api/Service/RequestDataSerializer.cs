@@ -41,8 +41,7 @@ namespace Evmeto.AutomationPortal.Api.Service
         /// <param name="requestData">The request data.</param>
         public string ToXml(RequestData requestData)
         {
-            var xml = Serialize(requestData);
-            return xml;
+            return Serialize(requestData);
         }
 
         /// <summary>

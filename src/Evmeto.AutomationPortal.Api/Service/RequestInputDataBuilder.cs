@@ -296,16 +296,16 @@ public class RequestInputDataBuilder
     private static string GetListMultiSelectValue(object fieldValue, Field field)
     {
         // fieldValue may be a string
-        if (fieldValue is JsonElement && ((JsonElement)fieldValue).ValueKind == JsonValueKind.String)
+        if (fieldValue is JsonElement stringElement && stringElement.ValueKind == JsonValueKind.String)
         {
             // A comma-separated string is normalised by trimming each item: "a , b" becomes "a,b".
-            return FormatMultiSelectValue(((JsonElement)fieldValue).ToString()!);
+            return FormatMultiSelectValue(stringElement.ToString()!);
         }
 
         // It may also be a string array, which we join into a multiselect string
-        if (fieldValue is JsonElement && ((JsonElement) fieldValue).ValueKind == JsonValueKind.Array)
+        if (fieldValue is JsonElement arrayElement && arrayElement.ValueKind == JsonValueKind.Array)
         {
-            var array = ((JsonElement)fieldValue).EnumerateArray();
+            var array = arrayElement.EnumerateArray();
             // Array items are joined without trimming. A comma inside an item cannot be told apart
             // from a separator once the items are joined.
             return FormatMultiSelectValue(array.Select(item => item.ToString()!));
@@ -343,9 +343,9 @@ public class RequestInputDataBuilder
     {
         // A single selection is expected as one row, meaning an array of name/value objects, and
         // not an array of rows.
-        if (fieldValue is JsonElement && ((JsonElement) fieldValue).ValueKind == JsonValueKind.Array)
+        if (fieldValue is JsonElement jsonRow && jsonRow.ValueKind == JsonValueKind.Array)
         {
-            var xmlDoc = BuildTableSingleSelectXmlDoc((JsonElement) fieldValue);
+            var xmlDoc = BuildTableSingleSelectXmlDoc(jsonRow);
             return RequestDataSerializer.Serialize(xmlDoc);
         }
 

@@ -142,8 +142,7 @@ public class RequestOutputDataBuilder
 
         // Only the first row is read. Any extra rows are ignored.
         var xmlRow = xmlTable.ChildNodes[0];
-        var row = CreateRow(xmlRow);
-        return row;
+        return CreateRow(xmlRow);
     }
 
     /// <summary>
@@ -189,8 +188,7 @@ public class RequestOutputDataBuilder
         var xmlDoc = new XmlDocument();
         // Throws XmlException if the stored text is not well-formed XML.
         xmlDoc.LoadXml(xmlValue);
-        var xmlTable = xmlDoc.DocumentElement;
-        return xmlTable;
+        return xmlDoc.DocumentElement;
     }
 
     /// <summary>

@@ -308,16 +308,14 @@ public class RequestSvc : IRequestSvc
         dataValidator.Validate(requestData);
 
         // Convert requestData to XML string
-        var requestDataXml = serializer.ToXml(requestData);
-        return requestDataXml;
+        return serializer.ToXml(requestData);
     }
 
     private static IList<FieldValueResource> BuildRequestDataOutput(string requestDataXml, List<SecureRequestData> requestSecureData, IList<Field> offeringFields, RequestDataSerializer serializer)
     {
         var requestDataBuilder = new RequestOutputDataBuilder(offeringFields);            
         var requestData = serializer.FromXml(requestDataXml);
-        var fieldsData = requestDataBuilder.BuildFieldData(requestData, requestSecureData);
-        return fieldsData;
+        return requestDataBuilder.BuildFieldData(requestData, requestSecureData);
     }
 
     private async Task<Result<Request>> AddRequestTransaction(NewRequestResource requestResource, Request request, IList<Field> offeringFields)

@@ -90,6 +90,6 @@ namespace Evmeto.AutomationPortal.Api.Domain.Model
         /// Hides the base-class name so Field's own [CanSort] properties plus the inherited Id,
         /// Created and Updated are listed.
         /// </summary>
-        public new static IList<string> SortableFields => CanSortAttribute.GetSortableFields<Field>();
+        public static IList<string> SortableFields => CanSortAttribute.GetSortableFields<Field>();
     }
 }

@@ -86,6 +86,6 @@ namespace Evmeto.AutomationPortal.Api.Domain.Model
         /// </summary>
         public int? FavoriteId => Favorites?.FirstOrDefault()?.Id;
 
-        public new static IList<string> SortableFields => CanSortAttribute.GetSortableFields<Offering>();
+        public static IList<string> SortableFields => CanSortAttribute.GetSortableFields<Offering>();
     }
 }

@@ -71,6 +71,6 @@ namespace Evmeto.AutomationPortal.Api.Domain.Model
         /// <summary>
         /// Sortable names include the inherited Id, Created and Updated.
         /// </summary>
-        public new static IList<string> SortableFields => CanSortAttribute.GetSortableFields<Request>();
+        public static IList<string> SortableFields => CanSortAttribute.GetSortableFields<Request>();
     }
 }

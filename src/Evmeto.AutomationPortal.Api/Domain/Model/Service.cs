@@ -31,6 +31,6 @@ namespace Evmeto.AutomationPortal.Api.Domain.Model
         /// <summary>
         /// Includes the inherited Id, Created and Updated with Name, Order and Owner.
         /// </summary>
-        public new static IList<string> SortableFields => CanSortAttribute.GetSortableFields<Service>();
+        public static IList<string> SortableFields => CanSortAttribute.GetSortableFields<Service>();
     }
 }

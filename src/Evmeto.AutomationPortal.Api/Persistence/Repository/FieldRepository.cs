@@ -36,9 +36,9 @@ namespace Evmeto.AutomationPortal.Api.Persistence.Repository
             // Query and Offering are included because the permission check and the command build
             // need them; a field whose offering is deleted counts as not found.
             Field? field = await Context.Fields
-                                    .Include(_ => _.Query)
-                                    .Include(_ => _.Offering)
-                                    .FirstOrDefaultAsync(_ => _.Id == fieldId && !_.Deleted && !_.Offering!.Deleted);
+                                    .Include(f => f.Query)
+                                    .Include(f => f.Offering)
+                                    .FirstOrDefaultAsync(f => f.Id == fieldId && !f.Deleted && !f.Offering!.Deleted);
             if (field == null)
             {
                 throw new ResourceNotFoundException(string.Format(Resources.ResourceNotFound, "Field", fieldId));

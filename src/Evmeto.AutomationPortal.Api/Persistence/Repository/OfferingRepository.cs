@@ -36,17 +36,17 @@ public class OfferingRepository : RepositoryBase, IOfferingRepository
                     .Include(o => o.Favorites.Where(f => f.User == userName && f.ResourceType == "Offering"))
                     .Include(o => o.Fields.Where(f => f.Deleted == false).OrderBy(f => f.Order))
                     .Include(o => o.Fields)
-                    .ThenInclude(q => q.List)
-                    .ThenInclude(fp => fp.Values.Where(v => v.Deleted == false)) // filter allowed value deleted
+                    .ThenInclude(f => f.List)
+                    .ThenInclude(l => l.Values.Where(v => v.Deleted == false)) // filter allowed value deleted
                     .Include(o => o.Fields)
-                    .ThenInclude(q => q.Query)
-                    .ThenInclude(fp => fp.FieldParameters.Where(f => f.Deleted == false))
+                    .ThenInclude(f => f.Query)
+                    .ThenInclude(q => q.FieldParameters.Where(p => p.Deleted == false))
                     .Include(o => o.Fields)
-                    .ThenInclude(q => q.Query)
-                    .ThenInclude(fp => fp.QueryParameters.Where(f => f.Deleted == false))
+                    .ThenInclude(f => f.Query)
+                    .ThenInclude(q => q.QueryParameters.Where(p => p.Deleted == false))
                     .Include(o => o.Fields)
-                    .ThenInclude(q => q.Query)
-                    .ThenInclude(fp => fp.QueryOutputs.Where(f => f.Deleted == false))
+                    .ThenInclude(f => f.Query)
+                    .ThenInclude(q => q.QueryOutputs.Where(qo => qo.Deleted == false))
                     .SingleOrDefaultAsync(o => o.Id == offeringId)
                 ?? throw new ResourceNotFoundException(string.Format(Resources.ResourceNotFound, "Offering", offeringId));
 
