@@ -5,6 +5,7 @@ using AspNetCoreRateLimit;
 using AutoMapper;
 using Evmeto.AutomationPortal.Api.Converter;
 using Evmeto.AutomationPortal.Api.Database;
+using Evmeto.AutomationPortal.Api.Domain;
 using Evmeto.AutomationPortal.Api.Domain.Database;
 using Evmeto.AutomationPortal.Api.Domain.Permission;
 using Evmeto.AutomationPortal.Api.Domain.Repository;
@@ -107,11 +108,11 @@ namespace Evmeto.AutomationPortal.Api
 			{
 				// Paging parameters use a dotted "page." prefix, so clients must send page.size,
 				// page.after and the rest rather than the library defaults.
-				c.PageSizeQueryParameterName = "page.size";
-				c.FirstQueryParameterName = "page.first";
-				c.BeforeQueryParameterName = "page.before";
-				c.AfterQueryParameterName = "page.after";
-				c.LastQueryParameterName = "page.last";
+				c.PageSizeQueryParameterName = Strings.PageSize;
+				c.FirstQueryParameterName = Strings.PageFirst;
+				c.BeforeQueryParameterName = Strings.PageBefore;
+				c.AfterQueryParameterName = Strings.PageAfter;
+				c.LastQueryParameterName = Strings.PageLast;
 				c.CanChangeSizeFromQuery = true;
 			});
 

@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Mvc;
+using Evmeto.AutomationPortal.Api.Domain;
 
 namespace Evmeto.AutomationPortal.Api.Resource
 {
@@ -12,7 +13,7 @@ namespace Evmeto.AutomationPortal.Api.Resource
             Sort = "Created";
         }
 
-        [FromQuery(Name = "filter")]
+        [FromQuery(Name = Strings.Filter)]
         public FolderFilterResource Filter { get; set; }
     }
 }

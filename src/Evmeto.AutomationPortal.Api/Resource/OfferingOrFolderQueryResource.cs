@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Mvc;
+using Evmeto.AutomationPortal.Api.Domain;
 
 namespace Evmeto.AutomationPortal.Api.Resource
 {
@@ -11,7 +12,7 @@ namespace Evmeto.AutomationPortal.Api.Resource
         {
             Sort = "Created";
         }
-        [FromQuery(Name = "filter")]
+        [FromQuery(Name = Strings.Filter)]
         public OfferingOrFolderFilterResource Filter { get; set; }
     }
 }

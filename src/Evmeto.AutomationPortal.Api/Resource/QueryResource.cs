@@ -1,5 +1,6 @@
 using Microsoft.AspNetCore.Mvc;
 using System.ComponentModel;
+using Evmeto.AutomationPortal.Api.Domain;
 
 namespace Evmeto.AutomationPortal.Api.Resource
 {
@@ -8,29 +9,29 @@ namespace Evmeto.AutomationPortal.Api.Resource
     /// </summary>
     public class QueryResource
     {
-        [FromQuery(Name = "page.first")]
+        [FromQuery(Name = Strings.PageFirst)]
         public bool? FirstPage { get; set; }
 
-        [FromQuery(Name = "page.before")]
+        [FromQuery(Name = Strings.PageBefore)]
         public int? BeforeId { get; set; }
 
-        [FromQuery(Name = "page.after")]
+        [FromQuery(Name = Strings.PageAfter)]
         public int? AfterId { get; set; }
 
-        [FromQuery(Name = "page.last")]
+        [FromQuery(Name = Strings.PageLast)]
         public bool? LastPage { get; set; }
 
-        [FromQuery(Name = "sort")]
+        [FromQuery(Name = Strings.Sort)]
         public string Sort { get; set; }
 
         /// <summary>
         /// Both default to 50 when the client sends no value.
         /// </summary>
-        [FromQuery(Name = "page.size")]
+        [FromQuery(Name = Strings.PageSize)]
         [DefaultValue(50)]
         public int? PageSize { get; set; } = 50;
 
-        [FromQuery(Name = "limit")]
+        [FromQuery(Name = Strings.Limit)]
         [DefaultValue(50)]
         public int Limit { get; set; } = 50;
 

@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Mvc;
+using Evmeto.AutomationPortal.Api.Domain;
 
 namespace Evmeto.AutomationPortal.Api.Resource
 {
@@ -7,7 +8,7 @@ namespace Evmeto.AutomationPortal.Api.Resource
         /// <summary>
         /// Secure field data is left out unless the caller asks for it.
         /// </summary>
-        [FromQuery(Name = "secureData")]
+        [FromQuery(Name = Strings.SecureData)]
         public bool? SecureData { get; set; } = false;
     }
 }

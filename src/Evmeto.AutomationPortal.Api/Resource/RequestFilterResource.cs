@@ -1,4 +1,5 @@
 using System;
+using Evmeto.AutomationPortal.Api.Domain;
 using Evmeto.AutomationPortal.Api.Domain.Model;
 using Evmeto.AutomationPortal.Api.Domain.Query;
 using Microsoft.AspNetCore.Mvc;
@@ -65,7 +66,7 @@ namespace Evmeto.AutomationPortal.Api.Resource
         {
             Sort = "Created";
         }
-        [FromQuery(Name = "filter")]
+        [FromQuery(Name = Strings.Filter)]
         public RequestHistoryFilterResource Filter { get; set; }
     }
     /// <summary>

@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Mvc;
+using Evmeto.AutomationPortal.Api.Domain;
 
 namespace Evmeto.AutomationPortal.Api.Resource
 {
@@ -10,7 +11,7 @@ namespace Evmeto.AutomationPortal.Api.Resource
             Sort = "Created desc";
         }
 
-        [FromQuery(Name = "filter")]
+        [FromQuery(Name = Strings.Filter)]
         public RequestFilterResource Filter { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Mvc;
+using Evmeto.AutomationPortal.Api.Domain;
 
 namespace Evmeto.AutomationPortal.Api.Resource
 {
@@ -11,13 +12,13 @@ namespace Evmeto.AutomationPortal.Api.Resource
         {
             Sort = "Created";
         }
-        [FromQuery(Name = "filter")]
+        [FromQuery(Name = Strings.Filter)]
         public ServiceFilterResource Filter { get; set; }
 
         /// <summary>
         /// Bound from its own query key, outside the "filter" prefix.
         /// </summary>
-        [FromQuery(Name = "filter.mobile.active")]
+        [FromQuery(Name = Strings.MobileActive)]
         public bool MobileActive { get; set; }
     }
 }

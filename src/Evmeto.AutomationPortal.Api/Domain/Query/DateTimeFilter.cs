@@ -17,22 +17,22 @@ namespace Evmeto.AutomationPortal.Api.Domain.Query
         /// </summary>
         const CombineType CombineWith = CombineType.AndAlso;
 
-        [FromQuery(Name = "eq")]
+        [FromQuery(Name = Strings.Eq)]
         public virtual DateTime? Equal { get; set; }
 
-        [FromQuery(Name = "ne")]
+        [FromQuery(Name = Strings.Ne)]
         public virtual DateTime? NotEqual { get; set; }
 
-        [FromQuery(Name = "gt")]
+        [FromQuery(Name = Strings.Gt)]
         public virtual DateTime? GreaterThan { get; set; }
 
-        [FromQuery(Name = "lt")]
+        [FromQuery(Name = Strings.Lt)]
         public virtual DateTime? LessThan { get; set; }
 
-        [FromQuery(Name = "gte")]
+        [FromQuery(Name = Strings.Gte)]
         public virtual DateTime? GreaterThanOrEqual { get; set; }
 
-        [FromQuery(Name = "lte")]
+        [FromQuery(Name = Strings.Lte)]
         public virtual DateTime? LessThanOrEqual { get; set; }
 
         public virtual System.Linq.Expressions.Expression BuildExpression(System.Linq.Expressions.Expression expressionBody, System.Reflection.PropertyInfo targetProperty, System.Reflection.PropertyInfo filterProperty, object value)

@@ -16,22 +16,22 @@ namespace Evmeto.AutomationPortal.Api.Domain.Query
         /// </summary>
         const CombineType CombineWith = CombineType.AndAlso;
 
-        [FromQuery(Name = "eq")]
+        [FromQuery(Name = Strings.Eq)]
         public virtual decimal? Equal { get; set; }
 
-        [FromQuery(Name = "ne")]
+        [FromQuery(Name = Strings.Ne)]
         public virtual decimal? NotEqual { get; set; }
 
-        [FromQuery(Name = "gt")]
+        [FromQuery(Name = Strings.Gt)]
         public virtual decimal? GreaterThan { get; set; }
 
-        [FromQuery(Name = "lt")]
+        [FromQuery(Name = Strings.Lt)]
         public virtual decimal? LessThan { get; set; }
 
-        [FromQuery(Name = "gte")]
+        [FromQuery(Name = Strings.Gte)]
         public virtual decimal? GreaterThanOrEqual { get; set; }
 
-        [FromQuery(Name = "lte")]
+        [FromQuery(Name = Strings.Lte)]
         public virtual decimal? LessThanOrEqual { get; set; }
 
         public virtual System.Linq.Expressions.Expression BuildExpression(System.Linq.Expressions.Expression expressionBody, System.Reflection.PropertyInfo targetProperty, System.Reflection.PropertyInfo filterProperty, object value)

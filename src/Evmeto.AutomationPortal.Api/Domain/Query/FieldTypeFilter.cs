@@ -13,10 +13,10 @@ namespace Evmeto.AutomationPortal.Api.Domain.Query
     {
         const CombineType CombineWith = CombineType.AndAlso;
 
-        [FromQuery(Name = "eq")]
+        [FromQuery(Name = Strings.Eq)]
         public virtual FieldType? Equal { get; set; }
 
-        [FromQuery(Name = "ne")]
+        [FromQuery(Name = Strings.Ne)]
         public virtual FieldType? NotEqual { get; set; }
 
         public virtual System.Linq.Expressions.Expression BuildExpression(System.Linq.Expressions.Expression expressionBody, System.Reflection.PropertyInfo targetProperty, System.Reflection.PropertyInfo filterProperty, object value)

@@ -16,22 +16,22 @@ namespace Evmeto.AutomationPortal.Api.Domain.Query
         /// </summary>
         const CombineType CombineWith = CombineType.AndAlso;
 
-        [FromQuery(Name = "eq")]
+        [FromQuery(Name = Strings.Eq)]
         public virtual int? Equal { get; set; }
 
-        [FromQuery(Name = "ne")]
+        [FromQuery(Name = Strings.Ne)]
         public virtual int? NotEqual { get; set; }
 
-        [FromQuery(Name = "gt")]
+        [FromQuery(Name = Strings.Gt)]
         public virtual int? GreaterThan { get; set; }
 
-        [FromQuery(Name = "lt")]
+        [FromQuery(Name = Strings.Lt)]
         public virtual int? LessThan { get; set; }
 
-        [FromQuery(Name = "gte")]
+        [FromQuery(Name = Strings.Gte)]
         public virtual int? GreaterThanOrEqual { get; set; }
 
-        [FromQuery(Name = "lte")]
+        [FromQuery(Name = Strings.Lte)]
         public virtual int? LessThanOrEqual { get; set; }
 
         public virtual System.Linq.Expressions.Expression BuildExpression(System.Linq.Expressions.Expression expressionBody, System.Reflection.PropertyInfo targetProperty, System.Reflection.PropertyInfo filterProperty, object value)

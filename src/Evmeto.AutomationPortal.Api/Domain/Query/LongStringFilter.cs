@@ -15,16 +15,16 @@ namespace Evmeto.AutomationPortal.Api.Domain.Query
     {
         const CombineType CombineWith = CombineType.AndAlso;
 
-        [FromQuery(Name = "contains")]
+        [FromQuery(Name = Strings.Contains)]
         public virtual string Contains { get; set; }
 
-        [FromQuery(Name = "notContains")]
+        [FromQuery(Name = Strings.NotContains)]
         public virtual string NotContains { get; set; }
 
-        [FromQuery(Name = "startsWith")]
+        [FromQuery(Name = Strings.StartsWith)]
         public virtual string StartsWith { get; set; }
 
-        [FromQuery(Name = "endsWith")]
+        [FromQuery(Name = Strings.EndsWith)]
         public virtual string EndsWith { get; set; }
 
         public virtual System.Linq.Expressions.Expression BuildExpression(System.Linq.Expressions.Expression expressionBody, System.Reflection.PropertyInfo targetProperty, System.Reflection.PropertyInfo filterProperty, object value)

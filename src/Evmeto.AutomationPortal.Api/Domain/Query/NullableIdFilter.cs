@@ -12,16 +12,16 @@ namespace Evmeto.AutomationPortal.Api.Domain.Query
     {
         protected const CombineType CombineWith = CombineType.AndAlso;
 
-        [FromQuery(Name = "eq")]
+        [FromQuery(Name = Strings.Eq)]
         public virtual int? Equal { get; set; }
 
-        [FromQuery(Name = "ne")]
+        [FromQuery(Name = Strings.Ne)]
         public virtual int? NotEqual { get; set; }
 
-        [FromQuery(Name = "isNull")]
+        [FromQuery(Name = Strings.IsNull)]
         public virtual bool? IsNull { get; set; }
 
-        [FromQuery(Name = "isNotNull")]
+        [FromQuery(Name = Strings.IsNotNull)]
         public virtual bool? IsNotNull { get; set; }
 
         public virtual System.Linq.Expressions.Expression BuildExpression(System.Linq.Expressions.Expression expressionBody, System.Reflection.PropertyInfo targetProperty, System.Reflection.PropertyInfo filterProperty, object value)

@@ -18,22 +18,22 @@ namespace Evmeto.AutomationPortal.Api.Domain.Query
     {
         private const CombineType CombineWith = CombineType.And;
 
-        [FromQuery(Name = "eq")]
+        [FromQuery(Name = Strings.Eq)]
         public virtual string? Equal { get; set; } = null!;
 
-        [FromQuery(Name = "ne")]
+        [FromQuery(Name = Strings.Ne)]
         public virtual string? NotEqual { get; set; } = null!;
 
-        [FromQuery(Name = "contains")]
+        [FromQuery(Name = Strings.Contains)]
         public virtual string? Contains { get; set; } = null!;
 
-        [FromQuery(Name = "notContains")]
+        [FromQuery(Name = Strings.NotContains)]
         public virtual string? NotContains { get; set; } = null!;
 
-        [FromQuery(Name = "startsWith")]
+        [FromQuery(Name = Strings.StartsWith)]
         public virtual string? StartsWith { get; set; } = null!;
 
-        [FromQuery(Name = "endsWith")]
+        [FromQuery(Name = Strings.EndsWith)]
         public virtual string? EndsWith { get; set; } = null!;
 
         public virtual Expression BuildExpression(Expression expressionBody, PropertyInfo targetProperty, PropertyInfo filterProperty, object value)
