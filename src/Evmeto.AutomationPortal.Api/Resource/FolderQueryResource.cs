@@ -1,5 +1,5 @@
-using Microsoft.AspNetCore.Mvc;
 using Evmeto.AutomationPortal.Api.Domain;
+using Microsoft.AspNetCore.Mvc;
 
 namespace Evmeto.AutomationPortal.Api.Resource
 {

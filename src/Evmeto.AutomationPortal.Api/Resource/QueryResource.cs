@@ -1,6 +1,6 @@
+using Evmeto.AutomationPortal.Api.Domain;
 using Microsoft.AspNetCore.Mvc;
 using System.ComponentModel;
-using Evmeto.AutomationPortal.Api.Domain;
 
 namespace Evmeto.AutomationPortal.Api.Resource
 {
